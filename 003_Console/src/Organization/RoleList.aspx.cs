@@ -1,0 +1,180 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using GalmeLix.BizPark.Basic;
+
+namespace Console.Organization
+{
+    public partial class RoleList : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (Page.IsPostBack == false)
+            {
+                BindGridView();
+            }
+        }
+
+        /// <summary>
+        /// 绑定GridView
+        /// </summary>
+        private void BindGridView()
+        {
+            DataSet ds;
+            ds = ((IWFDataBaseApp)WFClient.GlobalApplication).Query(typeof(WFRole));
+            gvList.DataSource = ds;
+            gvList.DataBind();
+
+            lbpagerecord.Text = gvList.PageSize.ToString();
+            lbrecord.Text = ds.Tables[0].Rows.Count.ToString();
+            lballpage.Text = gvList.PageCount.ToString();
+            lbcurpage.Text = (gvList.PageIndex + 1).ToString();
+        }
+
+        protected void gvList_RowCommand(object sender, GridViewCommandEventArgs e)
+        {
+            if (e.CommandName == "DEL")
+            {
+                try
+                {
+                    ((IWFOrganizationApp)WFClient.GlobalApplication).RemoveRole(e.CommandArgument.ToString());
+                    BindGridView();
+                }
+                catch
+                {
+                }
+            }
+            else if (e.CommandName == "EDT")
+            {
+                WFRole action = ((IWFOrganization)WFClient.GlobalApplication).GetRole(e.CommandArgument.ToString());
+                if (action != null)
+                {
+                    txtName.Text = action.Name;
+                    lbID.Text = action.ID;
+                    pnView.Visible = true;
+                }
+            }
+        }
+
+        #region 导航
+
+        /// <summary>
+        /// 首页
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        protected void bnFirst_Click(object sender, ImageClickEventArgs e)
+        {
+            gvList.PageIndex = 0;
+            BindGridView();
+        }
+
+        /// <summary>
+        /// 上页
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        protected void bnProv_Click(object sender, ImageClickEventArgs e)
+        {
+            if (gvList.PageIndex > 0)
+            {
+                gvList.PageIndex -= 1;
+                BindGridView();
+            }
+        }
+
+        /// <summary>
+        /// 下页
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        protected void bnNext_Click(object sender, ImageClickEventArgs e)
+        {
+            if (gvList.PageIndex < gvList.PageCount - 1)
+            {
+                gvList.PageIndex += 1;
+                BindGridView();
+            }
+        }
+
+        /// <summary>
+        /// 尾页
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        protected void bnEnd_Click(object sender, ImageClickEventArgs e)
+        {
+            if (gvList.PageCount > 0)
+            {
+                gvList.PageIndex = gvList.PageCount - 1;
+                BindGridView();
+            }
+        }
+
+        /// <summary>
+        /// 转至
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        protected void bngo_Click(object sender, ImageClickEventArgs e)
+        {
+            if (txtPage.Value != "" && int.Parse(txtPage.Value) <= gvList.PageCount)
+            {
+                gvList.PageIndex = int.Parse(txtPage.Value) - 1;
+                BindGridView();
+            }
+            else
+            {
+                txtPage.Value = (gvList.PageIndex + 1).ToString();
+            }
+        }
+        #endregion
+
+        #region 编辑表单
+
+
+        protected void bnNew_Click(object sender, EventArgs e)
+        {
+            pnView.Visible = true;
+        }
+
+        protected void bnClose_Click(object sender, ImageClickEventArgs e)
+        {
+            pnView.Visible = false;
+            txtName.Text = "";
+            lbID.Text = "";
+            lbMessage.Text = "";
+            BindGridView();
+        }
+
+        protected void bnSave_Click(object sender, ImageClickEventArgs e)
+        {
+            try
+            {
+                WFRole action = new WFRole();
+                if (lbID.Text != "")
+                {
+                    action.ID = lbID.Text;
+                    action.Name = txtName.Text;
+                    ((IWFOrganizationApp)WFClient.GlobalApplication).EditRole(action);
+                }
+                else
+                {
+                    action.Name = txtName.Text;
+                    ((IWFOrganizationApp)WFClient.GlobalApplication).AddRole(action);
+                }
+                lbMessage.Text = "保存成功。";
+            }
+            catch
+            {
+                lbMessage.Text = "保存失败。";
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,22 @@
+namespace Console.Process
+{
+    public partial class Member
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::MagicAjax.UI.Controls.AjaxPanel AjaxPanel1;
+        protected global::System.Web.UI.WebControls.Label lbTask;
+        protected global::System.Web.UI.WebControls.LinkButton lbReturn;
+        protected global::System.Web.UI.WebControls.TreeView tvList;
+        protected global::System.Web.UI.WebControls.GridView gvList;
+        protected global::System.Web.UI.WebControls.Label lbrecord;
+        protected global::System.Web.UI.WebControls.Label lbcurpage;
+        protected global::System.Web.UI.WebControls.Label lballpage;
+        protected global::System.Web.UI.WebControls.Label lbpagerecord;
+        protected global::System.Web.UI.WebControls.ImageButton bnFirst;
+        protected global::System.Web.UI.WebControls.ImageButton bnProv;
+        protected global::System.Web.UI.WebControls.ImageButton bnNext;
+        protected global::System.Web.UI.WebControls.ImageButton bnEnd;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText txtPage;
+        protected global::System.Web.UI.WebControls.ImageButton bngo;
+    }
+}

@@ -1,0 +1,4 @@
+public partial class Util_ProcessGraphic
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}

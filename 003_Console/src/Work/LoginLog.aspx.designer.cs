@@ -1,0 +1,19 @@
+namespace Console.Work
+{
+
+    public partial class LoginLog
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.GridView gvList;
+        protected global::System.Web.UI.WebControls.Label lbrecord;
+        protected global::System.Web.UI.WebControls.Label lbcurpage;
+        protected global::System.Web.UI.WebControls.Label lballpage;
+        protected global::System.Web.UI.WebControls.Label lbpagerecord;
+        protected global::System.Web.UI.WebControls.ImageButton bnFirst;
+        protected global::System.Web.UI.WebControls.ImageButton bnProv;
+        protected global::System.Web.UI.WebControls.ImageButton bnNext;
+        protected global::System.Web.UI.WebControls.ImageButton bnEnd;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText txtPage;
+        protected global::System.Web.UI.WebControls.ImageButton bngo;
+    }
+}

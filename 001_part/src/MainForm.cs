@@ -8,11 +8,9 @@ using Microsoft.Office.Interop.Visio;
 
 using GalmeLix.BizPark.Basic;
 
-using GalmeLix.BizPark.Common;
 
 using GalmeLix.BizPark.WFDesigner;
 
-using GalmeLix.BizPark.DesignProvider;
 
 public sealed partial class MainForm : Form
 {

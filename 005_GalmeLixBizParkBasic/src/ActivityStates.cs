@@ -32,6 +32,9 @@ namespace GalmeLix.BizPark.Basic
 		/// <summary>
 		/// 已取消
 		/// </summary>
-		Cancel
+		Cancel,
+		Terminated,
+		Open = Initialization, Assigned = Load, Accepted = Running, Allocated = Running,
+		Completed = Complete, Canceled = Cancel, Aborted = Cancel
 	}
 }

@@ -16,6 +16,7 @@ namespace GalmeLix.BizPark.Basic
 		/// <summary>
 		/// 未发布
 		/// </summary>
-		Unreleased
+		Unreleased,
+		Active = Released, Enable = Released, Retrovert = Unreleased
 	}
 }

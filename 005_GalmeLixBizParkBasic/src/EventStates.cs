@@ -26,6 +26,9 @@ namespace GalmeLix.BizPark.Basic
 		/// <summary>
 		/// 执行失败
 		/// </summary>
-		Failed
+		Failed,
+		None,
+		Ready = Send, Arrived = Send, Waiting = Send, Accepted = Running,
+		Completed = Complete, Finished = Complete, Exception = Failed
 	}
 }

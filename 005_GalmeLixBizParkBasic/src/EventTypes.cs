@@ -52,6 +52,10 @@ namespace GalmeLix.BizPark.Basic
 		/// <summary>
 		/// 超时
 		/// </summary>
-		Timeout
+		Timeout,
+		START = PerformProcess, CANCEL = CancelProcess, Cancel = CancelProcess, SUSPEND = SuspendProcess,
+		RESUME = ResumeProcess, ProcessCompleted = CompleteProcess, ACTIVITY_START = PerformActivity,
+		Processing = PerformActivity, Create = PerformActivity, StartActivity = PerformActivity,
+		ACTIVITY_CANCEL = CancelActivity, TASK_FINISH = CompleteTask
 	}
 }

@@ -23,8 +23,9 @@ namespace GalmeLix.BizPark.Basic
 		/// objects.
 		/// </summary>
 		DataSet Query(Type type);
-		DataSet Query(object obj,string[] parms);
+		DataSet Query(object obj,params string[] parms);
 		IList Load(object obj,string[] parms,bool ignoreRelation);
+		IList Load(object obj,string parm,bool ignoreRelation);
 		/// <summary>
 		/// The int results are counts of affected rows as returned by the implementation.
 		/// </summary>

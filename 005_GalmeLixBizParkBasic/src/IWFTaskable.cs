@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GalmeLix.BizPark.Utility;
 
 
 namespace GalmeLix.BizPark.Basic

@@ -1,4 +1,3 @@
-using GalmeLix.BizPark.Utility;
 
 
 namespace GalmeLix.BizPark.Basic

@@ -16,6 +16,7 @@ namespace GalmeLix.BizPark.Basic
         /// <summary>
         /// High :优先级高
         /// </summary>
-        High = 2
+        High = 2,
+        HIGH = High
     }
 }

@@ -28,6 +28,9 @@ namespace GalmeLix.BizPark.Basic
         /// <summary>
         /// Cancel :流程取消
         /// </summary>
-        Cancel = 5
+        Cancel = 5,
+        Suspended = 6,
+        Initial = Initialization, Open = Initialization, Assigned = Load,
+        Completed = Complete, Canceled = Cancel, Terminated = Cancel
     }
 }

@@ -12,6 +12,7 @@ namespace GalmeLix.BizPark.Basic
         /// <summary>
         /// 无效
         /// </summary>
-        invalid=1
+        invalid=1,
+        INVALIDATE = invalid
     }
 }

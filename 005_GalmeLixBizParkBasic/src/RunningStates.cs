@@ -16,6 +16,10 @@ namespace GalmeLix.BizPark.Basic
         /// <summary>
         /// Stopped :手工终止（管理员强制终止流程）
         /// </summary>
-        Stopped = 2
+        Stopped = 2,
+        Aborted = 3,
+        Terminated = 4,
+        Uncompleted = Running, Tinit = Running, Pending = Running,
+        Paused = Pause, Completed = Stopped, Executed = Stopped
     }
 }

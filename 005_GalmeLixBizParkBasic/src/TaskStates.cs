@@ -25,5 +25,7 @@ namespace GalmeLix.BizPark.Basic
         /// Remind:催办
         /// </summary>
         Remind=4,
+        COMMISSION = Reassign, COMPLETED = Complete, Completed = Complete,
+        CANCEL = Cancel, Canceled = Cancel, Cancelled = Cancel, REMIND = Remind,
     }
 }

@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Xml;
 using System.ComponentModel;
 using System.Collections.Generic;
-using GalmeLix.BizPark.Common.Data;
 
 namespace GalmeLix.BizPark.Basic
 {

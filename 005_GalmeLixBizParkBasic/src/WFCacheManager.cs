@@ -26,6 +26,37 @@ namespace GalmeLix.BizPark.Basic
         {
         }
 
+        public WFMutex FindMutex(IWFProcessInstance Process)
+        {
+            lock (this.m_Lock)
+            {
+                WFMutex mutex;
+                if (!m_Mutexs.TryGetValue(Process.ID, out mutex))
+                {
+                    mutex = new WFMutex(Process);
+                    m_Mutexs[Process.ID] = mutex;
+                }
+                return mutex;
+            }
+        }
+
+        /// <summary>
+        /// Activity instances are not cached; they are read from the database by ID.
+        /// </summary>
+        public IWFActivityInstance FindActivityInstances(string ID)
+        {
+            ISession session = DBSessionFactory.GetGlobalFactory().CreateSoonSession();
+            try
+            {
+                session.Open();
+                return session.Load(typeof(WFActivityInstance), ID, true) as IWFActivityInstance;
+            }
+            finally
+            {
+                DBSessionFactory.GetGlobalFactory().ReclaimSession(ref session);
+            }
+        }
+
         public void RemoveMutex(string ID)
         {
             // Only the mutex table is guarded by m_Lock. The attribute and process tables are

@@ -74,7 +74,7 @@ namespace GalmeLix.BizPark.Basic
         {
             // Token is set before the defaults below; the end step waits for all steps before it
             // and cancels none unless changed.
-            this.m_Token = b.j(-455049224);
+            this.m_Token = StringDecryptor.DecryptString(-455049224);
             m_WaitAllPrecursor = true;
             m_CancelLatecomer = false;
         }
@@ -85,7 +85,7 @@ namespace GalmeLix.BizPark.Basic
             base.Validate();
             // An end step with no step before it is rejected, so at least one must be added before
             // validation.
-            if (m_PrecurseActivities.Count == 0)throw new Exception(b.j(-455049234));
+            if (m_PrecurseActivities.Count == 0)throw new Exception(StringDecryptor.DecryptString(-455049234));
         }
 
         /// <summary>///添加前驱活动///</summary>

@@ -331,6 +331,14 @@ namespace GalmeLix.BizPark.Basic
 			foreach(IWFActivityDefinition def in this.Activities)
 			{
 				Writer.WriteStartElement(WFXmlDefine.XML_ACTIVITY);
+				// XmlDeserialize creates each activity from its ClassName token (the library's
+				// activity class it is or derives from) and registers it by Name.
+				Type type = def.GetType();
+				while (!type.FullName.StartsWith(ResourceStrings.ActivityTypePrefix) || !type.FullName.EndsWith(ResourceStrings.ActivityTypeSuffix))
+					type = type.BaseType;
+				Writer.WriteAttributeString("ClassName", type.FullName.Substring(ResourceStrings.ActivityTypePrefix.Length,
+					type.FullName.Length - ResourceStrings.ActivityTypePrefix.Length - ResourceStrings.ActivityTypeSuffix.Length));
+				Writer.WriteAttributeString("Name", def.Name);
 				def.XmlSerialize(Writer);
 				Writer.WriteEndElement();
 			}

@@ -40,6 +40,19 @@ namespace GalmeLix.BizPark.Basic
 			}
 		}
 
+		public WFEvent GetNextEvent()
+		{
+			Monitor.Enter(SyncObj);
+			try
+			{
+				return m_Queue.Count > 0 ? (WFEvent)m_Queue.Dequeue() : null;
+			}
+			finally
+			{
+				Monitor.Exit(SyncObj);
+			}
+		}
+
 		public void CleanQueue()
 		{
 			Monitor.Enter(SyncObj);

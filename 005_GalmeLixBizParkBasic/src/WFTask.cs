@@ -1,5 +1,4 @@
 using System;
-using GalmeLix.BizPark.Common;
 
 namespace GalmeLix.BizPark.Basic
 {

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Xml;
 using System.ComponentModel;
 
-using GalmeLix.Web.Base;
-using GalmeLix.Web.Utilities;
 
 namespace GalmeLix.BizPark.Basic
 {

@@ -3,8 +3,6 @@ using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
 
-using GalmeLix.Web.Base;
-using GalmeLix.Web.Utilities;
 
 namespace GalmeLix.BizPark.Basic
 {

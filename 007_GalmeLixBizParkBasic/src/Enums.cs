@@ -39,7 +39,8 @@ namespace GalmeLix.BizPark.Basic
         /// <summary>
         /// 周
         /// </summary>
-        Week
+        Week,
+        Millisecond
     }
 
     /// <summary>
@@ -67,5 +68,6 @@ namespace GalmeLix.BizPark.Basic
         /// 当前用户硬件注册表
         /// </summary>
         HKEY_CURRENT_CONFIG = 4,
+        LocalMachine = HKEY_LOCAL_MACHINE,
     }
 }

@@ -16,6 +16,18 @@ namespace GalmeLix.BizPark.Basic
 		/// </summary>
 		RegistryKey rootkey;
 
+		public RegeditActor(RegeditKeys key)
+		{
+			switch(key)
+			{
+				case RegeditKeys.HKEY_CLASSES_ROOT: rootkey = Registry.ClassesRoot; break;
+				case RegeditKeys.HKEY_CURRENT_USER: rootkey = Registry.CurrentUser; break;
+				case RegeditKeys.HKEY_USERS: rootkey = Registry.Users; break;
+				case RegeditKeys.HKEY_CURRENT_CONFIG: rootkey = Registry.CurrentConfig; break;
+				default: rootkey = Registry.LocalMachine; break;
+			}
+		}
+
 		/// <summary>
 		/// 取得注册表值
 		/// </summary>

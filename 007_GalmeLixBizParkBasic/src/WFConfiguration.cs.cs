@@ -9,7 +9,7 @@ namespace GalmeLix.BizPark.Basic
 	[Serializable()]
 	public class WFConfiguration
 	{
-		public const string CUSTOMASSEMBLYFOLDER = "CustomAssembly";
+		public const string CUSTOMASSEMBLYFOLDER = "Plugin";
 		private string m_Provider;
 		private string m_ConnectionString;
 		private int m_MaxWorkThread;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using GalmeLix.BizPark.Basic;
-using GalmeLix.BizPark.DBUtility;
 
 namespace GalmeLix.BizPark.Basic
 {

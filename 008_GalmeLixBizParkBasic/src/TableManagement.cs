@@ -72,7 +72,7 @@ namespace GalmeLix.BizPark.Basic
             // The property name is read from ResourceStrings at run time rather than written
             // inline. The same id, 1769256479, recurs in several tables below, so all of those
             // columns share one property name.
-            c.Property = ResourceStrings.GetString(1769256479);
+            c.Property = StringDecryptor.DecryptString(1769256479);
             t.AddColumn(c);
             c = new Column();
             c.Property = "UniCode";
@@ -122,7 +122,7 @@ namespace GalmeLix.BizPark.Basic
             c.Property = "WFRole";
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769256479);
+            c.Property = StringDecryptor.DecryptString(1769256479);
             t.AddColumn(c);
             TableCache.Instance.AddTable(t);
 
@@ -202,7 +202,7 @@ namespace GalmeLix.BizPark.Basic
             c.Property = "WFGroup";
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769256479);
+            c.Property = StringDecryptor.DecryptString(1769256479);
             t.AddColumn(c);
             TableCache.Instance.AddTable(t);
 
@@ -219,7 +219,7 @@ namespace GalmeLix.BizPark.Basic
             c = new Column();
             // This property name also comes from ResourceStrings at run time. Changing the id
             // changes which property this column binds to.
-            c.Property = ResourceStrings.GetString(1769255807);
+            c.Property = StringDecryptor.DecryptString(1769255807);
             t.AddColumn(c);
             c = new Column();
             c.Property = "Password";
@@ -538,12 +538,12 @@ namespace GalmeLix.BizPark.Basic
             c.ColLength = 100;
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769256479);
+            c.Property = StringDecryptor.DecryptString(1769256479);
             t.AddColumn(c);
             c = new Column();
             // This property name comes from ResourceStrings. The same id, 1769254924, is used
             // again in WFTaskAssigner.
-            c.Property = ResourceStrings.GetString(1769254924);
+            c.Property = StringDecryptor.DecryptString(1769254924);
             t.AddColumn(c);
             c = new Column();
             c.Property = "WFDepartment";
@@ -562,10 +562,10 @@ namespace GalmeLix.BizPark.Basic
             c = new Column();
             // These two property names are resolved from ResourceStrings at run time. The second
             // one is capped at 100 characters.
-            c.Property = ResourceStrings.GetString(1769254971);
+            c.Property = StringDecryptor.DecryptString(1769254971);
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769254983);
+            c.Property = StringDecryptor.DecryptString(1769254983);
             c.ColLength = 100;
             t.AddColumn(c);
             c = new Column();
@@ -683,7 +683,7 @@ namespace GalmeLix.BizPark.Basic
             c = new Column();
             // These property names come from ResourceStrings. The id 1769258809 recurs in
             // WFTaskPlan.
-            c.Property = ResourceStrings.GetString(1769258781);
+            c.Property = StringDecryptor.DecryptString(1769258781);
             t.AddColumn(c);
             c = new Column();
             c.Property = "MajorInstanceIDs";
@@ -691,13 +691,13 @@ namespace GalmeLix.BizPark.Basic
             c.ColLength = 2000;
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769256479);
+            c.Property = StringDecryptor.DecryptString(1769256479);
             t.AddColumn(c);
             c = new Column();
             c.Property = "WFDepartment";
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769258809);
+            c.Property = StringDecryptor.DecryptString(1769258809);
             t.AddColumn(c);
             c = new Column();
             c.Property = "SendDate";
@@ -758,10 +758,10 @@ namespace GalmeLix.BizPark.Basic
             c.RelProperty = "ID";
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769256479);
+            c.Property = StringDecryptor.DecryptString(1769256479);
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769254924);
+            c.Property = StringDecryptor.DecryptString(1769254924);
             t.AddColumn(c);
             c = new Column();
             c.Property = "WFDepartment";
@@ -789,12 +789,12 @@ namespace GalmeLix.BizPark.Basic
             c.Property = "Content";
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769258809);
+            c.Property = StringDecryptor.DecryptString(1769258809);
             t.AddColumn(c);
             c = new Column();
             // Four property names in this table are resolved from ResourceStrings. One is stored
             // as a Bool and two as Ints.
-            c.Property = ResourceStrings.GetString(1769258967);
+            c.Property = StringDecryptor.DecryptString(1769258967);
             c.ColType = DBType.Bool;
             t.AddColumn(c);
             c = new Column();
@@ -802,7 +802,7 @@ namespace GalmeLix.BizPark.Basic
             c.ColType = DBType.Int;
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769258994);
+            c.Property = StringDecryptor.DecryptString(1769258994);
             c.ColType = DBType.Int;
             t.AddColumn(c);
             c = new Column();
@@ -816,7 +816,7 @@ namespace GalmeLix.BizPark.Basic
             c.ColType = DBType.Int;
             t.AddColumn(c);
             c = new Column();
-            c.Property = ResourceStrings.GetString(1769256010);
+            c.Property = StringDecryptor.DecryptString(1769256010);
             c.ColType = DBType.Int;
             t.AddColumn(c);
             c = new Column();

@@ -2129,6 +2129,11 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         return app.GetDepartment(idorName);
     }
 
+    public IList GetDepartmentofUser(string userid)
+    {
+        return GetDepartmentofUser(userid, false);
+    }
+
     public IList GetDepartmentofUser(string userid, bool includeParttime)
     {
         IWFOrganization app = OrganizationFactory.GetOrganizationApp();
@@ -3221,7 +3226,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
 
         try
         {
-            if (Value.StartsWith("#{")
+            if (Value.StartsWith("${")
                 && Value.EndsWith("}"))
             {
                 string sValue = Value.TrimStart('$').Trim(new char[] { '{', '}' });
@@ -3399,7 +3404,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
 		}
 	}
 
-	public DataSet Query(object obj, string[] parms) {
+	public DataSet Query(object obj, params string[] parms) {
 		ISession session = _factory.CreateSoonSession();
 		try {
 			session.Open();
@@ -3412,6 +3417,10 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
 		finally {
 			DBSessionFactory.GetGlobalFactory().ReclaimSession(ref session);
 		}
+	}
+
+	public IList Load(object obj, string parm, bool ignoreRelation) {
+		return Load(obj, new string[] { parm }, ignoreRelation);
 	}
 
 	public IList Load(object obj, string[] parms, bool ignoreRelation) {

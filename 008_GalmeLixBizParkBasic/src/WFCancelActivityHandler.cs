@@ -32,7 +32,7 @@ namespace GalmeLix.BizPark.Basic
                 // On any failure the message is stored on the process instance and on the event,
                 // the activity's exception actions run, and the exception is rethrown to the
                 // caller.
-                e.ProcInst.Attributes.SetValue(ResourceStrings.GetString(1769256688),ex.Message);
+                e.ProcInst.Attributes.SetValue(StringDecryptor.DecryptString(1769256688),ex.Message);
                 e.Error=ex.Message;
                 HandleEvent(e);
                 throw ex;
@@ -163,7 +163,7 @@ namespace GalmeLix.BizPark.Basic
                 case RunningStates.Completed:
                     break;
                 case RunningStates.Aborted:
-                    FailEvent(e,string.Format(ResourceStrings.GetString(1769256393), e.StateTrack.ActivityState));
+                    FailEvent(e,string.Format(StringDecryptor.DecryptString(1769256393), e.StateTrack.ActivityState));
                     break;
             }
            

@@ -33,7 +33,7 @@ namespace GalmeLix.BizPark.Basic
             }
             catch(Exception ex)
             {
-                e.ProcInst.Attributes.SetValue(ResourceStrings.GetString(1769256688),ex.Message);
+                e.ProcInst.Attributes.SetValue(StringDecryptor.DecryptString(1769256688),ex.Message);
                 e.Error=ex.Message;
                 HandleEvent(e);
                 throw ex;

@@ -64,7 +64,7 @@ namespace GalmeLix.BizPark.Basic
             }
             catch(Exception ex)
             {
-                e.ProcInst.Attributes.SetValue(ResourceStrings.GetString(1769256688),ex.Message);
+                e.ProcInst.Attributes.SetValue(StringDecryptor.DecryptString(1769256688),ex.Message);
                 e.Error=ex.Message;
                 // On failure the exception actions run here. HandleEvent then closes the process
                 // as Canceled.

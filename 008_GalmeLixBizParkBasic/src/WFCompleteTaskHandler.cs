@@ -34,7 +34,7 @@ namespace GalmeLix.BizPark.Basic
             }
             catch(Exception ex)
             {
-                e.ProcInst.Attributes.SetValue(ResourceStrings.GetString(1769256688),ex.Message);
+                e.ProcInst.Attributes.SetValue(StringDecryptor.DecryptString(1769256688),ex.Message);
                 e.Error=ex.Message;
                 HandleEvent(e);
                 throw ex;
@@ -128,7 +128,7 @@ namespace GalmeLix.BizPark.Basic
                 case RunningStates.Completed:
                     break;
                 case RunningStates.Aborted:
-                    FailEvent(e,string.Format(ResourceStrings.GetString(1769256365),e.Task.TaskStates));
+                    FailEvent(e,string.Format(StringDecryptor.DecryptString(1769256365),e.Task.TaskStates));
                     break;
             }                     
         }
@@ -146,7 +146,7 @@ namespace GalmeLix.BizPark.Basic
                 System.Collections.IList ls;
                 if(mutex.GetState()==RunningStates.Aborted)
                 {
-                    FailEvent(e,string.Format(ResourceStrings.GetString(1769256393),e.StateTrack.ActivityState));
+                    FailEvent(e,string.Format(StringDecryptor.DecryptString(1769256393),e.StateTrack.ActivityState));
                     return;
                 }
                 try
@@ -170,7 +170,7 @@ namespace GalmeLix.BizPark.Basic
                         if(numofParticipants>0)
                         {
                             expr = new Expression(typeof (WFTask));
-                            expr.SimpleExpression(ExpressionType.EQ, "instanceid", e.StateTrack.ID).SimpleExpression(ExpressionType.EQ, ResourceStrings.GetString(1769256954), 2);
+                            expr.SimpleExpression(ExpressionType.EQ, "instanceid", e.StateTrack.ID).SimpleExpression(ExpressionType.EQ, StringDecryptor.DecryptString(1769256954), 2);
                             System.Collections.IList tasks=session.Load(typeof(WFTask),expr,true);
                             if(numofParticipants<=tasks.Count )
                             {

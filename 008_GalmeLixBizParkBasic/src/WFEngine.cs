@@ -202,7 +202,7 @@ namespace GalmeLix.BizPark.Basic
 		{
 			// A trial licence stops the engine entirely three months after its activation date;
 			// Clean applies a softer limit after one month.
-			if( Authorization.BuildAuthorization().lisenceMode == EnumLicenseType.TRAIL &&
+			if( Authorization.BuildAuthorization().lisenceMode == LisenceMode.Evaluation &&
 				Authorization.BuildAuthorization().ActiveDate.AddMonths(3) < DateTime.Now)
 			{
 				this.Stop();
@@ -353,7 +353,7 @@ namespace GalmeLix.BizPark.Basic
 			
 			}
 
-			if( Authorization.BuildAuthorization().lisenceMode == EnumLicenseType.TRAIL)
+			if( Authorization.BuildAuthorization().lisenceMode == LisenceMode.Evaluation)
 			{
 				if(Authorization.BuildAuthorization().ActiveDate.AddMonths(1) < DateTime.Now)
 				{

@@ -20,7 +20,7 @@ namespace GalmeLix.BizPark.Basic {
             try {
                 ResumeProcess(wfEvent);
             } catch (Exception ex) {
-                wfEvent.ProcInst.Attributes.SetValue(ResourceStrings.GetString(1769256688), ex.Message);
+                wfEvent.ProcInst.Attributes.SetValue(StringDecryptor.DecryptString(1769256688), ex.Message);
                 wfEvent.Error = ex.Message;
                 HandleEvent(wfEvent);
                 throw ex;
@@ -36,7 +36,7 @@ namespace GalmeLix.BizPark.Basic {
                 return;
             }
             if (state == RunningStates.Terminated) {
-                FailEvent(wfEvent, string.Format(ResourceStrings.GetString(1769256192), wfEvent.ProcInst.ProcessState));
+                FailEvent(wfEvent, string.Format(StringDecryptor.DecryptString(1769256192), wfEvent.ProcInst.ProcessState));
                 return;
             }
 
@@ -53,7 +53,7 @@ namespace GalmeLix.BizPark.Basic {
                     wfEvent.ProcInst.RunningState = RunningStates.Running;
 
                     expression = new Expression(typeof(WFTask));
-                    expression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256824), wfEvent.ProcInst.ID);
+                    expression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256824), wfEvent.ProcInst.ID);
                     list = session.Load(typeof(WFTask), expression, true);
                     for (int i = 0; i < list.Count; i++) {
                         WFTask task = list[i] as WFTask;
@@ -66,7 +66,7 @@ namespace GalmeLix.BizPark.Basic {
                     }
 
                     expression = new Expression(typeof(WFStateTrack));
-                    expression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256824), wfEvent.ProcInst.ID);
+                    expression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256824), wfEvent.ProcInst.ID);
                     list = session.Load(typeof(WFStateTrack), expression, true);
                     for (int i = 0; i < list.Count; i++) {
                         WFStateTrack stateTrack = list[i] as WFStateTrack;
@@ -92,8 +92,8 @@ namespace GalmeLix.BizPark.Basic {
             // Pending events are read only after commit, so the re-sent events see the instance
             // already running.
             expression = new Expression(typeof(WFEvent));
-            expression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256824), wfEvent.ProcInst.ID);
-            expression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256794), 0);
+            expression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256824), wfEvent.ProcInst.ID);
+            expression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256794), 0);
             try {
                 session = DBSessionFactory.GetGlobalFactory().CreateSession();
                 session.Open();

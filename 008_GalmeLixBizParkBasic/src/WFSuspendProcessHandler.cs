@@ -15,7 +15,7 @@ namespace GalmeLix.BizPark.Basic {
             try {
                 SuspendProcess(wfEvent);
             } catch (Exception ex) {
-                wfEvent.ProcInst.Attributes.SetValue(ResourceStrings.GetString(1769256688), ex.Message);
+                wfEvent.ProcInst.Attributes.SetValue(StringDecryptor.DecryptString(1769256688), ex.Message);
                 wfEvent.Error = ex.Message;
                 HandleEvent(wfEvent);
                 throw ex;
@@ -27,7 +27,7 @@ namespace GalmeLix.BizPark.Basic {
             // Only a running instance can be suspended; any other state fails the event with the
             // current process state.
             if (state != RunningStates.Running) {
-                FailEvent(wfEvent, string.Format(ResourceStrings.GetString(1769256192), wfEvent.ProcInst.ProcessState));
+                FailEvent(wfEvent, string.Format(StringDecryptor.DecryptString(1769256192), wfEvent.ProcInst.ProcessState));
                 return;
             }
 
@@ -44,10 +44,10 @@ namespace GalmeLix.BizPark.Basic {
 
                     IList list;
                     Expression expression = new Expression(typeof(WFTask));
-                    expression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256824), wfEvent.ProcInst.ID);
+                    expression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256824), wfEvent.ProcInst.ID);
                     // The second filter restricts the load to records with the flag field at 0,
                     // which are the records later stopped.
-                    expression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256794), 0);
+                    expression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256794), 0);
                     list = session.Load(typeof(WFTask), expression, true);
                     for (int i = 0; i < list.Count; i++) {
                         WFTask task = list[i] as WFTask;
@@ -56,8 +56,8 @@ namespace GalmeLix.BizPark.Basic {
                     }
 
                     expression = new Expression(typeof(WFStateTrack));
-                    expression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256824), wfEvent.ProcInst.ID);
-                    expression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256794), 0);
+                    expression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256824), wfEvent.ProcInst.ID);
+                    expression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256794), 0);
                     list = session.Load(typeof(WFStateTrack), expression, true);
                     for (int i = 0; i < list.Count; i++) {
                         WFStateTrack stateTrack = list[i] as WFStateTrack;

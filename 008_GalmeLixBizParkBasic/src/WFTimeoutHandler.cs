@@ -25,14 +25,14 @@ namespace GalmeLix.BizPark.Basic {
                     }
                     ((IWFEngineApp)wfEvent.Application).RegisterWaitForSingleObject(new AutoResetEvent(false), new WaitOrTimerCallback(OnTimeout), wfEvent, (int)milliseconds, true);
                 } catch (Exception ex) {
-                    wfEvent.ProcInst.Attributes.SetValue(ResourceStrings.GetString(1769256688), ex.Message);
+                    wfEvent.ProcInst.Attributes.SetValue(StringDecryptor.DecryptString(1769256688), ex.Message);
                     wfEvent.Error = ex.Message;
                     HandleEvent(wfEvent);
                     throw ex;
                 }
                 return;
             }
-            FailEvent(wfEvent, ResourceStrings.GetString(1769258295));
+            FailEvent(wfEvent, StringDecryptor.DecryptString(1769258295));
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace GalmeLix.BizPark.Basic {
                 // fails the event.
                 if (runningState != RunningStates.Running) {
                     if (runningState == RunningStates.Terminated) {
-                        FailEvent(wfEvent, string.Format(ResourceStrings.GetString(1769256393), wfEvent.StateTrack.ActivityState));
+                        FailEvent(wfEvent, string.Format(StringDecryptor.DecryptString(1769256393), wfEvent.StateTrack.ActivityState));
                     }
                     return;
                 }
@@ -78,8 +78,8 @@ namespace GalmeLix.BizPark.Basic {
                     // with no instance are skipped.
                     foreach (IWFActivityDefinition activityDefinition in timeoutable.TimeoutActivities) {
                         Expression expression = new Expression(typeof(WFActivityInstance));
-                        expression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256824), wfEvent.ProcInst.ID);
-                        expression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256738), activityDefinition.Name);
+                        expression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256824), wfEvent.ProcInst.ID);
+                        expression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256738), activityDefinition.Name);
                         list = session.Load(typeof(WFActivityInstance), expression, false);
                         if (list.Count != 0) {
                             IWFActivityInstance activity = list[0] as WFActivityInstance;
@@ -104,7 +104,7 @@ namespace GalmeLix.BizPark.Basic {
 
                         if ((object)wfEvent.Activity.ActivityDefinition is IWFTaskable) {
                             Expression taskExpression = new Expression(typeof(WFTask));
-                            taskExpression.SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256417), wfEvent.StateTrack.ID);
+                            taskExpression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256417), wfEvent.StateTrack.ID);
                             list = session.Load(typeof(WFTask), taskExpression, true);
                             for (int i = 0; i < list.Count; i++) {
                                 WFTask task = list[i] as WFTask;
@@ -115,7 +115,7 @@ namespace GalmeLix.BizPark.Basic {
                                     task.RunningState = RunningStates.Stopped;
                                     task.CompleteDate = DateTime.Now;
                                     session.Update(task);
-                                    session.Delete(typeof(WFTaskAssigner), new Expression(typeof(WFTaskAssigner)).SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256805), task.ID));
+                                    session.Delete(typeof(WFTaskAssigner), new Expression(typeof(WFTaskAssigner)).SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256805), task.ID));
                                 }
                             }
                         }
@@ -123,7 +123,7 @@ namespace GalmeLix.BizPark.Basic {
                         session.Update(wfEvent);
                         session.Update(wfEvent.StateTrack);
 
-                        list = session.Load(typeof(WFStateTrack), new Expression(typeof(WFStateTrack)).SimpleExpression(ExpressionType.Equal, ResourceStrings.GetString(1769256777), wfEvent.Activity.ID), true);
+                        list = session.Load(typeof(WFStateTrack), new Expression(typeof(WFStateTrack)).SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256777), wfEvent.Activity.ID), true);
                         // Recounted from all tracks of the activity: e.g. 3 tracks of which 2 are
                         // stopped gives Session 3 and CompleteSession 2.
                         wfEvent.Activity.CompleteSession = 0;

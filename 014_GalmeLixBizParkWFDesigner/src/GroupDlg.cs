@@ -7,7 +7,6 @@ namespace GalmeLix.BizPark.WFDesigner
     using System.Drawing;
     using System.Windows.Forms;
     using GalmeLix.BizPark.Basic;
-    using GalmeLix.BizPark.Client;
 
 	/// <summary>
 	/// 友好组参与者类型定义项对话框

@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using GalmeLix.BizPark.Basic;
-using GalmeLix.BizPark.Client;
-using GalmeLix.BizPark.Common;
 
 namespace Console.Organization
 {

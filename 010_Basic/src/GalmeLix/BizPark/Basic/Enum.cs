@@ -8,10 +8,13 @@ namespace GalmeLix.BizPark.Basic
         Double,
         String,
         Text,
-        Datetime
+        Datetime,
+        Bool = Int,
+        ByteArray = Text
     }
     public enum ExpressionType
     {
-        Eq,Lt,Gt,Uneq
+        Eq,Lt,Gt,Uneq,
+        EQUAL = Eq, Equal = Eq, EQ = Eq, Equals = Eq, LESS_THAN = Lt
     }
 }

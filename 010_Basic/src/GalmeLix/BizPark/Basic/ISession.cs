@@ -34,6 +34,7 @@ namespace GalmeLix.BizPark.Basic
 		IList Load(Object obj, String[] parms, bool ignoreRelation);
 		IList Load(Type type, bool ignoreRelation);
 		IList Load(Type type, Expression expression, bool ignoreRelation);
+		IList Load(Type type, Expression expression);
 		DataSet Query(Object obj, String[] parms);
 		DataSet Query(Type type);
 		DataSet Query(Type type, Expression expression);

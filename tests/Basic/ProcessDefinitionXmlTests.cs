@@ -1,0 +1,56 @@
+using GalmeLix.BizPark.Basic;
+using Xunit;
+
+namespace GalmeLix.BizPark.Tests.Basic
+{
+    public class ProcessDefinitionXmlTests
+    {
+        [Fact]
+        public void ExportedDefinitionIsReadBackWithActivitiesLinksActionsAndAttributes()
+        {
+            WFProcessDefinition def = new WFProcessDefinition();
+            def.Name = "Leave";
+            WFStartActivityDefinition start = new WFStartActivityDefinition();
+            start.Name = "Begin";
+            def.AddActivity(start);
+            WFTaskActivityDefinition task = new WFTaskActivityDefinition();
+            task.Name = "Approve";
+            def.AddActivity(task);
+            WFGeneralActivityDefinition general = new WFGeneralActivityDefinition();
+            general.Name = "Notify";
+            def.AddActivity(general);
+            start.AddFollowActivity(task);
+            WFActionContainer action = new WFActionContainer();
+            action.Name = "Mail";
+            action.AssemblyName = "Mail.dll";
+            action.ClassName = "Mail.Send";
+            def.AddLoadAction(action);
+            def.Attributes["amount"] = "3";
+
+            WFProcessDefinition read = new WFProcessDefinition();
+            XmlSerializeActor.DeserializeFromXml(read, XmlSerializeActor.SerializeToXml(def, "WFDefine"));
+
+            Assert.Equal("Leave", read.Name);
+            Assert.Equal(3, read.Activities.Length);
+            Assert.IsType<WFTaskActivityDefinition>(read.FindActivityByName("Approve"));
+            Assert.IsType<WFGeneralActivityDefinition>(read.FindActivityByName("Notify"));
+            IWFActivityDefinition[] follows = ((IWFFollowable)read.StartActivity).FollowActivities;
+            Assert.Equal("Approve", Assert.Single(follows).Name);
+            WFActionContainer readAction = Assert.IsType<WFActionContainer>(Assert.Single(read.LoadActions.Values));
+            Assert.Equal("Mail.Send", readAction.ClassName);
+            Assert.Equal("3", read.Attributes["amount"]);
+        }
+    
+
+        [Fact]
+        public void ActivityOfUnknownClassIsSkipped()
+        {
+            WFProcessDefinition read = new WFProcessDefinition();
+            XmlSerializeActor.DeserializeFromXml(read, "<WFDefine name=\"P\"><Activities>" +
+                "<Activity ClassName=\"Start\" Name=\"Begin\" Token=\"StartActivity\" />" +
+                "<Activity ClassName=\"NoSuch\" Name=\"Lost\" Token=\"NoSuch\" /></Activities></WFDefine>");
+
+            Assert.Equal("Begin", Assert.Single(read.Activities).Name);
+        }
+    }
+}

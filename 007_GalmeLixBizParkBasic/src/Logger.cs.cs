@@ -24,7 +24,7 @@ namespace GalmeLix.BizPark.Basic
 			m_Debug = WFConfiguration.Instance.Debug;
 			// The fallback is the relative path "logpath", so without the setting logs land under
 			// the current directory.
-			m_logPath = ConfigActor.GetAppSettingValue("logpath", "logpath");
+			m_logPath = ConfigActor.GetAppSettingValue("LogFolder", "logpath");
 			try
 			{
 				string path = m_logPath;

@@ -30,7 +30,7 @@ namespace GalmeLix.BizPark.Basic
 			{
 				m_Provider = ConfigActor.GetAppSettingValue("Provider","System.Data.OleDb");
 				// Null when unset, so ConnectionString stays null and no decryption is tried.
-				m_ConnectionString = ConfigActor.GetAppSettingValue("DBConnectionString",null);
+				m_ConnectionString = ConfigActor.GetAppSettingValue("ConnectionString",null);
 				if (!String.IsNullOrEmpty(m_ConnectionString))
 				{
 					// Decrypted with empty key and IV arguments.
@@ -40,7 +40,7 @@ namespace GalmeLix.BizPark.Basic
 				// defaults (0, false); Firewall stays true.
 				m_MaxWorkThread =int.Parse(ConfigActor.GetAppSettingValue("MaxWorkThread", "10"));
 				m_DBPool  =int.Parse(ConfigActor.GetAppSettingValue("DBPool", "10"));
-				m_Firewall = bool.Parse(ConfigActor.GetAppSettingValue("Firewall","true"));
+				m_Firewall = bool.Parse(ConfigActor.GetAppSettingValue("IsTrustClient","true"));
 				m_Debug = bool.Parse(ConfigActor.GetAppSettingValue("Debug","false"));
 			}
 			catch(Exception ex)

@@ -72,7 +72,7 @@ public sealed class SettingsForm : Form
     /// </summary>
     private bool _isSettingsChanged;
     private DBSessionFactory sessionFactory;
-    private string pluginFolder = WFConfiguration.Instance.ApplicationPath + @"Plugin\";
+    private string pluginFolder = WFConfiguration.Instance.ApplicationPath + "Plugin/";
     private string configFile = WFConfiguration.Instance.ApplicationPath + @"GalmeLix.BizPark.Platform.exe.config";
 
     /// <summary>
@@ -788,9 +788,6 @@ public sealed class SettingsForm : Form
         // This fires comboBoxProvider_SelectedIndexChanged, which puts a template into
         // tbConnectionString. The stored string is loaded afterwards and replaces it.
         comboBoxProvider.SelectedValue = cfg.AppSettings.Settings["Provider"].Value;
-        // Copies the provider into the in-process settings so that code in this process reading
-        // ConfigurationManager sees the saved provider.
-        ConfigurationManager.AppSettings["Provider"] = cfg.AppSettings.Settings["Provider"].Value;
 
         string connectionString = cfg.AppSettings.Settings["ConnectionString"].Value;
         // An empty setting leaves the provider template in place instead of decrypting nothing.
@@ -908,9 +905,9 @@ public sealed class SettingsForm : Form
 
         foreach (string plugin in files)
         {
-            // Key is the part after the last backslash. For example "C:\app\Plugin\A.dll" gives
+            // Key is the file name. For example "C:\app\Plugin\A.dll" gives
             // "A.dll".
-            dict[plugin.Remove(0, plugin.LastIndexOf(@"\") + 1)] = plugin;
+            dict[Path.GetFileName(plugin)] = plugin;
         }
 
         return ConvertActor.FromHashTable(dict);
@@ -991,7 +988,7 @@ public sealed class SettingsForm : Form
         {
             foreach (var pluginPath in openFileDialog.FileNames)
             {
-                string pluginName = pluginPath.Remove(0, pluginPath.LastIndexOf(@"\") + 1);
+                string pluginName = Path.GetFileName(pluginPath);
 
                 //如果检测到已存在该插件，则询问
                 if (hashTable.Contains(pluginName) &&
@@ -1000,8 +997,8 @@ public sealed class SettingsForm : Form
                     continue;
 
                 // The last argument overwrites an existing file once the user agreed to update it.
-                File.Copy(pluginPath, pluginFolder + @"\" + pluginName, true);
-                hashTable[pluginName] = pluginPath;
+                File.Copy(pluginPath, pluginFolder + pluginName, true);
+                hashTable[pluginName] = pluginFolder + pluginName;
             }
         }
         catch (Exception ex)
@@ -1052,7 +1049,7 @@ public sealed class SettingsForm : Form
             case "Oracle":
                 connection = "Data Source=实例名称;User ID=用户名;Password=密码";
                 break;
-            case "MySql":
+            case "MySql数据库":
                 connection = "server=数据库地址;database=数据库名称;user id=用户名;password=密码；port=3306";
                 break;
             default:

@@ -83,7 +83,7 @@ internal static class StringResolver
 			{
 				length2 &= int.MaxValue;
 			}
-			byte[] data = StreamCipher.Scramble(key, reader.ReadBytes(length2));
+			byte[] data = StreamCipher.XorWithKeystream(key, reader.ReadBytes(length2));
 			if (publicKeyToken != null)
 			{
 				for (int i = 0; i < length2; i++)

@@ -151,7 +151,7 @@ partial class MainForm
         this.topToolStrip.Name = "topToolStrip";
         this.topToolStrip.Size = new System.Drawing.Size(607, 25);
         this.topToolStrip.TabIndex = 0;
-        this.topToolStrip.Text = StringResources.ResolveString(-730944950);
+        this.topToolStrip.Text = StringResolver.ResolveString(-730944950);
         // 
         // tsbNewDoc
         // 
@@ -160,7 +160,7 @@ partial class MainForm
         this.tsbNewDoc.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.tsbNewDoc.Name = "tsbNewDoc";
         this.tsbNewDoc.Size = new System.Drawing.Size(23, 22);
-        this.tsbNewDoc.Text = StringResources.ResolveString(-730944897);
+        this.tsbNewDoc.Text = StringResolver.ResolveString(-730944897);
         this.tsbNewDoc.Click += new System.EventHandler(this.tsbNewDoc_Click);
         // 
         // tsbOpen
@@ -170,17 +170,17 @@ partial class MainForm
         this.tsbOpen.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.tsbOpen.Name = "tsbOpen";
         this.tsbOpen.Size = new System.Drawing.Size(23, 22);
-        this.tsbOpen.Text = StringResources.ResolveString(-730944852);
+        this.tsbOpen.Text = StringResolver.ResolveString(-730944852);
         this.tsbOpen.Click += new System.EventHandler(this.tsbOpen_Click);
         // 
         // tsbSave
         // 
         this.tsbSave.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-        this.tsbSave.Image = ((System.Drawing.Image)(resources.GetObject(StringResources.ResolveString(-730944839))));
+        this.tsbSave.Image = ((System.Drawing.Image)(resources.GetObject(StringResolver.ResolveString(-730944839))));
         this.tsbSave.ImageTransparentColor = System.Drawing.Color.Magenta;
-        this.tsbSave.Name = StringResources.ResolveString(-730944820);
+        this.tsbSave.Name = StringResolver.ResolveString(-730944820);
         this.tsbSave.Size = new System.Drawing.Size(23, 22);
-        this.tsbSave.Text = StringResources.ResolveString(-730944803);
+        this.tsbSave.Text = StringResolver.ResolveString(-730944803);
         this.tsbSave.Click += new System.EventHandler(this.tsbSave_Click);
         // 
         // cmbSep
@@ -195,7 +195,7 @@ partial class MainForm
         this.tsbnPublish.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.tsbnPublish.Name = "tsbnPublish";
         this.tsbnPublish.Size = new System.Drawing.Size(23, 22);
-        this.tsbnPublish.Text = StringResources.ResolveString(-730945237);
+        this.tsbnPublish.Text = StringResolver.ResolveString(-730945237);
         this.tsbnPublish.Click += new System.EventHandler(this.tsbnPublish_Click);
         // 
         // tsbnExport
@@ -205,7 +205,7 @@ partial class MainForm
         this.tsbnExport.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.tsbnExport.Name = "tsbnExport";
         this.tsbnExport.Size = new System.Drawing.Size(23, 22);
-        this.tsbnExport.Text = StringResources.ResolveString(-730945188);
+        this.tsbnExport.Text = StringResolver.ResolveString(-730945188);
         this.tsbnExport.Click += new System.EventHandler(this.tsbnExport_Click);
         // 
         // tsbSeq2
@@ -220,7 +220,7 @@ partial class MainForm
         this.tsbnPoint.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.tsbnPoint.Name = "tsbnPoint";
         this.tsbnPoint.Size = new System.Drawing.Size(23, 22);
-        this.tsbnPoint.Text = StringResources.ResolveString(-730945103);
+        this.tsbnPoint.Text = StringResolver.ResolveString(-730945103);
         this.tsbnPoint.Click += new System.EventHandler(this.tsbnPoint_Click);
         // 
         // tsbnLink
@@ -230,7 +230,7 @@ partial class MainForm
         this.tsbnLink.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.tsbnLink.Name = "tsbnLink";
         this.tsbnLink.Size = new System.Drawing.Size(23, 22);
-        this.tsbnLink.Text = StringResources.ResolveString(-730945058);
+        this.tsbnLink.Text = StringResolver.ResolveString(-730945058);
         this.tsbnLink.Click += new System.EventHandler(this.tsbnLink_Click);
         // 
         // tsbSeq3
@@ -245,7 +245,7 @@ partial class MainForm
         this.tsbnStaff.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.tsbnStaff.Name = "tsbnStaff";
         this.tsbnStaff.Size = new System.Drawing.Size(23, 22);
-        this.tsbnStaff.Text = StringResources.ResolveString(-730945493);
+        this.tsbnStaff.Text = StringResolver.ResolveString(-730945493);
         this.tsbnStaff.Click += new System.EventHandler(this.tsbnStaff_Click);
         // 
         // tsbnGrid
@@ -255,7 +255,7 @@ partial class MainForm
         this.tsbnGrid.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.tsbnGrid.Name = "tsbnGrid";
         this.tsbnGrid.Size = new System.Drawing.Size(23, 22);
-        this.tsbnGrid.Text = StringResources.ResolveString(-730945446);
+        this.tsbnGrid.Text = StringResolver.ResolveString(-730945446);
         this.tsbnGrid.Click += new System.EventHandler(this.tsbnGrid_Click);
         // 
         // menuMain
@@ -285,7 +285,7 @@ partial class MainForm
         this.Quit });
         this.fileStripMenuItem.Name = "fileStripMenuItem";
         this.fileStripMenuItem.Size = new System.Drawing.Size(41, 20);
-        this.fileStripMenuItem.Text = StringResources.ResolveString(-730945403);
+        this.fileStripMenuItem.Text = StringResolver.ResolveString(-730945403);
         // 
         // New
         // 
@@ -293,20 +293,20 @@ partial class MainForm
         this.NewMenu});
         this.New.Name = "New";
         this.New.Size = new System.Drawing.Size(112, 22);
-        this.New.Text = StringResources.ResolveString(-730944897);
+        this.New.Text = StringResolver.ResolveString(-730944897);
         // 
         // NewMenu
         // 
         this.NewMenu.Name = "NewMenu";
         this.NewMenu.Size = new System.Drawing.Size(130, 22);
-        this.NewMenu.Text = StringResources.ResolveString(-730945362);
+        this.NewMenu.Text = StringResolver.ResolveString(-730945362);
         this.NewMenu.Click += new System.EventHandler(this.tsbNewDoc_Click);
         // 
         // Open
         // 
         this.Open.Name = "Open";
         this.Open.Size = new System.Drawing.Size(112, 22);
-        this.Open.Text = StringResources.ResolveString(-730944852);
+        this.Open.Text = StringResolver.ResolveString(-730944852);
         this.Open.Click += new System.EventHandler(this.tsbOpen_Click);
         // 
         // toolStripSeparator3
@@ -318,7 +318,7 @@ partial class MainForm
         //
         this.mnuPublish.Name = "mnuPublish";
         this.mnuPublish.Size = new System.Drawing.Size(112, 22);
-        this.mnuPublish.Text = StringResources.ResolveString(-730945285);
+        this.mnuPublish.Text = StringResolver.ResolveString(-730945285);
         this.mnuPublish.Click += new System.EventHandler(this.tsbnPublish_Click);
         // 
         // toolStripSeparator4
@@ -330,14 +330,14 @@ partial class MainForm
         // 
         this.Save.Name = "Save";
         this.Save.Size = new System.Drawing.Size(112, 22);
-        this.Save.Text = StringResources.ResolveString(-730944803);
+        this.Save.Text = StringResolver.ResolveString(-730944803);
         this.Save.Click += new System.EventHandler(this.tsbSave_Click);
         // 
         // SaveAs
         // 
         this.SaveAs.Name = "SaveAs";
         this.SaveAs.Size = new System.Drawing.Size(112, 22);
-        this.SaveAs.Text = StringResources.ResolveString(-730943676);
+        this.SaveAs.Text = StringResolver.ResolveString(-730943676);
         this.SaveAs.Click += new System.EventHandler(this.tsbSaveAs_Click);
         // 
         // mnuExportXPDL
@@ -346,13 +346,13 @@ partial class MainForm
         this.MenuExport});
         this.mnuExportXPDL.Name = "mnuExportXPDL";
         this.mnuExportXPDL.Size = new System.Drawing.Size(112, 22);
-        this.mnuExportXPDL.Text = StringResources.ResolveString(-730943646);
+        this.mnuExportXPDL.Text = StringResolver.ResolveString(-730943646);
         // 
         // MenuExport
         // 
         this.MenuExport.Name = "MenuExport";
         this.MenuExport.Size = new System.Drawing.Size(112, 22);
-        this.MenuExport.Text = StringResources.ResolveString(-730943613);
+        this.MenuExport.Text = StringResolver.ResolveString(-730943613);
         this.MenuExport.Click += new System.EventHandler(this.tsbnExport_Click);
         // 
         // toolStripSeparator7
@@ -364,7 +364,7 @@ partial class MainForm
         // 
         this.Quit.Name = "Quit";
         this.Quit.Size = new System.Drawing.Size(112, 22);
-        this.Quit.Text = StringResources.ResolveString(-730943558);
+        this.Quit.Text = StringResolver.ResolveString(-730943558);
         this.Quit.Click += new System.EventHandler(this.Quit_Click);
         // 
         // lblStencilTitle
@@ -379,34 +379,34 @@ partial class MainForm
         this.mnuGrid});
         this.lblStencilTitle.Name = "lblStencilTitle";
         this.lblStencilTitle.Size = new System.Drawing.Size(41, 20);
-        this.lblStencilTitle.Text = StringResources.ResolveString(-730943502);
+        this.lblStencilTitle.Text = StringResolver.ResolveString(-730943502);
         // 
         // mnuStencilWindow
         // 
-        this.mnuStencilWindow.Name = StringResources.ResolveString(-730943489);
+        this.mnuStencilWindow.Name = StringResolver.ResolveString(-730943489);
         this.mnuStencilWindow.Size = new System.Drawing.Size(130, 22);
-        this.mnuStencilWindow.Text = StringResources.ResolveString(-730943983);
+        this.mnuStencilWindow.Text = StringResolver.ResolveString(-730943983);
         this.mnuStencilWindow.Click += new System.EventHandler(this.mnuStencilWindow_Click);
         // 
         // Properties
         // 
         this.Properties.Name = "Properties";
         this.Properties.Size = new System.Drawing.Size(130, 22);
-        this.Properties.Text = StringResources.ResolveString(-730943947);
+        this.Properties.Text = StringResolver.ResolveString(-730943947);
         this.Properties.Click += new System.EventHandler(this.Properties_Click);
         // 
         // TSMI_PanZoom
         // 
         this.TSMI_PanZoom.Name = "TSMI_PanZoom";
         this.TSMI_PanZoom.Size = new System.Drawing.Size(130, 22);
-        this.TSMI_PanZoom.Text = StringResources.ResolveString(-730943912);
+        this.TSMI_PanZoom.Text = StringResolver.ResolveString(-730943912);
         this.TSMI_PanZoom.Click += new System.EventHandler(this.panZommToolStripMenuItem_Click);
         // 
         // TSMI_SizePos
         // 
         this.TSMI_SizePos.Name = "TSMI_SizePos";
         this.TSMI_SizePos.Size = new System.Drawing.Size(130, 22);
-        this.TSMI_SizePos.Text = StringResources.ResolveString(-730943871);
+        this.TSMI_SizePos.Text = StringResolver.ResolveString(-730943871);
         this.TSMI_SizePos.Click += new System.EventHandler(this.sizeAndPositionToolStripMenuItem_Click);
         // 
         // toolStripSeparator6
@@ -420,7 +420,7 @@ partial class MainForm
         this.mnuStaff.CheckState = System.Windows.Forms.CheckState.Checked;
         this.mnuStaff.Name = "mnuStaff";
         this.mnuStaff.Size = new System.Drawing.Size(130, 22);
-        this.mnuStaff.Text = StringResources.ResolveString(-730945493);
+        this.mnuStaff.Text = StringResolver.ResolveString(-730945493);
         this.mnuStaff.Click += new System.EventHandler(this.tsbnStaff_Click);
         // 
         // mnuGrid
@@ -429,7 +429,7 @@ partial class MainForm
         this.mnuGrid.CheckState = System.Windows.Forms.CheckState.Checked;
         this.mnuGrid.Name = "mnuGrid";
         this.mnuGrid.Size = new System.Drawing.Size(130, 22);
-        this.mnuGrid.Text = StringResources.ResolveString(-730943800);
+        this.mnuGrid.Text = StringResolver.ResolveString(-730943800);
         this.mnuGrid.Click += new System.EventHandler(this.tsbnGrid_Click);
         // 
         // AssistStripMenuItem
@@ -448,20 +448,20 @@ partial class MainForm
         });
         this.AssistStripMenuItem.Name = "AssistStripMenuItem";
         this.AssistStripMenuItem.Size = new System.Drawing.Size(41, 20);
-        this.AssistStripMenuItem.Text = StringResources.ResolveString(-730944254);
+        this.AssistStripMenuItem.Text = StringResolver.ResolveString(-730944254);
         // 
         // mnuPointer
         // 
         this.mnuPointer.Name = "mnuPointer";
         this.mnuPointer.Size = new System.Drawing.Size(142, 22);
-        this.mnuPointer.Text = StringResources.ResolveString(-730944225);
+        this.mnuPointer.Text = StringResolver.ResolveString(-730944225);
         this.mnuPointer.Click += new System.EventHandler(this.tsbnPoint_Click);
         // 
         // mnuConnector
         // 
         this.mnuConnector.Name = "mnuConnector";
         this.mnuConnector.Size = new System.Drawing.Size(142, 22);
-        this.mnuConnector.Text = StringResources.ResolveString(-730945058);
+        this.mnuConnector.Text = StringResolver.ResolveString(-730945058);
         this.mnuConnector.Click += new System.EventHandler(this.tsbnLink_Click);
         // 
         // toolStripSeparator1
@@ -473,12 +473,12 @@ partial class MainForm
         // 
         this.设置默认值ToolStripMenuItem.Name = "设置默认值ToolStripMenuItem";
         this.设置默认值ToolStripMenuItem.Size = new System.Drawing.Size(142, 22);
-        this.设置默认值ToolStripMenuItem.Text = StringResources.ResolveString(-730944153);
+        this.设置默认值ToolStripMenuItem.Text = StringResolver.ResolveString(-730944153);
         this.设置默认值ToolStripMenuItem.Click += new System.EventHandler(this.设置默认值ToolStripMenuItem_Click);
         // 
         // toolStripSeparator8
         // 
-        this.toolStripSeparator8.Name = StringResources.ResolveString(-730944140);
+        this.toolStripSeparator8.Name = StringResolver.ResolveString(-730944140);
         this.toolStripSeparator8.Size = new System.Drawing.Size(139, 6);
         // 
         // mnuStencils
@@ -488,20 +488,20 @@ partial class MainForm
         this.OpenStencilsMenu});
         this.mnuStencils.Name = "mnuStencils";
         this.mnuStencils.Size = new System.Drawing.Size(142, 22);
-        this.mnuStencils.Text = StringResources.ResolveString(-730944087);
+        this.mnuStencils.Text = StringResolver.ResolveString(-730944087);
         // 
         // StencilsMenu
         // 
         this.StencilsMenu.Name = "StencilsMenu";
         this.StencilsMenu.Size = new System.Drawing.Size(106, 22);
-        this.StencilsMenu.Text = StringResources.ResolveString(-730944052);
+        this.StencilsMenu.Text = StringResolver.ResolveString(-730944052);
         this.StencilsMenu.Click += new System.EventHandler(this.mnuStencils_Click);
         // 
         // OpenStencilsMenu
         // 
         this.OpenStencilsMenu.Name = "OpenStencilsMenu";
         this.OpenStencilsMenu.Size = new System.Drawing.Size(106, 22);
-        this.OpenStencilsMenu.Text = StringResources.ResolveString(-730944020);
+        this.OpenStencilsMenu.Text = StringResolver.ResolveString(-730944020);
         this.OpenStencilsMenu.Click += new System.EventHandler(this.oPenCsCustomStencilToolStripMenuItem_Click);
         // 
         // toolStripSeparator2
@@ -513,7 +513,7 @@ partial class MainForm
         // 
         this.读取文件ToolStripMenuItem.Name = "读取文件ToolStripMenuItem";
         this.读取文件ToolStripMenuItem.Size = new System.Drawing.Size(142, 22);
-        this.读取文件ToolStripMenuItem.Text = StringResources.ResolveString(-730944470);
+        this.读取文件ToolStripMenuItem.Text = StringResolver.ResolveString(-730944470);
         this.读取文件ToolStripMenuItem.Click += new System.EventHandler(this.读取文件ToolStripMenuItem_Click);
         // 
         // toolStripSeparator5
@@ -525,7 +525,7 @@ partial class MainForm
         // 
         this.设置服务器连接ToolStripMenuItem.Name = "设置服务器连接ToolStripMenuItem";
         this.设置服务器连接ToolStripMenuItem.Size = new System.Drawing.Size(142, 22);
-        this.设置服务器连接ToolStripMenuItem.Text = StringResources.ResolveString(-730944406);
+        this.设置服务器连接ToolStripMenuItem.Text = StringResolver.ResolveString(-730944406);
         this.设置服务器连接ToolStripMenuItem.Click += new System.EventHandler(this.设置服务器连接ToolStripMenuItem_Click);
         // 
         // HelpMenu
@@ -536,25 +536,25 @@ partial class MainForm
         this.MenuAbout});
         this.HelpMenu.Name = "HelpMenu";
         this.HelpMenu.Size = new System.Drawing.Size(41, 20);
-        this.HelpMenu.Text = StringResources.ResolveString(-730944342);
+        this.HelpMenu.Text = StringResolver.ResolveString(-730944342);
         // 
         // MHelpMenu
         // 
         this.MHelpMenu.Name = "MHelpMenu";
         this.MHelpMenu.Size = new System.Drawing.Size(118, 22);
-        this.MHelpMenu.Text = StringResources.ResolveString(-730944316);
+        this.MHelpMenu.Text = StringResolver.ResolveString(-730944316);
         this.MHelpMenu.Click += new System.EventHandler(this.tsbHelp_Click);
         // 
         // toolStripSeparator9
         // 
-        this.toolStripSeparator9.Name = StringResources.ResolveString(-730944299);
+        this.toolStripSeparator9.Name = StringResolver.ResolveString(-730944299);
         this.toolStripSeparator9.Size = new System.Drawing.Size(115, 6);
         // 
         // MenuAbout
         // 
         this.MenuAbout.Name = "MenuAbout";
         this.MenuAbout.Size = new System.Drawing.Size(118, 22);
-        this.MenuAbout.Text = StringResources.ResolveString(-730944259);
+        this.MenuAbout.Text = StringResolver.ResolveString(-730944259);
         this.MenuAbout.Click += new System.EventHandler(this.MenuAbout_Click);
         // 
         // panel1
@@ -595,11 +595,11 @@ partial class MainForm
         this.Controls.Add(this.panel1);
         this.Controls.Add(this.topToolStrip);
         this.Controls.Add(this.menuMain);
-        this.Icon = ((System.Drawing.Icon)(resources.GetObject(StringResources.ResolveString(-730946718))));
+        this.Icon = ((System.Drawing.Icon)(resources.GetObject(StringResolver.ResolveString(-730946718))));
         this.MainMenuStrip = this.menuMain;
         this.Name = "WFDesigner";
         this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-        this.Text = StringResources.ResolveString(-730946684);
+        this.Text = StringResolver.ResolveString(-730946684);
         this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
         this.Load += new System.EventHandler(this.Forms_Load);
         this.DragDrop += new System.Windows.Forms.DragEventHandler(this.WFDesigner_DragDrop);

@@ -125,7 +125,7 @@ public sealed partial class MainForm : Form
 
     private void MenuAbout_Click(object sender, EventArgs e)
     {
-        Process.Start(StringResources.ResolveString(-730944600));
+        Process.Start(StringResolver.ResolveString(-730944600));
     }
 
     /// <summary>
@@ -161,11 +161,11 @@ public sealed partial class MainForm : Form
     /// </summary>
     private void Forms_Load(object sender, EventArgs e)
     {
-        string templateFile = WFConfiguration.Instance.ApplicationPath + StringResources.ResolveString(-730944763);
+        string templateFile = WFConfiguration.Instance.ApplicationPath + StringResolver.ResolveString(-730944763);
         // int.Parse throws if the configured value is not an integer, so Load fails before the
         // handler is created.
-        WFClient.CreateGlobalApplication(ConfigActor.GetAppSettingValue(StringResources.ResolveString(-730944747), StringResources.ResolveString(-730944740)), int.Parse(ConfigActor.GetAppSettingValue(StringResources.ResolveString(-730944724), StringResources.ResolveString(-730944711))));
-        this.azDraw.Window.Application.StencilPaths = WFConfiguration.Instance.ApplicationPath + StringResources.ResolveString(-730944702);
+        WFClient.CreateGlobalApplication(ConfigActor.GetAppSettingValue(StringResolver.ResolveString(-730944747), StringResolver.ResolveString(-730944740)), int.Parse(ConfigActor.GetAppSettingValue(StringResolver.ResolveString(-730944724), StringResolver.ResolveString(-730944711))));
+        this.azDraw.Window.Application.StencilPaths = WFConfiguration.Instance.ApplicationPath + StringResolver.ResolveString(-730944702);
         // If the template file is missing, the control keeps its default document and no error is
         // raised.
         if (File.Exists(templateFile))
@@ -194,7 +194,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     private void Forms_FormClosed(object sender, FormClosedEventArgs e)
     {
-        string message = StringResources.ResolveString(-730944685);
+        string message = StringResolver.ResolveString(-730944685);
         if (MessageBox.Show(message, this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
         {
             this.handler.DoSave();

@@ -31,7 +31,7 @@ namespace GalmeLix.BizPark.WFDesigner
             isNew = false;
             // Returns null, with isNew false, when the version check fails, so callers must handle
             // a null activity.
-            if (Constants.Version != StringResources.LoadString(-298595361)) return null;
+            if (Constants.Version != StringResolver.ResolveString(-298595361)) return null;
 
             IWFActivityDefinition activity = this.FindActivityByName(activityName);
             if (activity == null)

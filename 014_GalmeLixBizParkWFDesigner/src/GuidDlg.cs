@@ -210,22 +210,22 @@ namespace GalmeLix.BizPark.WFDesigner
             // Each string is an ordered page list per participant type, and its length sets how
             // many pages the wizard has, for example "HFLRDGE" gives 7 pages.
             style.Clear();
-            style[ParticipantType.Participant] = "DUREGVAH";
-            style[ParticipantType.Data] = "UDREGVAH";
-            style[ParticipantType.Parameter] = "RDGEUVAH";
-            style[ParticipantType.Url] = "FRDGEUVA";
-            style[ParticipantType.Literal] = "FLRDGEUVA";
-            style[ParticipantType.Current] = "HFLRDGE";
-            style[ParticipantType.Manager] = "HFLRDGE";
-            style[ParticipantType.Parent] = "HFLRDGE";
-            style[ParticipantType.Owner] = "HFLRDGE";
-            style[ParticipantType.Applicant] = "HFLRDGE";
-            style[ParticipantType.CurrentManager] = "HFLRDGE";
-            style[ParticipantType.ParentManager] = "HFLRDGE";
-            style[ParticipantType.CurrentGroup] = "HFLRDGE";
-            style[ParticipantType.ParentGroup] = "HFLRDGE";
-            style[ParticipantType.ProcessInstanceID] = "HFLRDGE";
-            style[ParticipantType.ActivityPerformer] = "HFLRDGE";
+            style[ParticipantType.Department] = "DUREGVAH";
+            style[ParticipantType.User] = "UDREGVAH";
+            style[ParticipantType.Role] = "RDGEUVAH";
+            style[ParticipantType.Duty] = "FRDGEUVA";
+            style[ParticipantType.Group] = "FLRDGEUVA";
+            style[ParticipantType.Initiator] = "HFLRDGE";
+            style[ParticipantType.InitRelateUser] = "HFLRDGE";
+            style[ParticipantType.SuperiorDepartForInitiator] = "HFLRDGE";
+            style[ParticipantType.DepartForInitiator] = "HFLRDGE";
+            style[ParticipantType.DepartOfActivity] = "HFLRDGE";
+            style[ParticipantType.RelateUserOfActivity] = "HFLRDGE";
+            style[ParticipantType.SubDepartOfActivity] = "HFLRDGE";
+            style[ParticipantType.SubDepartForInitiator] = "HFLRDGE";
+            style[ParticipantType.SuperDepartOfActivity] = "HFLRDGE";
+            style[ParticipantType.Variable] = "HFLRDGE";
+            style[ParticipantType.UserOfActivity] = "HFLRDGE";
         }
 
         private void prevButton_Click(object sender, EventArgs e)

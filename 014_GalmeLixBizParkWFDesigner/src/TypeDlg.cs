@@ -50,22 +50,22 @@ namespace GalmeLix.BizPark.WFDesigner
         {
             // Clearing first keeps repeated loads from failing on or duplicating entries.
             this.m_dic.Clear();
-            this.m_dic["组织绑定角色"] = ParticipantType.ZuZhiBangDingJiaoSe;
-            this.m_dic["发起人"] = ParticipantType.FaQiRen;
-            this.m_dic["发起人的上级"] = ParticipantType.FaQiRenDeShangJi;
-            this.m_dic["发起人主管领导（1级）"] = ParticipantType.FaQiRenZhuGuan1;
-            this.m_dic["发起人主管领导（2级）"] = ParticipantType.FaQiRenZhuGuan2;
-            this.m_dic["发起人主管领导（3级）"] = ParticipantType.FaQiRenZhuGuan3;
-            this.m_dic["指定人员"] = ParticipantType.RenYuan;
-            this.m_dic["指定角色"] = ParticipantType.JiaoSe;
-            this.m_dic["指定职位"] = ParticipantType.ZhiWei;
-            this.m_dic["业务规则"] = ParticipantType.YeWuGuiZe;
-            this.m_dic["业务数据"] = ParticipantType.YeWuShuJu;
-            this.m_dic["模型"] = ParticipantType.MoXing;
-            this.m_dic["选择器"] = ParticipantType.XuanZeQi;
-            this.m_dic["客户端代码"] = ParticipantType.KeHuDuanDaiMa;
-            this.m_dic["客户端逻辑生成器"] = ParticipantType.KeHuDuanLuoJiShengChengQi;
-            this.m_dic["服务端代码"] = ParticipantType.FuWuDuanDaiMa;
+            this.m_dic["组织绑定角色"] = ParticipantType.Department;
+            this.m_dic["发起人"] = ParticipantType.Initiator;
+            this.m_dic["发起人的上级"] = ParticipantType.InitRelateUser;
+            this.m_dic["发起人主管领导（1级）"] = ParticipantType.DepartForInitiator;
+            this.m_dic["发起人主管领导（2级）"] = ParticipantType.SuperiorDepartForInitiator;
+            this.m_dic["发起人主管领导（3级）"] = ParticipantType.SubDepartForInitiator;
+            this.m_dic["指定人员"] = ParticipantType.User;
+            this.m_dic["指定角色"] = ParticipantType.Role;
+            this.m_dic["指定职位"] = ParticipantType.Duty;
+            this.m_dic["业务规则"] = ParticipantType.Group;
+            this.m_dic["业务数据"] = ParticipantType.Variable;
+            this.m_dic["模型"] = ParticipantType.UserOfActivity;
+            this.m_dic["选择器"] = ParticipantType.DepartOfActivity;
+            this.m_dic["客户端代码"] = ParticipantType.RelateUserOfActivity;
+            this.m_dic["客户端逻辑生成器"] = ParticipantType.SuperDepartOfActivity;
+            this.m_dic["服务端代码"] = ParticipantType.SubDepartOfActivity;
         }
 
         private void m_listBox_SelectedIndexChanged(object sender, EventArgs e)

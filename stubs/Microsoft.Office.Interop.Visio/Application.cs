@@ -155,12 +155,6 @@ namespace Microsoft.Office.Interop.Visio
 
         public void DeselectAll() => SetSelection(new Shape[0]);
 
-        /// <summary>SelectAction 1 (visDeselect) takes the shape out of the selection, any other value adds it.</summary>
-        public void Select(Shape SheetObject, short SelectAction)
-        {
-            SetSelection(SelectAction == 1 ? selected.Where(s => s != SheetObject) : selected.Concat(new[] { SheetObject }).Distinct());
-        }
-
         private void SetSelection(IEnumerable<Shape> shapes)
         {
             List<Shape> next = shapes.ToList();

@@ -1,0 +1,1 @@
+<%@ Application Inherits="Console.Global" Language="C#" %>

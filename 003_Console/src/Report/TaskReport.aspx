@@ -1,0 +1,10 @@
+<%@ Page Inherits="Console.Report.TaskReport" %>
+<%@ Register Assembly="ZedGraph.Web" Namespace="ZedGraph.Web" TagPrefix="zgw" %>
+<html>
+<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>任务执行情况</title></head>
+<body>
+  <form id="form1" runat="server">
+    <zgw:ZedGraphWeb ID="TaskGraph" runat="server" Width="500" Height="350" OnRenderGraph="ZedGraphWeb1_RenderGraph" />
+  </form>
+</body>
+</html>

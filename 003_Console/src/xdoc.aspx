@@ -1,0 +1,1 @@
+<%@ Page Inherits="Console.xdoc" ValidateRequest="false" %>

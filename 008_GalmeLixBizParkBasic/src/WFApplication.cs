@@ -58,12 +58,9 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         {
             throw new Exception("用户不存在！");
         }
-        if (!string.IsNullOrEmpty(user.Psw))
+        if (!CryptActor.VerifyPassword(psw, user.Psw))
         {
-            if (string.IsNullOrEmpty(psw) || user.Psw != CryptActor.MD5(psw))
-            {
-                throw new Exception("用户名密码错误！");
-            }
+            throw new Exception("用户名密码错误！");
         }
 
         IWFProcessDefinition procDef = new WFProcessDefinition();
@@ -2170,7 +2167,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         try
         {
             if (!String.IsNullOrEmpty(user.Psw))
-                user.Psw = CryptActor.MD5(user.Psw);
+                user.Psw = CryptActor.HashPassword(user.Psw);
             session.Insert(user);
             return user.ID;
         }
@@ -2217,13 +2214,12 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
             if (user == null)
                 throw new Exception("工作流用户登录失败:" + idOrloginName + "用户不存在！");
             session.Open();
-            if (String.IsNullOrEmpty(user.Psw)
-                || CryptActor.MD5(oldPsw) == user.Psw)
+            if (CryptActor.VerifyPassword(oldPsw, user.Psw))
             {
                 if (newPsw == String.Empty)
                     user.Psw = newPsw;//设置为空，则可以不输入密码
                 else
-                    user.Psw = CryptActor.MD5(newPsw);
+                    user.Psw = CryptActor.HashPassword(newPsw);
                 session.Update(user);
                 r = true;
             }

@@ -39,7 +39,7 @@ namespace GalmeLix.BizPark.Engine
 
             // 启动remoting服务
             BinaryServerFormatterSinkProvider binarySinkProvider = new BinaryServerFormatterSinkProvider();
-            binarySinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+            binarySinkProvider.TypeFilterLevel = TypeFilterLevel.Low;
 
             System.Collections.IDictionary properties = new System.Collections.Hashtable();
             properties[StringDecoder.GetString(50538266)] = ConfigActor.GetAppSettingValue(StringDecoder.GetString(50538273));

@@ -31,7 +31,7 @@ namespace Console.login
                 Response.Write("<script>alert('用户名不存在。');</script>");
             else
             {
-                if (string.IsNullOrEmpty(user.Psw) || user.Psw == CryptActor.MD5(this.txtPsw.Value))
+                if (CryptActor.VerifyPassword(this.txtPsw.Value, user.Psw))
                 {
                     WFClient.GlobalApplication.AddEventTrack(user.Name, "login", Request.UserHostAddress, Request.UserAgent);
 

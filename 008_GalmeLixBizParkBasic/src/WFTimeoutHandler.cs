@@ -17,11 +17,14 @@ namespace GalmeLix.BizPark.Basic {
             if (wfEvent.ProcInst.RunningState == RunningStates.Running && wfEvent.StateTrack.RunningState == RunningStates.Running) {
                 try {
                     TimeSpan remaining = wfEvent.StateTrack.DueDate - DateTime.Now;
-                    // A due date already past is clamped to 0, so the callback fires at once. The
-                    // cast to int limits the wait to int.MaxValue ms, about 24.8 days.
+                    // A due date already past is clamped to 0, so the callback fires at once. One
+                    // wait is at most int.MaxValue ms, about 24.8 days: a later due date is waited
+                    // for in steps, OnTimeout arming the timer again for the rest.
                     double milliseconds = remaining.TotalMilliseconds;
                     if (milliseconds < 0d) {
                         milliseconds = 0d;
+                    } else if (milliseconds > int.MaxValue) {
+                        milliseconds = int.MaxValue;
                     }
                     ((IWFEngineApp)wfEvent.Application).RegisterWaitForSingleObject(new AutoResetEvent(false), new WaitOrTimerCallback(OnTimeout), wfEvent, (int)milliseconds, true);
                 } catch (Exception ex) {
@@ -53,8 +56,18 @@ namespace GalmeLix.BizPark.Basic {
                     }
                     return;
                 }
+                // A wait cut short at its limit leaves the due date ahead: the timer is armed again.
+                if (wfEvent.StateTrack.DueDate > DateTime.Now) {
+                    Execute(wfEvent);
+                    return;
+                }
 
-                ExecuteActions(wfEvent, wfEvent.Activity.ActivityDefinition.TimeoutActions);
+                try {
+                    ExecuteActions(wfEvent, wfEvent.Activity.ActivityDefinition.TimeoutActions);
+                } catch (Exception ex) {
+                    FailTimeout(wfEvent, ex);
+                    return;
+                }
                 IWFTimeoutable timeoutable = (object)wfEvent.Activity.ActivityDefinition as IWFTimeoutable;
                 // With no timeout activities configured, only the timeout actions run and the
                 // activity stays open.
@@ -144,11 +157,27 @@ namespace GalmeLix.BizPark.Basic {
                         session.RollbackTran();
                         throw;
                     }
+                } catch (Exception ex) {
+                    // The track is not marked stopped, and the activity stays open.
+                    FailTimeout(wfEvent, ex);
+                    return;
                 } finally {
                     DBSessionFactory.GetGlobalFactory().ReclaimSession(ref session);
                 }
                 // The shared state is marked stopped only after all database work has succeeded.
                 mutex.SetState(wfEvent.StateTrack.ID, RunningStates.Stopped);
+            }
+        }
+
+        /// <summary>
+        /// Nobody catches on the timer's pool thread: a failure is logged and recorded on the event.
+        /// </summary>
+        private void FailTimeout(WFEvent wfEvent, Exception ex) {
+            Logger.Write(ex);
+            try {
+                FailEvent(wfEvent, ex.Message);
+            } catch (Exception saveError) {
+                Logger.Write(saveError);
             }
         }
 

@@ -385,13 +385,14 @@ namespace GalmeLix.BizPark.Basic
         private void OnSubDepartForInitiator(WFParticipantdefItem def)
         {
             IList depts = _App.GetSubDepartments(_Event.ProcInst.Departmentid);
-            // Each sub-department is run through OnDepartment in turn. Every call after the first
-            // intersects with the users already collected.
+            // The sub-departments together make one department rule, so the members of all of
+            // them are kept.
+            List<string> ids = new List<string>();
             foreach (WFDepartment item in depts)
             {
-                def.Parameter = item.ID;
-                OnDepartment(def);
+                ids.Add(item.ID);
             }
+            OnDepartments(def, ids);
         }
         private void OnInitRelateUser(WFParticipantdefItem def)
         {
@@ -451,13 +452,14 @@ namespace GalmeLix.BizPark.Basic
                     return;
                 IList tasks = session.Load(typeof(WFTask), new Expression(typeof(WFTask)).SimpleExpression(ExpressionType.Equal, "RefActivityID", (acts[0] as IWFActivityInstance).ID).SimpleExpression(ExpressionType.Equal, "State", 2), true);
 
+                List<string> ids = new List<string>();
                 foreach (WFTask item in tasks)
                 {
-                    // Each handler's department is resolved in turn through OnDepartment, so later
-                    // departments intersect with earlier ones.
-                    def.Parameter = item.Departmentid;
-                    OnDepartment(def);
+                    // The handlers' departments together make one department rule, so the
+                    // members of all of them are kept.
+                    ids.Add(item.Departmentid);
                 }
+                OnDepartments(def, ids);
             }
             finally
             {
@@ -509,13 +511,14 @@ namespace GalmeLix.BizPark.Basic
                     return;
                 IList tasks = session.Load(typeof(WFTask), new Expression(typeof(WFTask)).SimpleExpression(ExpressionType.Equal, "RefActivityID", (acts[0] as IWFActivityInstance).ID).SimpleExpression(ExpressionType.Equal, "State", 2), true);
                 WFDepartment dept;
+                List<string> ids = new List<string>();
                 foreach (WFTask item in tasks)
                 {
                     dept = _App.GetDepartment(item.Departmentid);
-                    // The handler's parent department is used as the department rule.
-                    def.Parameter = dept.PID;
-                    OnDepartment(def);
+                    // The handlers' parent departments together are used as the department rule.
+                    ids.Add(dept.PID);
                 }
+                OnDepartments(def, ids);
             }
             finally
             {
@@ -533,16 +536,17 @@ namespace GalmeLix.BizPark.Basic
                 if (acts.Count == 0)
                     return;
                 IList tasks = session.Load(typeof(WFTask), new Expression(typeof(WFTask)).SimpleExpression(ExpressionType.Equal, "RefActivityID", (acts[0] as IWFActivityInstance).ID).SimpleExpression(ExpressionType.Equal, "State", 2), true);
+                List<string> ids = new List<string>();
                 foreach (WFTask item in tasks)
                 {
                     WFDepartment dept = _App.GetDepartment(item.Departmentid);
                     IList depts = _App.GetSubDepartments(dept.ID);
                     foreach (WFDepartment item2 in depts)
                     {
-                        def.Parameter = item2.ID;
-                        OnDepartment(def);
+                        ids.Add(item2.ID);
                     }
                 }
+                OnDepartments(def, ids);
             }
             finally
             {
@@ -550,6 +554,49 @@ namespace GalmeLix.BizPark.Basic
             }
         }
         #endregion
+        /// <summary>
+        /// Applies the department rule to several departments as one rule: each department is
+        /// resolved on its own, everyone found in any of them is kept, and that union is combined
+        /// with the earlier rules' users as CombineList does. The item's Parameter is restored,
+        /// so the definition keeps it for later resolutions.
+        /// </summary>
+        private void OnDepartments(WFParticipantdefItem def, IList<string> departmentIds)
+        {
+            // With no department the rule adds nobody and the users stay as they are.
+            if (departmentIds.Count == 0)
+                return;
+            string parameter = def.Parameter;
+            IDictionary<string, WFParticipant> earlier = _UserList;
+            IDictionary<string, WFParticipant> found = new Dictionary<string, WFParticipant>();
+            try
+            {
+                foreach (string id in departmentIds)
+                {
+                    _UserList = new Dictionary<string, WFParticipant>();
+                    def.Parameter = id;
+                    OnDepartment(def);
+                    foreach (KeyValuePair<string, WFParticipant> pair in _UserList)
+                        found[pair.Key] = pair.Value;
+                }
+            }
+            finally
+            {
+                def.Parameter = parameter;
+                _UserList = earlier;
+            }
+            if (_UserList.Count == 0)
+            {
+                _UserList = found;
+                return;
+            }
+            IDictionary<string, WFParticipant> users = new Dictionary<string, WFParticipant>();
+            foreach (string userid in found.Keys)
+            {
+                if (_UserList.Keys.Contains(userid))
+                    users[userid] = _UserList[userid];
+            }
+            _UserList = users;
+        }
         private void AddParticipants(WFParticipants Participants)
         {
             // Empty groups are dropped, so callers can treat a non-empty list as having someone to

@@ -107,8 +107,8 @@ namespace GalmeLix.BizPark.Basic
                                 Expression expr=new Expression(typeof(WFTask));
                                 expr.SimpleExpression(ExpressionType.EQ,"instanceid",e.StateTrack.ID);
                                 System.Collections.IList tasks=session.Load(typeof(WFTask),expr,true);
-                                // The commit sits inside this check, so when no task is found the
-                                // transaction is never committed.
+                                // The commit follows this check, so the transaction is closed
+                                // whether or not a task is found.
                                 if(tasks.Count>0)
                                 {
                                     for (int i = 0; i < tasks.Count; i++)
@@ -126,8 +126,8 @@ namespace GalmeLix.BizPark.Basic
                                             task=null;
                                         }
                                     }
-                                    session.CommitTran();
                                 }
+                                session.CommitTran();
 
 
                             }

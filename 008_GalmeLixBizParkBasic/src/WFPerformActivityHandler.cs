@@ -122,17 +122,18 @@ namespace GalmeLix.BizPark.Basic
 					{
 						IWFTimeoutable tableDef = evt.Activity.ActivityDefinition as IWFTimeoutable;
 						// The duration may be an expression; it is resolved against the event, and
-						// a null result becomes "0". The result is written back into the shared
-						// definition object.
+						// a null result becomes "0". The result goes into a copy, so the shared
+						// definition keeps its expression for the next instance.
 						object time = ((IWFDataBaseApp)evt.Application).ParsePropertyValue(evt,tableDef.DurationTime.Length);
+						WFTimeDuration duration = new WFTimeDuration("0",tableDef.DurationTime.Unit,tableDef.DurationTime.OfficeTime);
 						if(time != null)
-							tableDef.DurationTime.Length = time as string;
+							duration.Length = time.ToString();
 						else
-							tableDef.DurationTime.Length = "0";
-						if(tableDef.DurationTime.OfficeTime)
-							track.DueDate = tableDef.DurationTime.GetExpectedTime(evt.ProcInst.ProcessDefinition.OfficeTime);
+							duration.Length = "0";
+						if(duration.OfficeTime)
+							track.DueDate = duration.GetExpectedTime(evt.ProcInst.ProcessDefinition.OfficeTime);
 						else
-							track.DueDate = tableDef.DurationTime.GetExpectedTime();
+							track.DueDate = duration.GetExpectedTime();
 					}
 					// Session counts how many times this activity has been entered; FinishActivity
 					// later resets it from the number of stored tracks.

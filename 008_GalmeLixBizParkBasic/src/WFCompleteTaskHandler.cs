@@ -278,9 +278,10 @@ namespace GalmeLix.BizPark.Basic
                 }
                 catch (Exception ex)
                 {
-                    // Exceptions raised while closing the activity are logged here and not
-                    // rethrown, so the caller does not see them.
+                    // Exceptions raised while closing the activity are logged here and
+                    // rethrown, so Execute's error handling runs and the event is marked failed.
                     Logger.Write(ex);
+                    throw;
                 }
                 finally
                 {

@@ -208,8 +208,9 @@ namespace GalmeLix.BizPark.Basic
 				this.Stop();
 				return;
 			}
-			// A MaxWorkThread of zero or less means no limit. The counter is a plain int shared
-			// across timer callbacks, so the cap is approximate under concurrency.
+			// A MaxWorkThread of zero or less means no limit. The counter is shared across timer
+			// callbacks and changed with Interlocked, so no count is lost; the cap is checked once
+			// before the loop, so it is approximate under concurrency.
 			if(WFConfiguration.Instance.MaxWorkThread > 0 && currentCount >= WFConfiguration.Instance.MaxWorkThread)
 				return;
 			while(this.state == RunningStates.Pending)
@@ -221,7 +222,7 @@ namespace GalmeLix.BizPark.Basic
 				WFEvent Event = objQueue as WFEvent;
 				try
 				{
-					currentCount++;
+					Interlocked.Increment(ref currentCount);
 					if(Event != null && Event.ProcInst != null)
 					{
 						WFMutex mutex = WFCacheManager.Instance.FindMutex(Event.ProcInst);
@@ -261,7 +262,7 @@ namespace GalmeLix.BizPark.Basic
 				finally
 				{
 					if(currentCount > 0)
-						currentCount--;
+						Interlocked.Decrement(ref currentCount);
 				}
 			}
 		}
@@ -430,9 +431,9 @@ namespace GalmeLix.BizPark.Basic
 
 									IList list = app.GetDepartmentofUser(p.ID);
 
-									// A principal with no department ends this whole pass, so the
-									// remaining plans wait until the next minute.
-									if(list.Count == 0 ) break;
+									// A principal with no department skips this plan; the
+									// remaining plans of the pass still run.
+									if(list.Count == 0 ) continue;
 
 									if(app.StartProcess(taskplan.ProcessName,taskplan.ProcessName,
 										taskplan.ProcessName + taskplan.StartDatetime,p.ID,(list[0] as WFDepartment).ID) != string.Empty)

@@ -565,7 +565,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         try
         {
             IWFActivityInstance actInst = WFCacheManager.Instance.FindActivityInstances(ActivityID);
-            if (actInst.ProcInst == null)
+            if (actInst == null || actInst.ProcInst == null)
                 return;
             if (actInst.ActivityState == ActivityStates.Completed
                 || actInst.ActivityState == ActivityStates.Aborted)

@@ -508,9 +508,7 @@ namespace GalmeLix.BizPark.Basic
             t.AddColumn(c);
             c = new Column();
             c.Property = "DisplayOrder";
-            // DisplayOrder is registered here with the ByteArray type, unlike the same-named
-            // columns in the other tables.
-            c.ColType = DBType.ByteArray;
+            c.ColType = DBType.Int;
             t.AddColumn(c);
             c = new Column();
             c.Property = "Path";

@@ -12,7 +12,7 @@
 <asp:HyperLinkField DataTextField="NAME" HeaderText="名称" DataNavigateUrlFields="BID,NAME" DataNavigateUrlFormatString="ProcessView.aspx?piid={0}&amp;name={1}" />
 <asp:BoundField DataField="PROCESSDEFNAME" HeaderText="流程定义" />
 <asp:TemplateField HeaderText="状态"><ItemTemplate><%# GetState(Eval("PROCESSSTATE")) %></ItemTemplate></asp:TemplateField>
-<asp:TemplateField><ItemTemplate><asp:LinkButton runat="server" CommandName="CEL" CommandArgument='<%# Eval("BID") %>' Text="终止" /> <asp:LinkButton runat="server" CommandName="SUSPEND" CommandArgument='<%# Eval("BID") %>' Text="挂起" /> <asp:LinkButton runat="server" CommandName="RESUME" CommandArgument='<%# Eval("BID") %>' Text="恢复" /> <asp:LinkButton runat="server" CommandName="Remind" Text="催办" /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField><ItemTemplate><asp:LinkButton runat="server" CommandName="CEL" CommandArgument='<%# Eval("BID") %>' Text="终止" /> <asp:LinkButton runat="server" CommandName="SUSPEND" CommandArgument='<%# Eval("BID") %>' Text="挂起" /> <asp:LinkButton runat="server" CommandName="RESUME" CommandArgument='<%# Eval("BID") %>' Text="恢复" /> <asp:LinkButton runat="server" CommandName="Remind" CommandArgument='<%# Eval("BID") %>' Text="催办" /></ItemTemplate></asp:TemplateField>
 </Columns>
 </asp:GridView>
 共<asp:Label ID="lbrecord" runat="server" />条 每页<asp:Label ID="lbpagerecord" runat="server" />条 第<asp:Label ID="lbcurpage" runat="server" />/<asp:Label ID="lballpage" runat="server" />页

@@ -101,7 +101,8 @@ namespace Console.Process
                 {
                     WFActivityInstance find = new WFActivityInstance();
                     find.ActivityState = ActivityStates.Allocated;
-                    foreach (WFActivityInstance item in WFClient.GlobalApplication.Load(find, new string[] { "ActivityState" }, true))
+                    find.ProcInstID = e.CommandArgument.ToString();
+                    foreach (WFActivityInstance item in WFClient.GlobalApplication.Load(find, new string[] { "ActivityState", "ProcInstID" }, true))
                     {
                         WFClient.GlobalApplication.RemindTask(item.ID, true);
                     }

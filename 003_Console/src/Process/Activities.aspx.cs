@@ -39,6 +39,7 @@ namespace Console.Process
         }
         private void BindGridView(string filter)
         {
+            ViewState["filter"] = filter;
             WFActivityInstance ai = new WFActivityInstance();
             ai.ProcInstID = Request.QueryString["id"];
             DataSet ds = WFClient.GlobalApplication.Query(ai, new string[] { "ProcInstID" });
@@ -53,7 +54,7 @@ namespace Console.Process
             gvList.DataBind();
 
             lbpagerecord.Text = gvList.PageSize.ToString();
-            lbrecord.Text = ds.Tables[0].Rows.Count.ToString();
+            lbrecord.Text = dv.Count.ToString();
             lballpage.Text = gvList.PageCount.ToString();
             lbcurpage.Text = (gvList.PageIndex + 1).ToString();
         }
@@ -87,7 +88,7 @@ namespace Console.Process
         {
 
             gvList.PageIndex = 0;
-            BindGridView("");
+            BindGridView((string)ViewState["filter"]);
         }
 
         protected void bnProv_Click(object sender, ImageClickEventArgs e)
@@ -96,7 +97,7 @@ namespace Console.Process
             if (gvList.PageIndex > 0)
             {
                 gvList.PageIndex = gvList.PageIndex - 1;
-                BindGridView("");
+                BindGridView((string)ViewState["filter"]);
             }
         }
 
@@ -106,7 +107,7 @@ namespace Console.Process
             if (gvList.PageIndex < (gvList.PageCount - 1))
             {
                 gvList.PageIndex = gvList.PageIndex + 1;
-                BindGridView("");
+                BindGridView((string)ViewState["filter"]);
             }
         }
 
@@ -116,17 +117,18 @@ namespace Console.Process
             if (gvList.PageCount > 0)
             {
                 gvList.PageIndex = gvList.PageCount - 1;
-                BindGridView("");
+                BindGridView((string)ViewState["filter"]);
             }
         }
 
         protected void bngo_Click(object sender, ImageClickEventArgs e)
         {
 
-            if ((txtPage.Value != "") && (int.Parse(txtPage.Value) <= gvList.PageCount))
+            int page;
+            if (int.TryParse(txtPage.Value, out page) && page >= 1 && page <= gvList.PageCount)
             {
-                gvList.PageIndex = int.Parse(txtPage.Value) - 1;
-                BindGridView("");
+                gvList.PageIndex = page - 1;
+                BindGridView((string)ViewState["filter"]);
             }
             else
                 txtPage.Value = (gvList.PageIndex + 1).ToString();

@@ -48,6 +48,10 @@ public class MyTask : System.Web.UI.Page
     #region GridView列表
     private void BindGridView(bool reset, string filter)
     {
+        if (reset)
+            ViewState["filter"] = filter;
+        else
+            filter = (string)ViewState["filter"];
         DataView dv = new DataView();
         if (ddlQuery.SelectedValue == "-1")
         {
@@ -76,7 +80,7 @@ public class MyTask : System.Web.UI.Page
         }
         if (!string.IsNullOrEmpty(filter))
         {
-            dv.RowFilter = filter;
+            dv.RowFilter = string.IsNullOrEmpty(dv.RowFilter) ? filter : "(" + dv.RowFilter + ") and (" + filter + ")";
         }
         dv.Sort = "PRIORITY desc,STARTDATE desc";
         gvList.DataSource = dv;

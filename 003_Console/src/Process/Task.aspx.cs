@@ -24,6 +24,10 @@ namespace Console.Process
 
         private void BindGridView(bool reset, string filter)
         {
+            if (reset)
+                this.ViewState["filter"] = filter;
+            else
+                filter = (string)this.ViewState["filter"];
             DataSet ds = WF.GlobalApplication.Query(typeof(WFTask));
 
             DataView dvSrc = new DataView();
@@ -37,7 +41,7 @@ namespace Console.Process
             this.gvList.DataBind();
 
             this.lbpagerecord.Text = this.gvList.PageSize.ToString();
-            this.lbrecord.Text = ds.Tables[0].Rows.Count.ToString();
+            this.lbrecord.Text = dvSrc.Count.ToString();
             this.lballpage.Text = this.gvList.PageCount.ToString();
             this.lbcurpage.Text = (this.gvList.PageIndex + 1).ToString();
 
@@ -152,14 +156,15 @@ namespace Console.Process
 
         protected void bngo_Click(object sender, ImageClickEventArgs e)
         {
-            if ((this.txtPage.Value == "") || (int.Parse(this.txtPage.Value) > this.gvList.PageCount))
+            int page;
+            if (int.TryParse(this.txtPage.Value, out page) && page >= 1 && page <= this.gvList.PageCount)
             {
-                this.txtPage.Value = (this.gvList.PageIndex + 1).ToString();
+                this.gvList.PageIndex = page - 1;
+                BindGridView(false,"");
             }
             else
             {
-                this.gvList.PageIndex = int.Parse(this.txtPage.Value) - 1;
-                BindGridView(false,"");
+                this.txtPage.Value = (this.gvList.PageIndex + 1).ToString();
             }
         }
 

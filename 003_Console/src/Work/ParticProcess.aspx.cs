@@ -27,6 +27,10 @@ namespace Console.Work
         /// <param name="reset"></param>
         private void BindGridView(bool reset, string filter)
         {
+            if (reset)
+                ViewState["filter"] = filter;
+            else
+                filter = (string)ViewState["filter"];
             DataSet ds;
             DataView dv = new DataView();
             System.Collections.IList lst = ((IWFProcessApp)WFClient.GlobalApplication).LoadParticProcess(CookieManager.UserID);

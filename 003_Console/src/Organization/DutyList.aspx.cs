@@ -129,6 +129,9 @@ namespace Console.Organization
         protected void bnNew_Click(object sender, EventArgs e)
         {
             pnView.Visible = true;
+            txtName.Text = "";
+            lbID.Text = "";
+            lbMessage.Text = "";
         }
 
         protected void bnClose_Click(object sender, ImageClickEventArgs e)

@@ -118,9 +118,10 @@ namespace Console.Organization
         /// <param name="e"></param>
         protected void bngo_Click(object sender, ImageClickEventArgs e)
         {
-            if (txtPage.Value != "" && int.Parse(txtPage.Value) <= gvList.PageCount)
+            int page;
+            if (int.TryParse(txtPage.Value, out page) && page >= 1 && page <= gvList.PageCount)
             {
-                gvList.PageIndex = int.Parse(txtPage.Value) - 1;
+                gvList.PageIndex = page - 1;
                 BindGridView();
             }
             else
@@ -133,6 +134,9 @@ namespace Console.Organization
         protected void bnNew_Click(object sender, EventArgs e)
         {
             pnView.Visible = true;
+            txtName.Text = "";
+            lbID.Text = "";
+            lbMessage.Text = "";
         }
 
 
@@ -160,6 +164,7 @@ namespace Console.Organization
                 {
                     g.Name = txtName.Text;
                     WFClient.GlobalApplication.AddGroup(g);
+                    lbID.Text = g.ID;
                 }
                 lbMessage.Text = "保存成功。";
             }

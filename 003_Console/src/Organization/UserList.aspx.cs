@@ -206,13 +206,18 @@ namespace Console.Organization
                             this.lbDepartment.Text = dpt.ID;
                         }
                         BindReleaseuser(reList.Departmentid);
-                        // Throws if the stored related user is not in the list; the outer catch
-                        // then leaves the form half filled.
-                        this.ddlRelateuser.SelectedValue = reList.RelateUserid;
+                        // A related user no longer in the list is not selected; the list keeps
+                        // its first entry.
+                        if (this.ddlRelateuser.Items.FindByValue(reList.RelateUserid) != null)
+                            this.ddlRelateuser.SelectedValue = reList.RelateUserid;
                     }
                 }
                 catch
-                { }
+                {
+                    // A failed lookup closes the panel, so no other user's values can be saved
+                    // under this lbID.
+                    pnView.Visible = false;
+                }
             }
             //解绑
             else if (e.CommandName == "REMOVE")
@@ -246,7 +251,9 @@ namespace Console.Organization
                     }
                 }
                 catch
-                { }
+                {
+                    pnView.Visible = false;
+                }
             }
         }
         protected void bnFirst_Click(object sender, ImageClickEventArgs e)

@@ -85,9 +85,11 @@ namespace Console.Process
                     {
                         ((IWFOrganizationApp)WFClient.GlobalApplication).AddUserToGroup(Request.QueryString["id"], e.CommandArgument.ToString());
                     }
+                    lbTask.Text = "添加成功。";
                 }
                 catch
                 {
+                    lbTask.Text = "添加失败。";
                 }
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -10,12 +11,14 @@ namespace GalmeLix.BizPark.Basic
 {
  /// <summary>
  ///操作cookie的类
+ ///The values are encrypted and signed with the machine key and bound to the cookie's name; a
+ ///cookie that is missing or fails the check reads as null.
  /// </summary>
  public class CookieManager
  {
   public static void AddCookie(string key, string value)
   {
-   value = CryptActor.DESEncrypt(value, "" , "" );
+   value = ConvertActor.ToHex ( MachineKey.Protect ( Encoding.UTF8.GetBytes ( value ) , "CookieManager" , key ) );
    HttpCookie ck = new HttpCookie ( key , value );
    ck.Expires = System.DateTime . Now . AddDays ( 1 );
    HttpContext.Current.Response.Cookies.Add ( ck );
@@ -23,7 +26,19 @@ namespace GalmeLix.BizPark.Basic
 
   public static string GetCookie(string key)
   {
-   return CryptActor.DESDecrypt ( HttpContext . Current . Request . Cookies [ key ].Value, "", "" );
+   HttpCookie ck = HttpContext . Current . Request . Cookies [ key ];
+   if ( ck == null )
+    return null;
+   try
+   {
+    return Encoding.UTF8.GetString ( MachineKey.Unprotect ( ConvertActor.FromHex ( ck.Value ) , "CookieManager" , key ) );
+   }
+   catch ( Exception )
+   {
+    // Not written by AddCookie under this name, or changed since: Mono's Unprotect throws other
+    // exceptions than CryptographicException for such values.
+    return null;
+   }
   }
 
   public static string UserID

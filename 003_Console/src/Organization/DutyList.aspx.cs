@@ -116,10 +116,10 @@ namespace Console.Organization
 
         protected void bngo_Click(object sender, ImageClickEventArgs e)
         {
-
-            if ((txtPage.Value != "") && (int.Parse(txtPage.Value) <= gvList.PageCount))
+            int page;
+            if (int.TryParse(txtPage.Value, out page) && page >= 1 && page <= gvList.PageCount)
             {
-                gvList.PageIndex = int.Parse(txtPage.Value) - 1;
+                gvList.PageIndex = page - 1;
                 BindGridView();
             }
             else

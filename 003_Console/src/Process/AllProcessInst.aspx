@@ -15,7 +15,7 @@
 <asp:TemplateField HeaderText="状态"><ItemTemplate><%# GetState(Eval("PROCESSSTATE")) %></ItemTemplate></asp:TemplateField>
 <asp:HyperLinkField Text="活动" DataNavigateUrlFields="BID,NAME" DataNavigateUrlFormatString="Activities.aspx?id={0}&amp;name={1}" />
 <asp:HyperLinkField Text="属性" DataNavigateUrlFields="BID,NAME" DataNavigateUrlFormatString="Attributes.aspx?id={0}&amp;name={1}" />
-<asp:TemplateField><ItemTemplate><asp:LinkButton runat="server" CommandName="CEL" CommandArgument='<%# Eval("BID") %>' Text="终止" /> <asp:LinkButton runat="server" CommandName="SUSPEND" CommandArgument='<%# Eval("BID") %>' Text="挂起" /> <asp:LinkButton runat="server" CommandName="RESUME" CommandArgument='<%# Eval("BID") %>' Text="恢复" /> <asp:LinkButton runat="server" CommandName="Remind" Text="催办" /> <asp:LinkButton runat="server" CommandName="report" CommandArgument='<%# Eval("BID") %>' Text="表单" /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField><ItemTemplate><asp:LinkButton runat="server" CommandName="CEL" CommandArgument='<%# Eval("BID") %>' Text="终止" /> <asp:LinkButton runat="server" CommandName="SUSPEND" CommandArgument='<%# Eval("BID") %>' Text="挂起" /> <asp:LinkButton runat="server" CommandName="RESUME" CommandArgument='<%# Eval("BID") %>' Text="恢复" /> <asp:LinkButton runat="server" CommandName="Remind" CommandArgument='<%# Eval("BID") %>' Text="催办" /> <asp:LinkButton runat="server" CommandName="report" CommandArgument='<%# Eval("BID") %>' Text="表单" /></ItemTemplate></asp:TemplateField>
 </Columns>
 </asp:GridView>
 共<asp:Label ID="lbrecord" runat="server" />条 每页<asp:Label ID="lbpagerecord" runat="server" />条 第<asp:Label ID="lbcurpage" runat="server" />/<asp:Label ID="lballpage" runat="server" />页

@@ -47,6 +47,11 @@ namespace Console.Process
         }
         private void BindGridView(bool reset, string filter)
         {
+            // A new list keeps its filter for the paging buttons, which pass none.
+            if (reset)
+                ViewState["filter"] = filter;
+            else
+                filter = (string)ViewState["filter"];
             DataSet ds = WFClient.GlobalApplication.Query(typeof(WFProcessInstance));
 
             DataView dv = new DataView();
@@ -132,7 +137,8 @@ namespace Console.Process
                 {
                     WFActivityInstance criteria = new WFActivityInstance();
                     criteria.ActivityState = ActivityStates.Running;
-                    IList list = WFClient.GlobalApplication.Load(criteria, new string[] { "ActivityState" }, true);
+                    criteria.ProcInstID = e.CommandArgument.ToString();
+                    IList list = WFClient.GlobalApplication.Load(criteria, new string[] { "ActivityState", "ProcInstID" }, true);
                     foreach (WFActivityInstance ai in list)
                     {
                         WFClient.GlobalApplication.RemindTask(ai.ID, true);
@@ -188,10 +194,10 @@ namespace Console.Process
 
         protected void bngo_Click(object sender, ImageClickEventArgs e)
         {
-
-            if ((txtPage.Value != "") && (int.Parse(txtPage.Value) <= gvList.PageCount))
+            int page;
+            if (int.TryParse(txtPage.Value, out page) && page >= 1 && page <= gvList.PageCount)
             {
-                gvList.PageIndex = int.Parse(txtPage.Value) - 1;
+                gvList.PageIndex = page - 1;
                 BindGridView(false, "");
             }
             else

@@ -47,6 +47,11 @@ public class MyProcess : System.Web.UI.Page
     #region GridView列表
     private void BindGridView(bool reset, string filter)
     {
+        // A new list keeps its filter for the paging buttons, which pass none.
+        if (reset)
+            ViewState["filter"] = filter;
+        else
+            filter = (string)ViewState["filter"];
         DataSet ds;
         DataView dv = new DataView();
 

@@ -43,6 +43,11 @@ namespace Console.Process
         }
         private void BindGridView(bool reset, string filter)
         {
+            // A new list keeps its filter for the paging buttons, which pass none.
+            if (reset)
+                this.ViewState["filter"] = filter;
+            else
+                filter = (string)this.ViewState["filter"];
             DataView dv = new DataView();
             if (this.ddlQuery.SelectedValue == "-1")
             {
@@ -71,7 +76,7 @@ namespace Console.Process
 
             ///自定义过滤
             if (!string.IsNullOrEmpty(filter))
-                dv.RowFilter = filter;
+                dv.RowFilter = string.IsNullOrEmpty(dv.RowFilter) ? filter : "(" + dv.RowFilter + ") and (" + filter + ")";
 
             dv.Sort = "PRIORITY desc,STARTDATE desc";
             this.gvList.DataSource = dv;

@@ -26,6 +26,11 @@ namespace Console.Process
         /// <param name="reset"></param>
         private void BindGridView(bool reset, string filter)
         {
+            // A new list keeps its filter for the paging buttons, which pass none.
+            if (reset)
+                ViewState["filter"] = filter;
+            else
+                filter = (string)ViewState["filter"];
             DataSet ds;
             ds = ((IWFDataBaseApp)WFClient.GlobalApplication).Query(typeof(WFProcessInstance));
             DataView dv = new DataView();
@@ -105,7 +110,8 @@ namespace Console.Process
                 {
                     WFActivityInstance activity = new WFActivityInstance();
                     activity.ActivityState = ActivityStates.Running;
-                    var items = ((IWFDataBaseApp)WFClient.GlobalApplication).Load(activity, new string[] { "ActivityState" }, true);
+                    activity.ProcInstID = e.CommandArgument.ToString();
+                    var items = ((IWFDataBaseApp)WFClient.GlobalApplication).Load(activity, new string[] { "ActivityState", "ProcInstID" }, true);
                     foreach (WFActivityInstance item in items)
                     {
                         ((IWFProcessApp)WFClient.GlobalApplication).RemindTask(item.ID, true);
@@ -175,9 +181,10 @@ namespace Console.Process
         /// <param name="e"></param>
         protected void bngo_Click(object sender, ImageClickEventArgs e)
         {
-            if (txtPage.Value != "" && int.Parse(txtPage.Value) <= gvList.PageCount)
+            int page;
+            if (int.TryParse(txtPage.Value, out page) && page >= 1 && page <= gvList.PageCount)
             {
-                gvList.PageIndex = int.Parse(txtPage.Value) - 1;
+                gvList.PageIndex = page - 1;
                 BindGridView(false, "");
             }
             else

@@ -25,8 +25,7 @@ namespace Console
             }
             catch (Exception ex)
             {
-                output.Write(ex.Message + "<br>");
-                output.Write(ex.StackTrace);
+                output.Write(HttpUtility.HtmlEncode(ex.Message) + "<br>");
                 output.Close();
             }
         }

@@ -217,7 +217,7 @@ namespace Console.Organization
             //解绑
             else if (e.CommandName == "REMOVE")
             {
-                ((IWFOrganizationApp)WFClient.GlobalApplication).RemoveUserFromDepartment(this.lbDepartment.Text, e.CommandArgument.ToString());
+                ((IWFOrganizationApp)WFClient.GlobalApplication).RemoveUserFromDepartment(this.tvList.SelectedValue, e.CommandArgument.ToString());
                 this.BindGridView(true);
             }
             //重设密码
@@ -341,11 +341,12 @@ namespace Console.Organization
             
             try
             {
-                // An empty lbID means a new user; AddUser is expected to set user.ID, which is
-                // used on the next line.
+                // An empty lbID means a new user; user.ID, given when it was made, is kept in lbID
+                // so that a second save edits this user.
                 if (this.lbID.Text == "")
                 {
                     ((IWFOrganizationApp)WFClient.GlobalApplication).AddUser(user);
+                    this.lbID.Text = user.ID;
                     string relateUserID = ddlRelateuser.SelectedValue;
                     if (string.IsNullOrEmpty(relateUserID))
                     {

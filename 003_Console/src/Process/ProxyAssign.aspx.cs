@@ -120,6 +120,7 @@ public class EditProxy : System.Web.UI.Page
                 p = WFClient.GlobalApplication.GetProxy(Request.QueryString["id"]);
                 p.FromDate = DateTime.Parse(txtDate.Text);
                 p.ToDate = DateTime.Parse(txtEndDate.Text);
+                WFClient.GlobalApplication.EditProxy(p);
                 // 取选定的
                 IList<string> procnames = WFClient.GlobalApplication.LoadProxyProc(Request.QueryString["id"]);
                 for (int i = 0; i < lbProcessTo.Items.Count; i++)

@@ -34,7 +34,7 @@ public class AssignTask : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            lbTask.Text = Request.QueryString["name"];
+            lbTask.Text = HttpUtility.HtmlEncode(Request.QueryString["name"]);
             BindTreeView();
         }
     }
@@ -107,6 +107,8 @@ public class AssignTask : System.Web.UI.Page
             }
             catch (Exception)
             {
+                Response.Write("<script>alert('指派失败。');</script>");
+                return;
             }
             Response.Redirect("Task.aspx");
         }

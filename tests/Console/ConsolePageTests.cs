@@ -26,6 +26,10 @@ namespace GalmeLix.BizPark.Tests.Console
         [InlineData(typeof(global::Console.Process.AllProcessInst))]
         [InlineData(typeof(global::Console.Work.ParticProcess))]
         [InlineData(typeof(global::Console.Work.LoginLog))]
+        [InlineData(typeof(global::Console.Organization.GroupList))]
+        [InlineData(typeof(global::Console.Organization.UsersinDuty))]
+        [InlineData(typeof(global::Console.Process.Task))]
+        [InlineData(typeof(global::Console.Process.Activities))]
         public void GoToPageWithTextKeepsTheCurrentPage(Type pageType)
         {
             Page page = (Page)Activator.CreateInstance(pageType);

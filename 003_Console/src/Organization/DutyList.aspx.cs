@@ -158,6 +158,7 @@ namespace Console.Organization
                 {
                     duty.Name = txtName.Text;
                     WFClient.GlobalApplication.AddDuty(duty);
+                    lbID.Text = duty.ID;
                 }
                 lbMessage.Text = "保存成功。";
             }

@@ -26,6 +26,11 @@ namespace Console.Process
         /// </summary>
         private void BindGridView(bool reset, string filter)
         {
+            // A new list keeps its filter for the paging buttons, which pass none.
+            if (reset)
+                ViewState["filter"] = filter;
+            else
+                filter = (string)ViewState["filter"];
             DataSet ds;
             DataView dv = new DataView();
             WFProcessInstance rinfo = new WFProcessInstance();

@@ -20,5 +20,16 @@ namespace GalmeLix.BizPark.Tests.Basic
 
             Assert.Equal("ACTIVE=1 AND ProcessName='Bob''s'", script);
         }
+
+        [Fact]
+        public void KeyTextForANumericColumnIsANumberOnlyWhenItIsOne()
+        {
+            Table table = new Table("Tests.Numbered", "NUMBERED");
+            table.AddColumn(new Column { Property = "No", ColType = DBType.Int, IsKey = true });
+            TableCache.Instance.AddTable(table);
+
+            Assert.Equal("No=12", new Expression("Tests.Numbered").SimpleExpression(ExpressionType.Eq, "No", "12").ToScript());
+            Assert.Equal("No='A-12'", new Expression("Tests.Numbered").SimpleExpression(ExpressionType.Eq, "No", "A-12").ToScript());
+        }
     }
 }

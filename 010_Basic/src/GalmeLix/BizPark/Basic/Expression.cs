@@ -168,6 +168,16 @@ namespace GalmeLix.BizPark.Basic
                 {
                     value = (int)value;
                 }
+                else if (value is string)
+                {
+                    // Text (a key given to Load) goes in bare only when it is a number, else as a
+                    // quoted literal, as in BuildInList.
+                    decimal d;
+                    if (!decimal.TryParse((string)value, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out d))
+                    {
+                        value = "'" + ((string)value).Replace("'", "''") + "'";
+                    }
+                }
                 Builder.Append(value);
             }
             else

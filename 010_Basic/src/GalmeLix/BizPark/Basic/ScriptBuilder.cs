@@ -45,7 +45,7 @@ namespace GalmeLix.BizPark.Basic
                         sb.Append(" NOT NULL,");
                     }
                 }
-                sb.Append(string.Format("CONSTRAINT PK_ {0} PRIMARY KEY ", t.Columns[t.Key].ColName));
+                sb.Append(string.Format("CONSTRAINT PK_{0} PRIMARY KEY ({1})", t.TableName, t.Columns[t.Key].ColName));
                 sb.Append(")");
                 scripts[i++] = sb.ToString();
             }
@@ -118,8 +118,12 @@ namespace GalmeLix.BizPark.Basic
             sb.Append(" * ");
             sb.Append(m_Dialect.From);
             sb.Append(table.TableName);
-            sb.Append(m_Dialect.Where);
-            sb.Append(expression.ToScript());
+            // An expression with only an order or a limit has no conditions and so no WHERE.
+            if (expression.ToScript().Length > 0)
+            {
+                sb.Append(m_Dialect.Where);
+                sb.Append(expression.ToScript());
+            }
 
             if (this.m_Dialect is OracleDialect && !string.IsNullOrEmpty(limit))
             {

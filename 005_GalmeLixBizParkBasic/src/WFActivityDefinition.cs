@@ -70,13 +70,13 @@ namespace GalmeLix.BizPark.Basic
 
 
         /// <summary>
-        /// The action's Name is the key, so adding a second action with the same name throws
-        /// ArgumentException, and a null Name throws ArgumentNullException. The other Add methods
-        /// follow the same rule for their own lists.
+        /// The action's Name is the key, so adding a second action with the same name replaces the
+        /// first, and a null Name throws ArgumentNullException. The other Add methods follow the
+        /// same rule for their own lists.
         /// </summary>
         public void AddLoadAction(WFActionContainer Container)
         {
-            m_LoadActions.Add(Container.Name, Container);
+            m_LoadActions[Container.Name] = Container;
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace GalmeLix.BizPark.Basic
 
         public void AddPerformAction(WFActionContainer Container)
         {
-            m_PerformActions.Add(Container.Name, Container);
+            m_PerformActions[Container.Name] = Container;
         }
 
         public void RemovePerformAction(string name)
@@ -100,7 +100,7 @@ namespace GalmeLix.BizPark.Basic
 
         public void AddExitAction(WFActionContainer Container)
         {
-            m_ExitActions.Add(Container.Name, Container);
+            m_ExitActions[Container.Name] = Container;
         }
 
         public void RemoveExitAction(string name)
@@ -110,7 +110,7 @@ namespace GalmeLix.BizPark.Basic
 
         public void AddExceptionAction(WFActionContainer Container)
         {
-            m_ExceptionActions.Add(Container.Name, Container);
+            m_ExceptionActions[Container.Name] = Container;
         }
 
         public void RemoveExceptionAction(string name)
@@ -120,7 +120,7 @@ namespace GalmeLix.BizPark.Basic
 
         public void AddTimeoutAction(WFActionContainer Container)
         {
-            m_TimeoutActions.Add(Container.Name, Container);
+            m_TimeoutActions[Container.Name] = Container;
         }
         
         public void RemoveTimeoutAction(string name)
@@ -130,7 +130,7 @@ namespace GalmeLix.BizPark.Basic
 
         public void AddCompleteTaskAction(WFActionContainer Container)
         {
-            m_CompleteTaskActions.Add(Container.Name, Container);
+            m_CompleteTaskActions[Container.Name] = Container;
         }
 
         public void RemoveCompleteTaskAction(string name)
@@ -186,9 +186,8 @@ namespace GalmeLix.BizPark.Basic
                                 {
                                     container = new WFActionContainer();
                                     container.XmlDeserialize(item);
-                                    // Goes through AddLoadAction, so two Action elements with the
-                                    // same Name in one list throw ArgumentException and stop the
-                                    // read partway, with the earlier actions already added.
+                                    // Goes through AddLoadAction, so of two Action elements with
+                                    // the same Name in one list the last one is kept.
                                     this.AddLoadAction(container);
                                 }
                             }
@@ -273,8 +272,9 @@ namespace GalmeLix.BizPark.Basic
                 {
                     // Keys become XML attribute names, so every field name must be a legal XML
                     // name and unique; values go through ToString, so objects set through the
-                    // indexer come back from XML as strings. A null value throws here.
-                    Writer.WriteAttributeString(de.Key.ToString(), de.Value.ToString());
+                    // indexer come back from XML as strings. A null value is left out.
+                    if (de.Value != null)
+                        Writer.WriteAttributeString(de.Key.ToString(), de.Value.ToString());
                 }
                 Writer.WriteEndElement();
             }

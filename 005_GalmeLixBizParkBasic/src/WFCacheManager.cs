@@ -81,9 +81,14 @@ namespace GalmeLix.BizPark.Basic
 
             foreach (string s in keys)
             {
-                if (m_Mutexs[s].GetState() == RunningStates.Stopped)
+                // Each key is checked and removed under the lock; one removed meanwhile is skipped.
+                lock (this.m_Lock)
                 {
-                    m_Mutexs.Remove(s);
+                    WFMutex mutex;
+                    if (m_Mutexs.TryGetValue(s, out mutex) && mutex.GetState() == RunningStates.Stopped)
+                    {
+                        m_Mutexs.Remove(s);
+                    }
                 }
             }
         }

@@ -116,8 +116,8 @@ namespace GalmeLix.BizPark.Basic
         /// <param name="node">Xml节点</param>
         public override void XmlDeserialize(XmlNode node)
         {
-            // Only the base fields are read and written; the steps before this one and the two
-            // flags are not part of this XML.
+            // The base reads the two flags with the other attributes; the steps before this one
+            // are added back when each of them reads its own FollowActivities.
             base.XmlDeserialize(node);
         }
 

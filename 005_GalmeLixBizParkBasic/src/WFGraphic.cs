@@ -29,8 +29,7 @@ namespace GalmeLix.BizPark.Basic
 		/// <param name="shape"></param>
 		public void Add(Coordinate shape)
 		{
-			// Shapes are held by reference; Calculate later rewrites the coordinates of these same
-			// objects.
+			// Shapes are held by reference; Calculate works on copies of them.
 			this.m_Shapes.Add(shape);
 		}
 
@@ -140,6 +139,12 @@ namespace GalmeLix.BizPark.Basic
 		public Coordinate[] Calculate(int width,int height)
 		{
 			Coordinate[] aa	= this.Shapes;
+			for(int i=0;i<aa.Length;i++)
+			{
+				Coordinate s	= aa[i];
+				aa[i]	= new Coordinate(s.Name,s.Left,s.Right,s.Top,s.Bottom);
+				aa[i].ID	= s.ID;
+			}
 
 			double width1	= width;
 			// Scales map the graphic's extent onto the target area. For example, Left=0, Right=200
@@ -153,9 +158,8 @@ namespace GalmeLix.BizPark.Basic
 				x	= (q.Right-q.Left)*scaleX;
 				y	= (q.Top-q.Bottom)*scaleY;
 				q.Left	= scaleX*(q.Left-this.Left);
-				// The Y axis is flipped, so the drawing origin is at the top. Because Shapes
-				// returns the stored objects, each call changes them in place, and calling twice
-				// scales them twice.
+				// The Y axis is flipped, so the drawing origin is at the top. Only the copies
+				// change, so the stored shapes keep their geometry and each call gives the same.
 				q.Top	= height	- (q.Top-this.Bottom)*scaleY;
 				q.Right	= q.Left + x;
 				q.Bottom	= q.Top+y;

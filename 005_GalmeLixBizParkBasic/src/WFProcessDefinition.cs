@@ -113,9 +113,12 @@ namespace GalmeLix.BizPark.Basic
 
 		#region LoadActions、CancelActions、ExitActions等操作
 
+		// Actions are keyed by Name: adding one whose name is already present replaces the earlier
+		// one, so loading XML again into a definition does not stop at a repeated name.
+
 		public void AddLoadAction(WFActionContainer Container)
 		{
-			m_LoadActions.Add(Container.Name, Container);
+			m_LoadActions[Container.Name] = Container;
 		}
 
 		public void RemoveLoadAction(string name)
@@ -125,7 +128,7 @@ namespace GalmeLix.BizPark.Basic
 
 		public void AddCancelAction(WFActionContainer Container)
 		{
-			m_CancelActions.Add(Container.Name, Container);
+			m_CancelActions[Container.Name] = Container;
 		}
 
 		public void RemoveCancelAction(string name)
@@ -135,7 +138,7 @@ namespace GalmeLix.BizPark.Basic
 
 		public void AddExitAction(WFActionContainer Container)
 		{
-			m_ExitActions.Add(Container.Name, Container);
+			m_ExitActions[Container.Name] = Container;
 		}
 
 		public void RemoveExitAction(string name)
@@ -145,7 +148,7 @@ namespace GalmeLix.BizPark.Basic
 
 		public void AddExceptionAction(WFActionContainer Container)
 		{
-			m_ExceptionActions.Add(Container.Name, Container);
+			m_ExceptionActions[Container.Name] = Container;
 		}
 
 		public void RemoveExceptionAction(string name)
@@ -155,7 +158,7 @@ namespace GalmeLix.BizPark.Basic
 
 		public void AddSuspendAction(WFActionContainer Container)
 		{
-			m_SuspendActions.Add(Container.Name, Container);
+			m_SuspendActions[Container.Name] = Container;
 		}
 
 		public void RemoveSuspendAction(string name)
@@ -165,7 +168,7 @@ namespace GalmeLix.BizPark.Basic
 
 		public void AddResumeAction(WFActionContainer Container)
 		{
-			m_ResumeActions.Add(Container.Name, Container);
+			m_ResumeActions[Container.Name] = Container;
 		}
 
 		public void RemoveResumeAction(string name)
@@ -197,6 +200,9 @@ namespace GalmeLix.BizPark.Basic
 					xmlDataTable = new Hashtable();
 					foreach(XmlNode nodeChild in child.ChildNodes)
 					{
+						// Comments and other non-element nodes carry no attributes and are skipped.
+						if (nodeChild.NodeType != XmlNodeType.Element)
+							continue;
 						// The Type and ClassPath pair is used only when both attributes exist.
 						// Otherwise ClassName is required.
 						if ((nodeChild.Attributes["Type"] != null) && (nodeChild.Attributes["ClassPath"] != null))
@@ -220,10 +226,13 @@ namespace GalmeLix.BizPark.Basic
 					}
 
 					//　反序列化each Activity
+					// Activities the definition held before, or read from an earlier activities
+					// element, have no node in this table and are left as they are.
 					foreach(IWFActivityDefinition activity in this.Activities)
 					{
 						XmlNode activityXmlNode = xmlDataTable[activity.Name] as XmlNode;
-						activity.XmlDeserialize(activityXmlNode);
+						if (activityXmlNode != null)
+							activity.XmlDeserialize(activityXmlNode);
 					}
 				}
 				else if (string.Compare(child.Name,WFXmlDefine.XML_ACTIONS,true) == 0)
@@ -449,9 +458,10 @@ namespace GalmeLix.BizPark.Basic
 				Writer.WriteStartElement(WFXmlDefine.XML_ATTRIBUTES);
 				foreach(DictionaryEntry p in this.m_Attributes)
 				{
-					// Keys and values are written with ToString. A null value would fail here, and
-					// non-string values are saved as text.
-					Writer.WriteAttributeString(p.Key.ToString(),p.Value.ToString());
+					// Keys and values are written with ToString, so non-string values are saved as
+					// text. A null value is left out and reads back as null.
+					if (p.Value != null)
+						Writer.WriteAttributeString(p.Key.ToString(),p.Value.ToString());
 				}
 				Writer.WriteEndElement();
 			}

@@ -52,5 +52,51 @@ namespace GalmeLix.BizPark.Tests.Basic
 
             Assert.Equal("Begin", Assert.Single(read.Activities).Name);
         }
+
+        [Fact]
+        public void DefinitionReadTwiceKeepsItsEarlierActivitiesAndOneActionOfAName()
+        {
+            WFProcessDefinition read = new WFProcessDefinition();
+            XmlSerializeActor.DeserializeFromXml(read, "<WFDefine name=\"P\"><Activities>" +
+                "<Activity ClassName=\"Start\" Name=\"Begin\" Token=\"StartActivity\" /></Activities>" +
+                "<Actions><LoadActions><Action name=\"Mail\" /></LoadActions></Actions></WFDefine>");
+            XmlSerializeActor.DeserializeFromXml(read, "<WFDefine name=\"P\"><Activities>" +
+                "<Activity ClassName=\"Task\" Name=\"Approve\" Token=\"Task\" /></Activities>" +
+                "<Actions><LoadActions><Action name=\"Mail\" /></LoadActions></Actions></WFDefine>");
+
+            Assert.Equal(2, read.Activities.Length);
+            Assert.Equal("Mail", Assert.Single(read.LoadActions.Keys));
+        }
+
+        [Fact]
+        public void CommentAmongActivitiesAndARepeatedActionNameAreRead()
+        {
+            WFProcessDefinition read = new WFProcessDefinition();
+            XmlSerializeActor.DeserializeFromXml(read, "<WFDefine name=\"P\"><Activities><!-- steps -->" +
+                "<Activity ClassName=\"Task\" Name=\"Approve\" Token=\"Task\"><Actions><LoadActions>" +
+                "<Action name=\"Mail\" classname=\"A\" /><Action name=\"Mail\" classname=\"B\" />" +
+                "</LoadActions></Actions></Activity></Activities></WFDefine>");
+
+            WFActivityDefinition approve = Assert.IsAssignableFrom<WFActivityDefinition>(Assert.Single(read.Activities));
+            Assert.Equal("B", Assert.IsType<WFActionContainer>(Assert.Single(approve.LoadActions.Values)).ClassName);
+        }
+
+        [Fact]
+        public void NullAttributeAndFieldAreLeftOutOfTheXml()
+        {
+            WFProcessDefinition def = new WFProcessDefinition();
+            def.Name = "P";
+            WFTaskActivityDefinition task = new WFTaskActivityDefinition();
+            task.Name = "Approve";
+            def.AddActivity(task);
+            def["note"] = null;
+            task["memo"] = null;
+
+            WFProcessDefinition read = new WFProcessDefinition();
+            XmlSerializeActor.DeserializeFromXml(read, XmlSerializeActor.SerializeToXml(def, "WFDefine"));
+
+            Assert.Equal("Approve", Assert.Single(read.Activities).Name);
+            Assert.Null(read["note"]);
+        }
     }
 }

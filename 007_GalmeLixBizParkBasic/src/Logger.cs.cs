@@ -20,8 +20,10 @@ namespace GalmeLix.BizPark.Basic
 		static Logger()
 		{
 			// Touching WFConfiguration here runs its constructor, which logs its own exceptions
-			// through this class; the two type initializers depend on each other.
-			m_Debug = WFConfiguration.Instance.Debug;
+			// through this class; the two type initializers depend on each other. When that
+			// constructor is what first reaches this class, Instance is still null here: its
+			// settings failed before Debug was read, so Debug stays off.
+			m_Debug = WFConfiguration.Instance != null && WFConfiguration.Instance.Debug;
 			// The fallback is the relative path "logpath", so without the setting logs land under
 			// the current directory.
 			m_logPath = ConfigActor.GetAppSettingValue("LogFolder", "logpath");

@@ -46,7 +46,7 @@ namespace GalmeLix.BizPark.Basic
 			catch(Exception ex)
 			{
 				// Logger's static constructor reads Instance, so reaching it from here sees
-				// Instance not yet assigned.
+				// Instance not yet assigned; it then leaves Debug off.
 				Logger.Write(ex);
 			}
 		}

@@ -802,8 +802,11 @@ namespace GalmeLix.BizPark.Basic
 				double length = double.Parse(this.m_Length);
 				switch (m_Unit)
 				{
-					case TimeUnit.Millisecond:
+					case TimeUnit.Second:
 						result = length / 60;
+						break;
+					case TimeUnit.Millisecond:
+						result = length / 60000;
 						break;
 					case TimeUnit.Minute:
 						result = length;

@@ -5,6 +5,7 @@ using System.Text;
 using System.Xml.Serialization;
 using System.Collections;
 using System.Reflection;
+using System.Globalization;
 
 namespace GalmeLix.BizPark.Basic
 {
@@ -74,7 +75,7 @@ namespace GalmeLix.BizPark.Basic
 
                             if (!string.IsNullOrEmpty(attr.Value))
                             {
-                                doubleValue = double.Parse(attr.Value);
+                                doubleValue = double.Parse(attr.Value, CultureInfo.InvariantCulture);
                             }
 
                             p1.SetValue(obj, doubleValue, null);
@@ -86,7 +87,7 @@ namespace GalmeLix.BizPark.Basic
                             float floatValue = 0.0f;
                             if (!string.IsNullOrEmpty(attr.Value))
                             {
-                                floatValue = float.Parse(attr.Value);
+                                floatValue = float.Parse(attr.Value, CultureInfo.InvariantCulture);
                             }
                             p1.SetValue(obj, floatValue, null);
                             continue;
@@ -145,9 +146,15 @@ namespace GalmeLix.BizPark.Basic
                             // whatever value it already had.
                             if (value != null && value.ToString() != string.Empty)
                             {
+                                // Numbers and dates are written in the invariant culture's
+                                // round-trip forms, so any machine reads back the same value.
+                                string text = value.ToString();
+                                if (value is double) text = ((double)value).ToString("R", CultureInfo.InvariantCulture);
+                                else if (value is float) text = ((float)value).ToString("R", CultureInfo.InvariantCulture);
+                                else if (value is DateTime) text = ((DateTime)value).ToString("o", CultureInfo.InvariantCulture);
                                 // The lowercase name matches the lookup key built in
                                 // XmlDeserializeAttr.
-                                Writer.WriteAttributeString(p.Name.ToLower(), value.ToString());
+                                Writer.WriteAttributeString(p.Name.ToLower(), text);
                             }
                         }
                     }

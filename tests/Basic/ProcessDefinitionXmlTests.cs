@@ -1,3 +1,6 @@
+using System;
+using System.Globalization;
+using System.Threading;
 using GalmeLix.BizPark.Basic;
 using Xunit;
 
@@ -97,6 +100,37 @@ namespace GalmeLix.BizPark.Tests.Basic
 
             Assert.Equal("Approve", Assert.Single(read.Activities).Name);
             Assert.Null(read["note"]);
+        }
+
+        [Fact]
+        public void NumbersAndDatesWrittenUnderOneCultureReadBackTheSameUnderAnother()
+        {
+            WFGraphic graphic = new WFGraphic();
+            graphic.Add(new Coordinate("Approve", 1.5, 1.0 / 3, 2, 0));
+            WFProcessDefinition def = new WFProcessDefinition();
+            def.CreatedDate = new DateTime(2024, 3, 1, 14, 5, 6, 789);
+            string graphicXml, defXml;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                graphicXml = XmlSerializeActor.SerializeToXml(graphic, "WFGraphic");
+                defXml = XmlSerializeActor.SerializeToXml(def, "WFDefine");
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                graphic = new WFGraphic();
+                XmlSerializeActor.DeserializeFromXml(graphic, graphicXml);
+                def = new WFProcessDefinition();
+                XmlSerializeActor.DeserializeFromXml(def, defXml);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Coordinate shape = Assert.Single(graphic.Shapes);
+            Assert.Equal(1.5, shape.Left);
+            Assert.Equal(1.0 / 3, shape.Right);
+            Assert.Equal(new DateTime(2024, 3, 1, 14, 5, 6, 789), def.CreatedDate);
         }
     }
 }

@@ -34,5 +34,13 @@ namespace GalmeLix.BizPark.Tests.Basic
             DateTime due = new WFTimeDuration("10", TimeUnit.Hour, true).GetExpectedTime(OfficeDays(1, 4));
             Assert.Equal(DateTime.Today.AddDays(4).AddHours(10), due);
         }
+
+        [Fact]
+        public void DueTimeOfDurationsInSecondsAndMilliseconds()
+        {
+            DateTime twoMinutesIn = DateTime.Today.AddDays(1).AddHours(9).AddMinutes(2);
+            Assert.Equal(twoMinutesIn, new WFTimeDuration("120", TimeUnit.Second, true).GetExpectedTime(OfficeDays(1, 2)));
+            Assert.Equal(twoMinutesIn, new WFTimeDuration("120000", TimeUnit.Millisecond, true).GetExpectedTime(OfficeDays(1, 2)));
+        }
     }
 }

@@ -49,6 +49,7 @@ namespace BravoRo.InkPicture
                     byte[] bgImgdata = Convert.FromBase64String(backgroundData);
                     MemoryStream mstream = new MemoryStream();
                     mstream.Write(bgImgdata, 0, bgImgdata.Length);
+                    mstream.Position = 0;
 
                     Bitmap backgroundImg = new Bitmap(mstream);
 
@@ -115,6 +116,7 @@ namespace BravoRo.InkPicture
 
             MemoryStream mstream = new MemoryStream();
             mstream.Write(bytes, 0, bytes.Length);
+            mstream.Position = 0;
             Image img = Image.FromStream(mstream);
 
             return Convert.ToBase64String(bytes);

@@ -63,7 +63,7 @@ namespace GalmeLix.BizPark.DBAction
             {
                 if (!gr.IsNewRow)
                 {
-                    instance.Parms.Add(gr.Cells[0].Value.ToString());
+                    instance.Parms.Add(Convert.ToString(gr.Cells[0].Value));
                 }
             }
 

@@ -55,8 +55,9 @@ namespace GalmeLix.BizPark.DBAction
         /// 执行查询语句
         /// </summary>
         /// <param name="sql"></param>
+        /// <param name="values">{0}, {1}... 的参数值</param>
         /// <returns></returns>
-        public DataSet Query(string sql)
+        public DataSet Query(string sql, params object[] values)
         {
             IDbConnection connection = null;
             try
@@ -64,6 +65,7 @@ namespace GalmeLix.BizPark.DBAction
                 connection = GetDBConnection();
                 IDbCommand command = connection.CreateCommand();
                 command.CommandText = sql;
+                AddParameters(command, values);
                 command.CommandTimeout=0;
                 IDataAdapter adapter = GetDataAdapter(command);
                 DataSet result = new DataSet();
@@ -84,8 +86,9 @@ namespace GalmeLix.BizPark.DBAction
         /// 执行增删改语句
         /// </summary>
         /// <param name="sql"></param>
+        /// <param name="values">{0}, {1}... 的参数值</param>
         /// <returns></returns>
-        public int ExecuteNonQuery(string sql)
+        public int ExecuteNonQuery(string sql, params object[] values)
         {
             IDbConnection connection = null;
             try
@@ -93,6 +96,7 @@ namespace GalmeLix.BizPark.DBAction
                 connection = GetDBConnection();
                 IDbCommand command = connection.CreateCommand();
                 command.CommandText = sql;
+                AddParameters(command, values);
                 command.CommandTimeout=0;
                 return command.ExecuteNonQuery();
             }
@@ -103,6 +107,26 @@ namespace GalmeLix.BizPark.DBAction
                     connection.Close();
                     connection = null;
                 }
+            }
+        }
+
+        /// <summary>
+        /// 每个值作为命令的参数 p0, p1...; 脚本中的 {i} 或 '{i}' 换成它的占位符
+        /// (Oracle 用 :p0, 其余驱动用 @p0)
+        /// </summary>
+        /// <param name="command"></param>
+        /// <param name="values"></param>
+        private void AddParameters(IDbCommand command, object[] values)
+        {
+            string prefix = command.GetType().Name.StartsWith("Oracle") ? ":" : "@";
+            for (int i = 0; i < values.Length; i++)
+            {
+                IDbDataParameter parm = command.CreateParameter();
+                parm.ParameterName = "p" + i.ToString();
+                parm.Value = values[i];
+                command.Parameters.Add(parm);
+                command.CommandText = command.CommandText.Replace("'{" + i.ToString() + "}'", prefix + parm.ParameterName)
+                    .Replace("{" + i.ToString() + "}", prefix + parm.ParameterName);
             }
         }
     }

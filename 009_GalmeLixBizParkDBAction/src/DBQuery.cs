@@ -38,14 +38,15 @@ namespace GalmeLix.BizPark.DBAction
         {
             IWFApplication iApp = Context.Application;
             string sql = this.m_sql;
+            object[] values = new object[this.Parms.Count];
 
             for (int i = 0; i < this.Parms.Count; i++)
             {
-                sql = sql.Replace("{" + i.ToString() + "}", ((IWFDataBaseApp)iApp).ParsePropertyValue(Context.Event, this.Parms[i]).ToString());
+                values[i] = ((IWFDataBaseApp)iApp).ParsePropertyValue(Context.Event, this.Parms[i]).ToString();
             }
             Logger.Debug(sql);
             DBFactory factory = new DBFactory(((IWFDataBaseApp)iApp).ParsePropertyValue(Context.Event, m_providerName).ToString(), ((IWFDataBaseApp)iApp).ParsePropertyValue(Context.Event, this.m_ConnectionString).ToString());
-            DataSet ds  = factory.Query(sql);
+            DataSet ds  = factory.Query(sql, values);
             if (ds.Tables[0].Rows.Count > 0) {
                DataRow dr = ds.Tables[0].Rows[0];
                foreach (DictionaryEntry de in this.Maps) {

@@ -60,7 +60,7 @@ namespace GalmeLix.BizPark.DBAction
             instance.Maps.Clear();
             foreach (DataGridViewRow gr in dgMaps.Rows)
             {
-                if (!gr.IsNewRow)
+                if (!gr.IsNewRow && gr.Cells[0].Value != null)
                 {
                     instance.Maps.Add(gr.Cells[0].Value, gr.Cells[1].Value);
                 }
@@ -71,7 +71,7 @@ namespace GalmeLix.BizPark.DBAction
             {
                 if (!gr.IsNewRow)
                 {
-                    instance.Parms.Add(gr.Cells[0].Value.ToString());
+                    instance.Parms.Add(Convert.ToString(gr.Cells[0].Value));
                 }
             }
 

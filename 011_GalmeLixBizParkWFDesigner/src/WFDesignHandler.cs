@@ -247,7 +247,7 @@ namespace GalmeLix.BizPark.WFDesigner
                     byte[] binData = ConvertActor.FromHex(hexstr);
                     this.propertyDlg.SelectedObject = null;
                     this.assgnHandler = null;
-                    this.assgnHandler = BinarySerializeActor.DeSerialize(binData) as WFProcessHandler;
+                    this.assgnHandler = DocumentBinder.DeSerialize(binData) as WFProcessHandler;
 
                 }
                 catch (Exception exc)
@@ -275,7 +275,7 @@ namespace GalmeLix.BizPark.WFDesigner
                 byte[] binData = ConvertActor.FromHex(hexstr);
                 this.propertyDlg.SelectedObject = null;
                 this.assgnHandler = null;
-                this.assgnHandler = BinarySerializeActor.DeSerialize(binData) as WFProcessHandler;
+                this.assgnHandler = DocumentBinder.DeSerialize(binData) as WFProcessHandler;
 
             }
             catch (Exception exc)
@@ -382,8 +382,12 @@ namespace GalmeLix.BizPark.WFDesigner
 
         public void DoPropertiesWindow()
         {
-            if (this.propertyWindow.Visible)
+            if (this.propertyWindow != null && this.propertyWindow.Visible)
+            {
+                // A closed window can't be asked again; the next toggle opens a new one.
                 this.propertyWindow.Close();
+                this.propertyWindow = null;
+            }
             else
                 ShowPropertyWindow();
         }
@@ -561,7 +565,7 @@ namespace GalmeLix.BizPark.WFDesigner
                             {
                                 byte[] binData = ConvertActor.FromHex(
                                     GetUserCellString(shape, SH_ActiveUserCell.CLRType));
-                                def = BinarySerializeActor.DeSerialize(binData) as IWFActivityDefinition;
+                                def = DocumentBinder.DeSerialize(binData) as IWFActivityDefinition;
                                 def.Name = shape.NameU;
                                 def.Process = this.assgnHandler;
 

@@ -57,15 +57,15 @@ public class Util_ProcessView : System.Web.UI.Page
     protected void SetStateImage()
     {
         this.PlaceHolder.Controls.Clear();
-        IDictionary activityStates = ((IWFProcessApp)WFClient.GlobalApplication).GetActivityStates(Request.QueryString["piid"]);
-        WFGraphic img = ((IWFProcessApp)WFClient.GlobalApplication).GetProcessGraphic(Request.QueryString["piid"]);
+        IDictionary activityStates = WFClient.GlobalApplication.GetActivityStates(Request.QueryString["piid"]);
+        WFGraphic img = WFClient.GlobalApplication.GetProcessGraphic(Request.QueryString["piid"]);
         MemoryStream ms = new MemoryStream(img.Image);
         // The image is decoded here only to read its pixel size, which Calculate needs to place
         // the activity shapes.
         System.Drawing.Image shpImg = System.Drawing.Image.FromStream(ms);
         int shpWidth = shpImg.Width;
         int shpHeight = shpImg.Height;
-        IList activityInstances = ((IWFProcessApp)WFClient.GlobalApplication).GetAllActivityInst(this.Request.QueryString["piid"], true);
+        IList activityInstances = WFClient.GlobalApplication.GetAllActivityInst(this.Request.QueryString["piid"], true);
         IDictionary<string, WFActivityInstance> actDict = new Dictionary<string, WFActivityInstance>();
         foreach (WFActivityInstance ai in activityInstances)
         {
@@ -75,7 +75,7 @@ public class Util_ProcessView : System.Web.UI.Page
         }
         WFTask tsk = new WFTask();
         tsk.ProcInstID = Request.QueryString["piid"];
-        DataSet tasks = ((IWFDataBaseApp)WFClient.GlobalApplication).Query(tsk, "ProcInstID");
+        DataSet tasks = WFClient.GlobalApplication.Query(tsk, "ProcInstID");
         Coordinate[] cds = img.Calculate(shpWidth, shpHeight);
 
         string map = string.Empty;

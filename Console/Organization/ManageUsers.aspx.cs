@@ -26,11 +26,11 @@ namespace Console.Organization
             DataSet ds;
             if (Request.QueryString["type"] == "role")
             {
-                ds = ((IWFDataBaseApp)WFClient.GlobalApplication).ToDataSet(typeof(WFUser), ((IWFOrganization)WFClient.GlobalApplication).GetUsersInRole(Request.QueryString["id"]));
+                ds = WFClient.GlobalApplication.ToDataSet(typeof(WFUser), WFClient.GlobalApplication.GetUsersInRole(Request.QueryString["id"]));
             }
             else
             {
-                ds = ((IWFDataBaseApp)WFClient.GlobalApplication).ToDataSet(typeof(WFUser), ((IWFOrganization)WFClient.GlobalApplication).GetUsersinGroup(Request.QueryString["id"]));
+                ds = WFClient.GlobalApplication.ToDataSet(typeof(WFUser), WFClient.GlobalApplication.GetUsersinGroup(Request.QueryString["id"]));
             }
             gvList.DataSource = ds;
             gvList.DataBind();
@@ -96,11 +96,11 @@ namespace Console.Organization
                 {
                     if (Request.QueryString["type"] == "role")
                     {
-                        ((IWFOrganizationApp)WFClient.GlobalApplication).RemoveUserFromRole(Request.QueryString["id"], e.CommandArgument.ToString());
+                        WFClient.GlobalApplication.RemoveUserFromRole(Request.QueryString["id"], e.CommandArgument.ToString());
                     }
                     else
                     {
-                        ((IWFOrganizationApp)WFClient.GlobalApplication).RemoveUserFromGroup(Request.QueryString["id"], e.CommandArgument.ToString());
+                        WFClient.GlobalApplication.RemoveUserFromGroup(Request.QueryString["id"], e.CommandArgument.ToString());
                     }
                     BindGridView(false);
                 }

@@ -26,7 +26,7 @@ namespace Console.Organization
         private void BindGridView()
         {
             DataSet ds;
-            ds = ((IWFDataBaseApp)WFClient.GlobalApplication).Query(typeof(WFRole));
+            ds = WFClient.GlobalApplication.Query(typeof(WFRole));
             gvList.DataSource = ds;
             gvList.DataBind();
 
@@ -42,7 +42,7 @@ namespace Console.Organization
             {
                 try
                 {
-                    ((IWFOrganizationApp)WFClient.GlobalApplication).RemoveRole(e.CommandArgument.ToString());
+                    WFClient.GlobalApplication.RemoveRole(e.CommandArgument.ToString());
                     BindGridView();
                 }
                 catch
@@ -51,7 +51,7 @@ namespace Console.Organization
             }
             else if (e.CommandName == "EDT")
             {
-                WFRole action = ((IWFOrganization)WFClient.GlobalApplication).GetRole(e.CommandArgument.ToString());
+                WFRole action = WFClient.GlobalApplication.GetRole(e.CommandArgument.ToString());
                 if (action != null)
                 {
                     txtName.Text = action.Name;
@@ -162,12 +162,12 @@ namespace Console.Organization
                 {
                     action.ID = lbID.Text;
                     action.Name = txtName.Text;
-                    ((IWFOrganizationApp)WFClient.GlobalApplication).EditRole(action);
+                    WFClient.GlobalApplication.EditRole(action);
                 }
                 else
                 {
                     action.Name = txtName.Text;
-                    ((IWFOrganizationApp)WFClient.GlobalApplication).AddRole(action);
+                    WFClient.GlobalApplication.AddRole(action);
                 }
                 lbMessage.Text = "保存成功。";
             }

@@ -65,7 +65,7 @@ namespace Console.Organization
         {
             try
             {
-                DataSet ds = ((IWFDataBaseApp)WFClient.GlobalApplication).Query(typeof(GalmeLix.BizPark.Basic.WFDepartment));
+                DataSet ds = WFClient.GlobalApplication.Query(typeof(GalmeLix.BizPark.Basic.WFDepartment));
                 tvList.Nodes.Clear();
                 CreateTree(ds, tvList.Nodes, "-1");
 
@@ -111,7 +111,7 @@ namespace Console.Organization
             if (this.txtQueryName.Text != "")
             {
 
-                ds = ((IWFDataBaseApp)WFClient.GlobalApplication).Query(typeof(WFUser));
+                ds = WFClient.GlobalApplication.Query(typeof(WFUser));
                 dv.Table = ds.Tables[0];
                 if (this.txtQueryName.Text != "")
                 {
@@ -124,8 +124,8 @@ namespace Console.Organization
             {
                 if (tvList.SelectedNode != null)
                 {
-                    ds = ((IWFDataBaseApp)WFClient.GlobalApplication).ToDataSet(typeof(WFUser),
-                        ((IWFOrganization)WFClient.GlobalApplication).GetMemberInDepartment(tvList.SelectedValue,true));
+                    ds = WFClient.GlobalApplication.ToDataSet(typeof(WFUser),
+                        WFClient.GlobalApplication.GetMemberInDepartment(tvList.SelectedValue,true));
                     dv.Table = ds.Tables[0];
                 }
             }
@@ -141,7 +141,7 @@ namespace Console.Organization
 
         private void BindDuty()
         {
-            DataSet ds = ((IWFDataBaseApp)WFClient.GlobalApplication).Query(typeof(WFDuty));
+            DataSet ds = WFClient.GlobalApplication.Query(typeof(WFDuty));
             ddlDuty.DataSource = ds;
             ddlDuty.DataTextField = "NAME";
             ddlDuty.DataValueField = "BID";
@@ -150,8 +150,8 @@ namespace Console.Organization
 
         private void BindReleaseuser(string departmentid)
         {
-            DataSet ds = ((IWFDataBaseApp)WFClient.GlobalApplication).ToDataSet(typeof(WFUser),
-                    ((IWFOrganization)WFClient.GlobalApplication).GetMemberInDepartment(departmentid,false));
+            DataSet ds = WFClient.GlobalApplication.ToDataSet(typeof(WFUser),
+                    WFClient.GlobalApplication.GetMemberInDepartment(departmentid,false));
             ddlRelateuser.DataSource = ds;
             ddlRelateuser.DataTextField = "NAME";
             ddlRelateuser.DataValueField = "BID";
@@ -164,7 +164,7 @@ namespace Console.Organization
             {
                 try
                 {
-                    ((IWFOrganizationApp)WFClient.GlobalApplication).RemoveUser(e.CommandArgument.ToString());
+                    WFClient.GlobalApplication.RemoveUser(e.CommandArgument.ToString());
                     this.BindGridView(true);
                 }
                 catch
@@ -178,7 +178,7 @@ namespace Console.Organization
                 {
                     lbMessage.Text = "";
                     lbID.Text = e.CommandArgument.ToString();
-                    WFUser bpUser = ((IWFOrganization)WFClient.GlobalApplication).FindUser(lbID.Text);
+                    WFUser bpUser = WFClient.GlobalApplication.FindUser(lbID.Text);
                     txtLoginName.Text = bpUser.LoginName;
                     txtName.Text = bpUser.Name;
                     txtPhone.Text = bpUser.CustomAttr1;
@@ -192,7 +192,7 @@ namespace Console.Organization
                     reList.Parttime = false;
                     // Loads the user's main (non-part-time) department and duty relation, and only
                     // the first match fills the form.
-                    IList list = ((IWFDataBaseApp)WFClient.GlobalApplication).Load(reList, new string[] { "Userid", "Parttime" }, true);
+                    IList list = WFClient.GlobalApplication.Load(reList, new string[] { "Userid", "Parttime" }, true);
                     if (list.Count > 0)
                     {
                         reList = list[0] as WFDepartDutyRelation;
@@ -201,7 +201,7 @@ namespace Console.Organization
                         // held in lbDepartment.
                         if (lbDepartment.Text != reList.Departmentid)
                         {
-                            WFDepartment dpt = ((IWFOrganization)WFClient.GlobalApplication).GetDepartment(reList.Departmentid);
+                            WFDepartment dpt = WFClient.GlobalApplication.GetDepartment(reList.Departmentid);
                             this.txtDepartment.Text = dpt.Name;
                             this.lbDepartment.Text = dpt.ID;
                         }
@@ -222,13 +222,13 @@ namespace Console.Organization
             //解绑
             else if (e.CommandName == "REMOVE")
             {
-                ((IWFOrganizationApp)WFClient.GlobalApplication).RemoveUserFromDepartment(this.tvList.SelectedValue, e.CommandArgument.ToString());
+                WFClient.GlobalApplication.RemoveUserFromDepartment(this.tvList.SelectedValue, e.CommandArgument.ToString());
                 this.BindGridView(true);
             }
             //重设密码
             else if (e.CommandName == "RESETPSW")
             {
-                ((IWFDataBaseApp)WFClient.GlobalApplication).ExecuteNonQuery("update BP_USER set PSW='' where BID='" + e.CommandArgument.ToString().Replace("'", "''") + "'");
+                WFClient.GlobalApplication.ExecuteNonQuery("update BP_USER set PSW='' where BID='" + e.CommandArgument.ToString().Replace("'", "''") + "'");
             }
             else if (e.CommandName == "ADD")
             {
@@ -236,7 +236,7 @@ namespace Console.Organization
                 {
                     lbMessage.Text = "";
                     lbID.Text = e.CommandArgument.ToString();
-                    WFUser bpUser = ((IWFOrganization)WFClient.GlobalApplication).FindUser(lbID.Text);
+                    WFUser bpUser = WFClient.GlobalApplication.FindUser(lbID.Text);
                     txtLoginName.Text = bpUser.LoginName;
                     // Keeps only the text before the first '(' in the display name.
                     txtName.Text = bpUser.Name.Split('(')[0];
@@ -352,7 +352,7 @@ namespace Console.Organization
                 // so that a second save edits this user.
                 if (this.lbID.Text == "")
                 {
-                    ((IWFOrganizationApp)WFClient.GlobalApplication).AddUser(user);
+                    WFClient.GlobalApplication.AddUser(user);
                     this.lbID.Text = user.ID;
                     string relateUserID = ddlRelateuser.SelectedValue;
                     if (string.IsNullOrEmpty(relateUserID))
@@ -360,7 +360,7 @@ namespace Console.Organization
                         // With no related user chosen, the new user is related to themselves.
                         relateUserID = user.ID;
                     }
-                    ((IWFOrganizationApp)WFClient.GlobalApplication).AddUserToDepartDuty(
+                    WFClient.GlobalApplication.AddUserToDepartDuty(
                         lbDepartment.Text, ddlDuty.SelectedValue, user.ID,
                         relateUserID,false);
                 }
@@ -369,7 +369,7 @@ namespace Console.Organization
                     //兼职
                     if (lbParttime.Text == "true")
                     {
-                        ((IWFOrganizationApp)WFClient.GlobalApplication).AddUserToDepartDuty(
+                        WFClient.GlobalApplication.AddUserToDepartDuty(
                             lbDepartment.Text, ddlDuty.SelectedValue, lbID.Text,
                             ddlRelateuser.SelectedValue, true);
                     }
@@ -379,12 +379,12 @@ namespace Console.Organization
                         // Editing the main post updates every non-part-time relation with the form
                         // values, or creates one if none exists.
                         user.ID = this.lbID.Text;
-                        ((IWFOrganizationApp)WFClient.GlobalApplication).EditUser(user);
+                        WFClient.GlobalApplication.EditUser(user);
                         
                         WFDepartDutyRelation reList = new WFDepartDutyRelation();
                         reList.Userid = user.ID;
                         reList.Parttime = false;
-                        IList list = ((IWFDataBaseApp)WFClient.GlobalApplication).Load(reList, new string[] { "Userid", "Parttime" }, true);
+                        IList list = WFClient.GlobalApplication.Load(reList, new string[] { "Userid", "Parttime" }, true);
                         if (list.Count > 0)
                         {
                             for (int i = 0; i < list.Count; i++)
@@ -393,12 +393,12 @@ namespace Console.Organization
                                 reList.RelateUserid = ddlRelateuser.SelectedValue;
                                 reList.Dutyid = ddlDuty.SelectedValue;
                                 reList.Departmentid = lbDepartment.Text;
-                                ((IWFDataBaseApp)WFClient.GlobalApplication).Update(reList);
+                                WFClient.GlobalApplication.Update(reList);
                             }
                         }
                         else
                         {
-                            ((IWFOrganizationApp)WFClient.GlobalApplication).AddUserToDepartDuty(
+                            WFClient.GlobalApplication.AddUserToDepartDuty(
                             lbDepartment.Text, ddlDuty.SelectedValue, user.ID,
                             ddlRelateuser.SelectedValue,false);
                         }

@@ -36,7 +36,7 @@ namespace Console.Process
             DictionaryEntry[] attributes = new DictionaryEntry[0];
             try
             {
-                attributes = ((IWFProcessApp)WFClient.GlobalApplication).GetCustomAttributes(Request.QueryString["id"]);
+                attributes = WFClient.GlobalApplication.GetCustomAttributes(Request.QueryString["id"]);
             }
             catch
             { }

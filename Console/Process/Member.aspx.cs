@@ -24,7 +24,7 @@ namespace Console.Process
         {
             try
             {
-                DataSet ds = ((IWFDataBaseApp)WFClient.GlobalApplication).Query(typeof(WFDepartment));
+                DataSet ds = WFClient.GlobalApplication.Query(typeof(WFDepartment));
                 tvList.Nodes.Clear();
                 CreateTree(ds, tvList.Nodes, "-1");
                 tvList.ExpandAll();
@@ -58,7 +58,7 @@ namespace Console.Process
             DataView dv=new DataView();
             if (tvList.SelectedNode != null)
             {
-                ds = ((IWFDataBaseApp)WFClient.GlobalApplication).ToDataSet(typeof(WFUser), ((IWFOrganization)WFClient.GlobalApplication).GetMemberInDepartment(tvList.SelectedValue,false));
+                ds = WFClient.GlobalApplication.ToDataSet(typeof(WFUser), WFClient.GlobalApplication.GetMemberInDepartment(tvList.SelectedValue,false));
                 dv.Table = ds.Tables[0];
             }
             gvList.DataSource = dv;
@@ -79,11 +79,11 @@ namespace Console.Process
                 {
                     if (Request.QueryString["type"] == "role")
                     {
-                        ((IWFOrganizationApp)WFClient.GlobalApplication).AddUserToRole(Request.QueryString["id"], e.CommandArgument.ToString());
+                        WFClient.GlobalApplication.AddUserToRole(Request.QueryString["id"], e.CommandArgument.ToString());
                     }
                     else
                     {
-                        ((IWFOrganizationApp)WFClient.GlobalApplication).AddUserToGroup(Request.QueryString["id"], e.CommandArgument.ToString());
+                        WFClient.GlobalApplication.AddUserToGroup(Request.QueryString["id"], e.CommandArgument.ToString());
                     }
                     lbTask.Text = "添加成功。";
                 }

@@ -32,7 +32,7 @@ namespace Console.Process
             else
                 filter = (string)ViewState["filter"];
             DataSet ds;
-            ds = ((IWFDataBaseApp)WFClient.GlobalApplication).Query(typeof(WFProcessInstance));
+            ds = WFClient.GlobalApplication.Query(typeof(WFProcessInstance));
             DataView dv = new DataView();
             dv.Table = ds.Tables[0];
             if (!string.IsNullOrEmpty(filter))
@@ -75,7 +75,7 @@ namespace Console.Process
             {
                 try
                 {
-                    ((IWFProcessApp)WFClient.GlobalApplication).CancelProcess(e.CommandArgument.ToString());
+                    WFClient.GlobalApplication.CancelProcess(e.CommandArgument.ToString());
                     BindGridView(true, " PROCESSSTATE=3");
                 }
                 catch
@@ -86,7 +86,7 @@ namespace Console.Process
             {
                 try
                 {
-                    ((IWFProcessApp)WFClient.GlobalApplication).SuspendProcess(e.CommandArgument.ToString());
+                    WFClient.GlobalApplication.SuspendProcess(e.CommandArgument.ToString());
                     BindGridView(true, " PROCESSSTATE=3");
                 }
                 catch
@@ -97,7 +97,7 @@ namespace Console.Process
             {
                 try
                 {
-                    ((IWFProcessApp)WFClient.GlobalApplication).ResumeProcess(e.CommandArgument.ToString());
+                    WFClient.GlobalApplication.ResumeProcess(e.CommandArgument.ToString());
                     BindGridView(true, " PROCESSSTATE=3");
                 }
                 catch
@@ -111,10 +111,10 @@ namespace Console.Process
                     WFActivityInstance activity = new WFActivityInstance();
                     activity.ActivityState = ActivityStates.Running;
                     activity.ProcInstID = e.CommandArgument.ToString();
-                    var items = ((IWFDataBaseApp)WFClient.GlobalApplication).Load(activity, new string[] { "ActivityState", "ProcInstID" }, true);
+                    var items = WFClient.GlobalApplication.Load(activity, new string[] { "ActivityState", "ProcInstID" }, true);
                     foreach (WFActivityInstance item in items)
                     {
-                        ((IWFProcessApp)WFClient.GlobalApplication).RemindTask(item.ID, true);
+                        WFClient.GlobalApplication.RemindTask(item.ID, true);
                     }
                 }
                 catch { }

@@ -48,7 +48,7 @@ namespace Console.Process
             {
                 // Any failure while loading departments is swallowed below, so the page still
                 // renders with an empty tree.
-                DataSet ds =((IWFDataBaseApp)WFClient.GlobalApplication).Query(typeof(WFDepartment));
+                DataSet ds =WFClient.GlobalApplication.Query(typeof(WFDepartment));
                 tvList.Nodes.Clear();
                 // Top-level departments are taken to be the rows whose PID is "-1".
                 CreateTree(ds, tvList.Nodes, "-1");
@@ -102,8 +102,8 @@ namespace Console.Process
             {
                 // The false argument is passed to GetMemberInDepartment, unlike the true used on
                 // the user list page.
-                ds = ((IWFDataBaseApp)WFClient.GlobalApplication).ToDataSet(typeof(WFUser),
-                    ((IWFOrganization)WFClient.GlobalApplication).GetMemberInDepartment(tvList.SelectedValue,false));
+                ds = WFClient.GlobalApplication.ToDataSet(typeof(WFUser),
+                    WFClient.GlobalApplication.GetMemberInDepartment(tvList.SelectedValue,false));
                 dv.Table = ds.Tables[0];
             }
 

@@ -33,8 +33,8 @@ namespace Console.Work
                 filter = (string)ViewState["filter"];
             DataSet ds;
             DataView dv = new DataView();
-            System.Collections.IList lst = ((IWFProcessApp)WFClient.GlobalApplication).LoadParticProcess(CookieManager.UserID);
-            ds = ((IWFDataBaseApp)WFClient.GlobalApplication).ToDataSet(typeof(WFProcessInstance), lst);
+            System.Collections.IList lst = WFClient.GlobalApplication.LoadParticProcess(CookieManager.UserID);
+            ds = WFClient.GlobalApplication.ToDataSet(typeof(WFProcessInstance), lst);
             dv.Table = ds.Tables[0];
             if (!string.IsNullOrEmpty(filter))
             {
@@ -76,7 +76,7 @@ namespace Console.Work
             {
                 try
                 {
-                    ((IWFProcessApp)WFClient.GlobalApplication).CancelProcess(e.CommandArgument.ToString());
+                    WFClient.GlobalApplication.CancelProcess(e.CommandArgument.ToString());
                     BindGridView(true, "PROCESSSTATE=3");
                 }
                 catch
@@ -87,7 +87,7 @@ namespace Console.Work
             {
                 try
                 {
-                    ((IWFProcessApp)WFClient.GlobalApplication).SuspendProcess(e.CommandArgument.ToString());
+                    WFClient.GlobalApplication.SuspendProcess(e.CommandArgument.ToString());
                     BindGridView(true, " PROCESSSTATE=3");
                 }
                 catch
@@ -98,7 +98,7 @@ namespace Console.Work
             {
                 try
                 {
-                    ((IWFProcessApp)WFClient.GlobalApplication).ResumeProcess(e.CommandArgument.ToString());
+                    WFClient.GlobalApplication.ResumeProcess(e.CommandArgument.ToString());
                     BindGridView(true, " PROCESSSTATE=3");
                 }
                 catch

@@ -22,7 +22,7 @@ namespace Console
             if (!this.Page.IsPostBack)
             {
                 IList<string> menu_list = new List<string>();
-                IList<string> tmp_list = new List<string>();
+                IList<string> process_list = new List<string>();
 
                 System.Collections.IList roles = WFClient.GlobalApplication.GetRoleofUser(CookieManager.UserID);
                 foreach (WFRole role in roles)
@@ -43,14 +43,14 @@ namespace Console
                         if (string.IsNullOrEmpty(t))
                             continue;
 
-                        if (!tmp_list.Contains(t))
-                            tmp_list.Add(t);
+                        if (!process_list.Contains(t))
+                            process_list.Add(t);
                     }
                 }
 
                 CreateMenu(menu_list);
 
-                this.CreateTree(tmp_list);
+                this.CreateTree(process_list);
             }
         }
 
@@ -62,9 +62,9 @@ namespace Console
             try
             {
                 //定义目录
-                WFProcessDefinition state = new WFProcessDefinition();
-                state.State = DefinitionStates.Enable;
-                DataSet ds = WFClient.GlobalApplication.Query(state, "State");
+                WFProcessDefinition proDef = new WFProcessDefinition();
+                proDef.State = DefinitionStates.Enable;
+                DataSet ds = WFClient.GlobalApplication.Query(proDef, "State");
 
                 DataView dv = new DataView();
                 dv.Table = ds.Tables[0];

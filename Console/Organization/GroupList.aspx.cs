@@ -52,11 +52,11 @@ namespace Console.Organization
             }
             else if (e.CommandName == "EDT")
             {
-                WFGroup g = WFClient.GlobalApplication.GetGroup(e.CommandArgument.ToString());
-                if (g != null)
+                WFGroup group = WFClient.GlobalApplication.GetGroup(e.CommandArgument.ToString());
+                if (group != null)
                 {
-                    this.txtName.Text = g.Name;
-                    this.lbID.Text = g.ID;
+                    this.txtName.Text = group.Name;
+                    this.lbID.Text = group.ID;
                     pnView.Visible = true;
                 }
             }
@@ -153,18 +153,18 @@ namespace Console.Organization
         {
             try
             {
-                WFGroup g = new WFGroup();
+                WFGroup group = new WFGroup();
                 if (lbID.Text != "")
                 {
-                    g.ID = lbID.Text;
-                    g.Name = txtName.Text;
-                    WFClient.GlobalApplication.EditGroup(g);
+                    group.ID = lbID.Text;
+                    group.Name = txtName.Text;
+                    WFClient.GlobalApplication.EditGroup(group);
                 }
                 else
                 {
-                    g.Name = txtName.Text;
-                    WFClient.GlobalApplication.AddGroup(g);
-                    lbID.Text = g.ID;
+                    group.Name = txtName.Text;
+                    WFClient.GlobalApplication.AddGroup(group);
+                    lbID.Text = group.ID;
                 }
                 lbMessage.Text = "保存成功。";
             }

@@ -51,11 +51,11 @@ namespace Console.Organization
             }
             else if (e.CommandName == "EDT")
             {
-                WFRole action = WFClient.GlobalApplication.GetRole(e.CommandArgument.ToString());
-                if (action != null)
+                WFRole role = WFClient.GlobalApplication.GetRole(e.CommandArgument.ToString());
+                if (role != null)
                 {
-                    txtName.Text = action.Name;
-                    lbID.Text = action.ID;
+                    txtName.Text = role.Name;
+                    lbID.Text = role.ID;
                     pnView.Visible = true;
                 }
             }
@@ -157,17 +157,17 @@ namespace Console.Organization
         {
             try
             {
-                WFRole action = new WFRole();
+                WFRole role = new WFRole();
                 if (lbID.Text != "")
                 {
-                    action.ID = lbID.Text;
-                    action.Name = txtName.Text;
-                    WFClient.GlobalApplication.EditRole(action);
+                    role.ID = lbID.Text;
+                    role.Name = txtName.Text;
+                    WFClient.GlobalApplication.EditRole(role);
                 }
                 else
                 {
-                    action.Name = txtName.Text;
-                    WFClient.GlobalApplication.AddRole(action);
+                    role.Name = txtName.Text;
+                    WFClient.GlobalApplication.AddRole(role);
                 }
                 lbMessage.Text = "保存成功。";
             }

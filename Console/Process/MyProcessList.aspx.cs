@@ -56,10 +56,10 @@ public class MyProcess : System.Web.UI.Page
         DataView dv = new DataView();
 
         #region Modify:只显示自己的1;
-        WFProcessInstance wf = new WFProcessInstance();
-        wf.Userid = CookieManager.UserID;
-        wf.Departmentid = CookieManager.Departmentid;
-        ds = WFClient.GlobalApplication.Query(wf, "Userid", "Departmentid");
+        WFProcessInstance criteria = new WFProcessInstance();
+        criteria.Userid = CookieManager.UserID;
+        criteria.Departmentid = CookieManager.Departmentid;
+        ds = WFClient.GlobalApplication.Query(criteria, "Userid", "Departmentid");
         dv.Table = ds.Tables[0];
         #endregion
 

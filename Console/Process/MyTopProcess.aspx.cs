@@ -33,10 +33,10 @@ namespace Console.Process
                 filter = (string)ViewState["filter"];
             DataSet ds;
             DataView dv = new DataView();
-            WFProcessInstance rinfo = new WFProcessInstance();
-            rinfo.Userid = CookieManager.UserID;
-            rinfo.Departmentid = CookieManager.Departmentid;
-            ds = WFClient.GlobalApplication.Query(rinfo, "Userid", "Departmentid");
+            WFProcessInstance criteria = new WFProcessInstance();
+            criteria.Userid = CookieManager.UserID;
+            criteria.Departmentid = CookieManager.Departmentid;
+            ds = WFClient.GlobalApplication.Query(criteria, "Userid", "Departmentid");
 
             dv.Table = ds.Tables[0];
             if (!string.IsNullOrEmpty(filter))

@@ -35,9 +35,9 @@ namespace Console.Process
         }
         private void BindGridView()
         {
-            WFProcessDefinition state = new WFProcessDefinition();
-            state.State = DefinitionStates.Enable;
-            DataSet ds = WFClient.GlobalApplication.Query(state, "State");
+            WFProcessDefinition proDef = new WFProcessDefinition();
+            proDef.State = DefinitionStates.Enable;
+            DataSet ds = WFClient.GlobalApplication.Query(proDef, "State");
             this.gvList.DataSource = ds;
             this.gvList.DataBind();
 

@@ -38,9 +38,9 @@ public class EditProxy : System.Web.UI.Page
     }
     private void BindControl()
     {
-        WFProcessDefinition d = new WFProcessDefinition();
-        d.State = DefinitionStates.Active;
-        DataSet ds = WFClient.GlobalApplication.Query(d, "State");
+        WFProcessDefinition proDef = new WFProcessDefinition();
+        proDef.State = DefinitionStates.Active;
+        DataSet ds = WFClient.GlobalApplication.Query(proDef, "State");
         lbProcessFrom.DataSource = ds.Tables[0];
         lbProcessFrom.DataValueField = "NAME";
         lbProcessFrom.DataTextField = "NAME";
@@ -50,17 +50,17 @@ public class EditProxy : System.Web.UI.Page
     {
         if (Request.QueryString["id"]==null)
         {
-            WFUser u = WFClient.GlobalApplication.FindUser(Request.QueryString["user"]);
-            txtName.Text = u.Name;
+            WFUser user = WFClient.GlobalApplication.FindUser(Request.QueryString["user"]);
+            txtName.Text = user.Name;
             txtDate.Text = DateTime.Now.ToString("yyyy-MM-dd");
             txtEndDate.Text = DateTime.Now.AddDays(7).ToString("yyyy-MM-dd");
         }
         else
         {
-            WFProxy p = WFClient.GlobalApplication.GetProxy(Request.QueryString["id"]);
-            txtName.Text = p.ToUserName;
-            txtDate.Text = p.FromDate.ToString("yyyy-MM-dd");
-            txtEndDate.Text = p.ToDate.ToString("yyyy-MM-dd");
+            WFProxy proxy = WFClient.GlobalApplication.GetProxy(Request.QueryString["id"]);
+            txtName.Text = proxy.ToUserName;
+            txtDate.Text = proxy.FromDate.ToString("yyyy-MM-dd");
+            txtEndDate.Text = proxy.ToDate.ToString("yyyy-MM-dd");
             // bind process
             IList<string> procnames = WFClient.GlobalApplication.LoadProxyProc(Request.QueryString["id"]);
             foreach (string name in procnames)
@@ -98,29 +98,29 @@ public class EditProxy : System.Web.UI.Page
     {
         try
         {
-            WFProxy p = new WFProxy();
+            WFProxy proxy = new WFProxy();
             if (Request.QueryString["id"] == null)
             {
-                WFUser u = WFClient.GlobalApplication.FindUser(Request.QueryString["user"]);
-                p.FromDate = DateTime.Parse(txtDate.Text);
-                p.ToDate = DateTime.Parse(txtEndDate.Text);
-                p.FromUser = CookieManager.UserID;
-                p.FromUserName = CookieManager.UserName;
-                p.ToUserName = u.Name;
-                p.ToUser = u.ID;
-                WFClient.GlobalApplication.AddProxy(p);
+                WFUser user = WFClient.GlobalApplication.FindUser(Request.QueryString["user"]);
+                proxy.FromDate = DateTime.Parse(txtDate.Text);
+                proxy.ToDate = DateTime.Parse(txtEndDate.Text);
+                proxy.FromUser = CookieManager.UserID;
+                proxy.FromUserName = CookieManager.UserName;
+                proxy.ToUserName = user.Name;
+                proxy.ToUser = user.ID;
+                WFClient.GlobalApplication.AddProxy(proxy);
                 // process
                 for (int i = 0; i < lbProcessTo.Items.Count; i++)
                 {
-                    WFClient.GlobalApplication.AddProxyProc(p.ID, lbProcessTo.Items[i].Text); 
+                    WFClient.GlobalApplication.AddProxyProc(proxy.ID, lbProcessTo.Items[i].Text); 
                 }
             }
             else
             {
-                p = WFClient.GlobalApplication.GetProxy(Request.QueryString["id"]);
-                p.FromDate = DateTime.Parse(txtDate.Text);
-                p.ToDate = DateTime.Parse(txtEndDate.Text);
-                WFClient.GlobalApplication.EditProxy(p);
+                proxy = WFClient.GlobalApplication.GetProxy(Request.QueryString["id"]);
+                proxy.FromDate = DateTime.Parse(txtDate.Text);
+                proxy.ToDate = DateTime.Parse(txtEndDate.Text);
+                WFClient.GlobalApplication.EditProxy(proxy);
                 // 取选定的
                 IList<string> procnames = WFClient.GlobalApplication.LoadProxyProc(Request.QueryString["id"]);
                 for (int i = 0; i < lbProcessTo.Items.Count; i++)
@@ -128,7 +128,7 @@ public class EditProxy : System.Web.UI.Page
                     string pname = lbProcessTo.Items[i].Text; 
                     if (!procnames.Contains(pname))
                     {
-                        WFClient.GlobalApplication.AddProxyProc(p.ID, pname);
+                        WFClient.GlobalApplication.AddProxyProc(proxy.ID, pname);
                     }
                     else
                     {
@@ -138,7 +138,7 @@ public class EditProxy : System.Web.UI.Page
                 //删除不选定的
                 foreach (string pname in procnames)
                 {
-                    WFClient.GlobalApplication.RemoveProxyProc(p.ID, pname);
+                    WFClient.GlobalApplication.RemoveProxyProc(proxy.ID, pname);
                 }
             }
             lbMessage.Text = "代理信息保存成功。";

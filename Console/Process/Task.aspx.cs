@@ -95,13 +95,13 @@ namespace Console.Process
             {            
                 try
                 {
-                    WFTask o = new WFTask();
-                    o.ID = e.CommandArgument.ToString();
-                    IList list = WF.GlobalApplication.Load(o, new string[] { "ID" }, true);
+                    WFTask task = new WFTask();
+                    task.ID = e.CommandArgument.ToString();
+                    IList list = WF.GlobalApplication.Load(task, new string[] { "ID" }, true);
                     if(list.Count>0)
                     {
-                       o = list[0] as WFTask;    
-                       WF.GlobalApplication.Rollback(o.ProcInstID,o.ActivityID);
+                       task = list[0] as WFTask;    
+                       WF.GlobalApplication.Rollback(task.ProcInstID,task.ActivityID);
                     }
                 }
                 catch

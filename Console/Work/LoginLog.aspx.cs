@@ -27,9 +27,9 @@ namespace Console.Work
         {
             DataSet ds;
             DataView dv = new DataView();
-            WFEventTrack rinfo = new WFEventTrack();
-            rinfo.Token = "login";
-            ds = WFClient.GlobalApplication.Query(rinfo, "Token");
+            WFEventTrack criteria = new WFEventTrack();
+            criteria.Token = "login";
+            ds = WFClient.GlobalApplication.Query(criteria, "Token");
 
             dv.Table = ds.Tables[0];
             dv.Sort = "SendDate desc";

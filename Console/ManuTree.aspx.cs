@@ -88,9 +88,7 @@ namespace Console
                     node.Text = dr["NAME"].ToString();
                     node.Value = dr["BID"].ToString();
 
-                    string str = null;
-                    str = "../Task/TaskForm.aspx?processid=" + dr["BID"].ToString();
-                    node.NavigateUrl = str;
+                    node.NavigateUrl = "../Task/TaskForm.aspx?processid=" + dr["BID"].ToString();
                     node.ToolTip = dr["Description"].ToString();
 
                     dir_node.ChildNodes.Add(node);

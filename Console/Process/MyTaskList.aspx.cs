@@ -67,7 +67,6 @@ public class MyTask : System.Web.UI.Page
         {
             DataSet ds = WFClient.GlobalApplication.ToDataSet(typeof(WFTask), WFClient.GlobalApplication.GetTasks(CookieManager.Departmentid,CookieManager.UserID));
             dv.Table = ds.Tables[0];
-            WFTask task = new WFTask();
             if (ddlQuery.SelectedValue == "0")
             {
                 

@@ -33,8 +33,7 @@ namespace Console.Work
                 filter = (string)ViewState["filter"];
             DataSet ds;
             DataView dv = new DataView();
-            System.Collections.IList lst = WFClient.GlobalApplication.LoadParticProcess(CookieManager.UserID);
-            ds = WFClient.GlobalApplication.ToDataSet(typeof(WFProcessInstance), lst);
+            ds = WFClient.GlobalApplication.ToDataSet(typeof(WFProcessInstance), WFClient.GlobalApplication.LoadParticProcess(CookieManager.UserID));
             dv.Table = ds.Tables[0];
             if (!string.IsNullOrEmpty(filter))
             {

@@ -41,12 +41,12 @@ namespace GalmeLix.BizPark.DBAction
 
             for (int i = 0; i < this.Parms.Count; i++)
             {
-                values[i] = ((IWFDataBaseApp)iApp).ParsePropertyValue(Context.Event, this.Parms[i]).ToString();
+                values[i] = iApp.ParsePropertyValue(Context.Event, this.Parms[i]).ToString();
             }
             Logger.Debug(sql);
-            DBFactory factory = new DBFactory(((IWFDataBaseApp)iApp).ParsePropertyValue(Context.Event, m_providerName).ToString(), ((IWFDataBaseApp)iApp).ParsePropertyValue(Context.Event, this.m_ConnectionString).ToString());
+            DBFactory factory = new DBFactory(iApp.ParsePropertyValue(Context.Event, m_providerName).ToString(), iApp.ParsePropertyValue(Context.Event, this.m_ConnectionString).ToString());
             int count = factory.ExecuteNonQuery(sql, values);
-            ((IWFProcessApp)iApp).SetCustomAttribute(Context.Process.ID, this.m_Count, count);
+            iApp.SetCustomAttribute(Context.Process.ID, this.m_Count, count);
         }
 
          /// <summary>

@@ -42,15 +42,15 @@ namespace GalmeLix.BizPark.DBAction
 
             for (int i = 0; i < this.Parms.Count; i++)
             {
-                values[i] = ((IWFDataBaseApp)iApp).ParsePropertyValue(Context.Event, this.Parms[i]).ToString();
+                values[i] = iApp.ParsePropertyValue(Context.Event, this.Parms[i]).ToString();
             }
             Logger.Debug(sql);
-            DBFactory factory = new DBFactory(((IWFDataBaseApp)iApp).ParsePropertyValue(Context.Event, m_providerName).ToString(), ((IWFDataBaseApp)iApp).ParsePropertyValue(Context.Event, this.m_ConnectionString).ToString());
+            DBFactory factory = new DBFactory(iApp.ParsePropertyValue(Context.Event, m_providerName).ToString(), iApp.ParsePropertyValue(Context.Event, this.m_ConnectionString).ToString());
             DataSet ds  = factory.Query(sql, values);
             if (ds.Tables[0].Rows.Count > 0) {
                DataRow dr = ds.Tables[0].Rows[0];
                foreach (DictionaryEntry de in this.Maps) {
-                   ((IWFProcessApp)iApp).SetCustomAttribute(Context.Process.ID, de.Key.ToString(), dr[de.Value.ToString()]);
+                   iApp.SetCustomAttribute(Context.Process.ID, de.Key.ToString(), dr[de.Value.ToString()]);
                }
             }
         }

@@ -187,7 +187,7 @@ namespace GalmeLix.BizPark.DBAction
             this.Name = "QuerySQLForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "编辑执行脚本";
-            this.Load += new System.EventHandler(this.TransformSQLForm_Load);
+            this.Load += new System.EventHandler(this.QuerySQLForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dgMaps)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dgParms)).EndInit();
             this.ResumeLayout(false);

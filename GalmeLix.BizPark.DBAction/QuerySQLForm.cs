@@ -26,7 +26,7 @@ namespace GalmeLix.BizPark.DBAction
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TransformSQLForm_Load(object sender, EventArgs e)
+        private void QuerySQLForm_Load(object sender, EventArgs e)
         {
 
 

@@ -83,7 +83,7 @@ namespace GalmeLix.BizPark.Tests.DBAction
             DBQuery query = new DBQuery();
             query.Parms.Add("${a}");
             QuerySQLForm queryForm = new QuerySQLForm(query);
-            Call(queryForm, "TransformSQLForm_Load");
+            Call(queryForm, "QuerySQLForm_Load");
             Grid(queryForm, "dgParms").Rows.Add();
             Grid(queryForm, "dgMaps").Rows.Add("town", "city");
             Grid(queryForm, "dgMaps").Rows.Add();

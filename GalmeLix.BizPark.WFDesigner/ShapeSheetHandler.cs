@@ -66,9 +66,7 @@ namespace GalmeLix.BizPark.WFDesigner
             // throwing.
             try
             {
-                Visio.IVShape s = shape as Visio.IVShape;
-                string cN = cellName as string;
-                result = (s.get_CellExistsU(cN, 0) != 0);
+                result = (shape.get_CellExistsU(cellName, 0) != 0);
             }
             catch (Exception)
             { }

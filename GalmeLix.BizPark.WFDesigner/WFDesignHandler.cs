@@ -425,7 +425,7 @@ namespace GalmeLix.BizPark.WFDesigner
         public void DoServerset()
         {
             ServiceUrlDlg setDlg = new ServiceUrlDlg();
-            System.Windows.Forms.DialogResult reslut = setDlg.ShowDialog();
+            setDlg.ShowDialog();
         }
 
         /// <summary>
@@ -659,8 +659,7 @@ namespace GalmeLix.BizPark.WFDesigner
 
         public void OpenStencil(string path)
         {
-            Documents docs = this.vsApplication.Documents;
-            Visio.Document doc = docs.OpenEx(path, (short)(Visio.VisOpenSaveArgs.visOpenRO | Visio.VisOpenSaveArgs.visOpenDocked));
+            this.vsApplication.Documents.OpenEx(path, (short)(Visio.VisOpenSaveArgs.visOpenRO | Visio.VisOpenSaveArgs.visOpenDocked));
         }
 
         private void DoVisioCommand(short cmd)

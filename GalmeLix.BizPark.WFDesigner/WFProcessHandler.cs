@@ -61,8 +61,7 @@ namespace GalmeLix.BizPark.WFDesigner
         public IWFActivityDefinition CreateCustomActivity(string activityName, string AssemblyPath, string ClassName)
         {
             IWFActivityDefinition activity = null;
-            AssemblyWatcher aw = AssemblyWatcher.Instance;
-            Assembly assembly = aw.LoadAssembly(AssemblyPath);
+            Assembly assembly = AssemblyWatcher.Instance.LoadAssembly(AssemblyPath);
             activity = assembly.CreateInstance(ClassName) as IWFActivityDefinition;
             activity.Name = activityName;
             activity.Process = this;

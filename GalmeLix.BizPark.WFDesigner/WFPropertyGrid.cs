@@ -33,14 +33,11 @@ namespace GalmeLix.BizPark.WFDesigner
         /// </summary>
         public void ShowInWindow(Window win)
         {
-			System.IntPtr handle = this.Handle;
-			int hwnd = handle.ToInt32();
-            int flag = Win32Imports.SetParent(hwnd, win.WindowHandle32);
+            Win32Imports.SetParent(this.Handle.ToInt32(), win.WindowHandle32);
             // Index -16 is the window style and 0x40000000 is the child style. This replaces every
             // other style bit, so the grid has no border or caption of its own.
             Win32Imports.SetWindowLong(this.Handle.ToInt32(), -16, 0x40000000);
-			string caption = "属性";
-			win.Caption = caption;
+			win.Caption = "属性";
             int left, top, right, bottom;
             win.GetWindowRect(out left, out top, out right, out bottom); 
 			this.SuspendLayout();                                                    

@@ -497,20 +497,20 @@ namespace GalmeLix.BizPark.WFDesigner
                 //
                 if (string.Compare(GetShapeBaseName(shape), "Connector", true) == 0)
                 {
-                    string bindEnd1 = string.Empty;
-                    string bindEnd2 = string.Empty;
-                    Connect conn = FindVisioConnector(shape, ref bindEnd1, ref bindEnd2);
+                    string fromActivity = string.Empty;
+                    string toActivity = string.Empty;
+                    Connect conn = FindVisioConnector(shape, ref fromActivity, ref toActivity);
 
                     if (conn != null)
                     {
                         ConnectorActivity con = this.assgnHandler.FindConnectorByName(shape.NameU);
                         if (con == null)
-                            con = this.assgnHandler.AddConnector(shape.NameU, bindEnd1, bindEnd2);
+                            con = this.assgnHandler.AddConnector(shape.NameU, fromActivity, toActivity);
                         else
                         {
                             //Update connect status
-                            con.FromActivity = bindEnd1;
-                            con.ToActivity = bindEnd2;
+                            con.FromActivity = fromActivity;
+                            con.ToActivity = toActivity;
                         }
 
                         if (con != null && con.OnTypeChange == null)
@@ -632,10 +632,10 @@ namespace GalmeLix.BizPark.WFDesigner
             }
 
             con.OnTypeChange = null;
-            ConnectorActivity con2 = this.assgnHandler.RebuildConnector(con);
-            con2.OnTypeChange = new EventHandler(this.OnConnectorType_Change);
+            ConnectorActivity rebuilt = this.assgnHandler.RebuildConnector(con);
+            rebuilt.OnTypeChange = new EventHandler(this.OnConnectorType_Change);
 
-            this.propertyDlg.SelectedObject = con2;
+            this.propertyDlg.SelectedObject = rebuilt;
         }
 
         /// <summary>

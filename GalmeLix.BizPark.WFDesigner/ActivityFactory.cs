@@ -55,10 +55,10 @@ namespace GalmeLix.BizPark.WFDesigner
             {
                 // The activity type must have a public constructor taking one string, the activity
                 // name.
-                object obj2 = type.GetConstructor(new Type[] { typeof(string) }).Invoke(new object[] { activityName });
-                if (obj2 != null)
+                object instance = type.GetConstructor(new Type[] { typeof(string) }).Invoke(new object[] { activityName });
+                if (instance != null)
                 {
-                    activity = obj2 as IWFActivityDefinition;
+                    activity = instance as IWFActivityDefinition;
                     // A created type that does not implement IWFActivityDefinition makes the cast
                     // null, so this line throws.
                     activity.Process = this.m_Process;

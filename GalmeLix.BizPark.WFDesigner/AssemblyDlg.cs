@@ -63,23 +63,23 @@ namespace GalmeLix.BizPark.WFDesigner
                     // missing or empty.
                     if (type.GetInterface(typeof(IWFAction).FullName) != null)
                     {
-                        string str = null;
+                        string displayName = null;
                         object[] customAttributes = type.GetCustomAttributes(false);
-                        foreach (object obj2 in customAttributes)
+                        foreach (object attribute in customAttributes)
                         {
-                            if (obj2 is DisplayNameAttribute)
+                            if (attribute is DisplayNameAttribute)
                             {
-                                str = (obj2 as DisplayNameAttribute).DisplayName;
+                                displayName = (attribute as DisplayNameAttribute).DisplayName;
                                 break;
                             }
                         }
-                        if (string.IsNullOrEmpty(str))
+                        if (string.IsNullOrEmpty(displayName))
                         {
                             dictionary[type.FullName] = type.FullName;
                         }
                         else
                         {
-                            dictionary[type.FullName] = str;
+                            dictionary[type.FullName] = displayName;
                         }
                     }
                 }
@@ -96,38 +96,38 @@ namespace GalmeLix.BizPark.WFDesigner
         {
             if (((this.tbName.Text != string.Empty) && (this.tbFile.Text != string.Empty)) && (this.cbClass.Text != string.Empty))
             {
-                WFActionContainer o = new WFActionContainer();
-                o.Name = this.tbName.Text;
-                string text = this.tbFile.Text;
-                int length = text.LastIndexOf('\\');
+                WFActionContainer action = new WFActionContainer();
+                action.Name = this.tbName.Text;
+                string filePath = this.tbFile.Text;
+                int length = filePath.LastIndexOf('\\');
                 // Only the file name is stored, e.g. "C:\x\A.dll" gives "A.dll", so the assembly
                 // is later expected under the Lib folder.
-                o.AssemblyName = text.Substring(length + 1);
-                o.AssemblyFullName = this.m_FullName;
-                o.ClassName = this.cbClass.SelectedValue.ToString();
+                action.AssemblyName = filePath.Substring(length + 1);
+                action.AssemblyFullName = this.m_FullName;
+                action.ClassName = this.cbClass.SelectedValue.ToString();
                 // Action names must be unique; a duplicate shows a warning and the dialog stays
                 // open.
-                if (!this.m_Actions.Contains(o.Name))
+                if (!this.m_Actions.Contains(action.Name))
                 {
                     // The action is registered before the copy, so it stays registered even if the
                     // copy fails or the user declines overwriting.
-                    this.m_Actions[o.Name] = o;
+                    this.m_Actions[action.Name] = action;
                     // Skips copying when the chosen file already is the one in the Lib folder,
                     // comparing paths case-insensitively.
-                    if (string.Compare(this.strSetupPath + o.AssemblyName, text, true) != 0)
+                    if (string.Compare(this.strSetupPath + action.AssemblyName, filePath, true) != 0)
                     {
                         try
                         {
-                            if (File.Exists(this.strSetupPath + o.AssemblyName))
+                            if (File.Exists(this.strSetupPath + action.AssemblyName))
                             {
-                                if (MessageBox.Show(string.Format("程序集{0}已经存在,是否覆盖?", o.AssemblyName), "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                                if (MessageBox.Show(string.Format("程序集{0}已经存在,是否覆盖?", action.AssemblyName), "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                                 {
-                                    File.Copy(text, this.strSetupPath + o.AssemblyName, true);
+                                    File.Copy(filePath, this.strSetupPath + action.AssemblyName, true);
                                 }
                             }
                             else
                             {
-                                File.Copy(text, this.strSetupPath + o.AssemblyName, true);
+                                File.Copy(filePath, this.strSetupPath + action.AssemblyName, true);
                             }
                         }
                         catch (Exception exception)

@@ -39,10 +39,10 @@ namespace GalmeLix.BizPark.WFDesigner
             this.m_Warder = new WFWarder();
             // The warder name uses the text after the first dot, e.g. "Conn.3" gives "行为3"; a name
             // with no dot gives an empty warder name.
-            string[] strArray = name.Split(new char[] { '.' });
-            if (strArray.Length > 1)
+            string[] parts = name.Split(new char[] { '.' });
+            if (parts.Length > 1)
             {
-                this.m_Warder.Name = "行为" + strArray[1];
+                this.m_Warder.Name = "行为" + parts[1];
             }
             else
             {

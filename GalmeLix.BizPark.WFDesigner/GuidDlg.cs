@@ -175,14 +175,14 @@ namespace GalmeLix.BizPark.WFDesigner
         private Control CreatePage()
         {
             IDictionary<ParticipantType, string> style = this.style;
-            string page = style[item.Type];
+            string pages = style[item.Type];
             // The previous button is hidden only on the first page.
             this.prevButton.Visible = this.page != 0;
             // On the last page the next button reads 确定, and clicking it closes with OK.
-            this.nextButton.Text = this.page == page.Length - 1 ? "确定" : "下一步";
+            this.nextButton.Text = this.page == pages.Length - 1 ? "确定" : "下一步";
             // Each letter selects a page; letters without a case, such as F and L, fall back to
             // TypeDlg.
-            switch (page[this.page])
+            switch (pages[this.page])
             {
                 case 'U':
                     return new UserDlg(this.item);

@@ -92,7 +92,7 @@ namespace GalmeLix.BizPark.WFDesigner
         /// <summary>
         /// Does nothing unless a name, a file and a class are all given.
         /// </summary>
-        private void button1_Click_1(object sender, EventArgs e)
+        private void button2_Click(object sender, EventArgs e)
         {
             if (((this.tbName.Text != string.Empty) && (this.tbFile.Text != string.Empty)) && (this.cbClass.Text != string.Empty))
             {
@@ -145,7 +145,7 @@ namespace GalmeLix.BizPark.WFDesigner
             }
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void button3_Click(object sender, EventArgs e)
         {
             // Cancel leaves DialogResult as None rather than Cancel, so callers should test for
             // OK.
@@ -210,14 +210,14 @@ namespace GalmeLix.BizPark.WFDesigner
             this.button2.TabIndex = 4;
             this.button2.Text = "确定";
             this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new EventHandler(this.button1_Click_1);
+            this.button2.Click += new EventHandler(this.button2_Click);
             this.button3.Location = new Point(0xe7, 0x74);
             this.button3.Name = "button3";
             this.button3.Size = new Size(0x4b, 0x17);
             this.button3.TabIndex = 5;
             this.button3.Text = "取消";
             this.button3.UseVisualStyleBackColor = true;
-            this.button3.Click += new EventHandler(this.button2_Click);
+            this.button3.Click += new EventHandler(this.button3_Click);
             this.tbFile.Location = new Point(0x67, 0x29);
             this.tbFile.Name = "tbFile";
             this.tbFile.ReadOnly = true;

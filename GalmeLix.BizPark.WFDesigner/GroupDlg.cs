@@ -41,7 +41,7 @@ namespace GalmeLix.BizPark.WFDesigner
 			this.item = item;
 		}
 
-        private void menuItem2_Click(object sender, EventArgs e)
+        private void numberQueryButton_Click(object sender, EventArgs e)
         {
             // An empty box leaves the current grid contents as they are, so the filter cannot be
             // cleared by searching for an empty string.
@@ -141,7 +141,7 @@ namespace GalmeLix.BizPark.WFDesigner
             this.numberQueryButton.TabIndex = 14;
             this.numberQueryButton.Text = "查询";
             this.numberQueryButton.UseVisualStyleBackColor = true;
-            this.numberQueryButton.Click += new System.EventHandler(this.menuItem2_Click);
+            this.numberQueryButton.Click += new System.EventHandler(this.numberQueryButton_Click);
             // 
             // numberQueryBox
             // 

@@ -99,10 +99,9 @@ namespace GalmeLix.BizPark.WFDesigner
                 WFActionContainer action = new WFActionContainer();
                 action.Name = this.tbName.Text;
                 string filePath = this.tbFile.Text;
-                int length = filePath.LastIndexOf('\\');
                 // Only the file name is stored, e.g. "C:\x\A.dll" gives "A.dll", so the assembly
                 // is later expected under the Lib folder.
-                action.AssemblyName = filePath.Substring(length + 1);
+                action.AssemblyName = filePath.Substring(filePath.LastIndexOf('\\') + 1);
                 action.AssemblyFullName = this.m_FullName;
                 action.ClassName = this.cbClass.SelectedValue.ToString();
                 // Action names must be unique; a duplicate shows a warning and the dialog stays

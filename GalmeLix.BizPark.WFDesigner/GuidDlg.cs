@@ -174,8 +174,7 @@ namespace GalmeLix.BizPark.WFDesigner
 
         private Control CreatePage()
         {
-            IDictionary<ParticipantType, string> style = this.style;
-            string pages = style[item.Type];
+            string pages = this.style[item.Type];
             // The previous button is hidden only on the first page.
             this.prevButton.Visible = this.page != 0;
             // On the last page the next button reads 确定, and clicking it closes with OK.

@@ -44,7 +44,7 @@ namespace GalmeLix.BizPark.WFDesigner
                 this.m_dgv1.AutoGenerateColumns = false;
                 // Loads every role and converts it to a DataSet whose first table feeds the grid;
                 // the ID and Name columns bound below must exist in that table.
-                m_ds = ((IWFDataBaseApp)GalmeLix.BizPark.Basic.WFClient.GlobalApplication).ToDataSet(typeof(WFRole), ((IWFOrganization)WFClient.GlobalApplication).LoadRole());
+                m_ds = WFClient.GlobalApplication.ToDataSet(typeof(WFRole), WFClient.GlobalApplication.LoadRole());
                 this.m_dgv1.DataSource = m_ds.Tables[0];
             }
             catch (Exception err)

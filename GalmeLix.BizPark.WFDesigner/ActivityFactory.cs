@@ -29,7 +29,7 @@ namespace GalmeLix.BizPark.WFDesigner
         /// <returns></returns>
         public IWFActivityDefinition CreateActivity(string activityName, string Token)
         {
-            if (Constants.Version != "1.0.0.0")
+            if (Constants.Version != ResourceStrings.SupportedVersion)
             {
                 return null;
             }

@@ -36,10 +36,10 @@ namespace GalmeLix.BizPark.Basic
                 {
                     // The type needs a public parameterless constructor; without one
                     // GetConstructor returns null, Invoke throws, and the exception is logged.
-                    object obj = type.GetConstructor(Type.EmptyTypes).Invoke(new object[0]);
-                    if (obj != null)
+                    object instance = type.GetConstructor(Type.EmptyTypes).Invoke(new object[0]);
+                    if (instance != null)
                     {
-                        acty = obj as IWFActivityDefinition;
+                        acty = instance as IWFActivityDefinition;
                     }
                 }
             }
@@ -84,10 +84,10 @@ namespace GalmeLix.BizPark.Basic
                 Type type = assembly.GetType(typeFullName, true, true);
                 if (type != null && typeof(IWFActivityDefinition).IsAssignableFrom(type))
                 {
-                    object obj = type.GetConstructor(Type.EmptyTypes).Invoke(new object[0]);
-                    if (obj != null)
+                    object instance = type.GetConstructor(Type.EmptyTypes).Invoke(new object[0]);
+                    if (instance != null)
                     {
-                        acty = obj as IWFActivityDefinition;
+                        acty = instance as IWFActivityDefinition;
                     }
                 }
             }

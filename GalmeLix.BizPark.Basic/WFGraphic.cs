@@ -49,11 +49,11 @@ namespace GalmeLix.BizPark.Basic
 					{
 						if(n.Name=="Shape")
 						{
-							Coordinate ss	= new Coordinate();
-							ss.XmlDeserialize(n);
+							Coordinate shape	= new Coordinate();
+							shape.XmlDeserialize(n);
 							// Shapes are appended to the existing list and it is not cleared, so
 							// loading twice into one instance duplicates the shapes.
-							this.m_Shapes.Add(ss);
+							this.m_Shapes.Add(shape);
 						}
 					}
 				}
@@ -77,10 +77,10 @@ namespace GalmeLix.BizPark.Basic
 			if(this.m_Shapes.Count>0)
 			{
 				Writer.WriteStartElement("Shapes");
-				foreach(Coordinate r in this.m_Shapes)
+				foreach(Coordinate shape in this.m_Shapes)
 				{
 					Writer.WriteStartElement("Shape");
-					r.XmlSerialize(Writer);
+					shape.XmlSerialize(Writer);
 					Writer.WriteEndElement();
 				}
 				Writer.WriteEndElement();
@@ -118,11 +118,11 @@ namespace GalmeLix.BizPark.Basic
 		{
 			get
 			{
-				Coordinate[] aa	= new Coordinate[this.m_Shapes.Count];
-				this.m_Shapes.CopyTo(aa,0);
+				Coordinate[] shapes	= new Coordinate[this.m_Shapes.Count];
+				this.m_Shapes.CopyTo(shapes,0);
 				// Only the array is new; the Coordinate objects inside are the ones stored in the
 				// list.
-				return aa;
+				return shapes;
 			}
 			set
 			{
@@ -138,12 +138,12 @@ namespace GalmeLix.BizPark.Basic
 		/// <returns></returns>
 		public Coordinate[] Calculate(int width,int height)
 		{
-			Coordinate[] aa	= this.Shapes;
-			for(int i=0;i<aa.Length;i++)
+			Coordinate[] shapes	= this.Shapes;
+			for(int i=0;i<shapes.Length;i++)
 			{
-				Coordinate s	= aa[i];
-				aa[i]	= new Coordinate(s.Name,s.Left,s.Right,s.Top,s.Bottom);
-				aa[i].ID	= s.ID;
+				Coordinate stored	= shapes[i];
+				shapes[i]	= new Coordinate(stored.Name,stored.Left,stored.Right,stored.Top,stored.Bottom);
+				shapes[i].ID	= stored.ID;
 			}
 
 			double width1	= width;
@@ -153,18 +153,18 @@ namespace GalmeLix.BizPark.Basic
 			double scaleX	= width1	/(this.Right-this.Left);
 			double scaleY	= height	/(this.Top-this.Bottom);
 			double x,y;
-			foreach(Coordinate q in aa)
+			foreach(Coordinate shape in shapes)
 			{
-				x	= (q.Right-q.Left)*scaleX;
-				y	= (q.Top-q.Bottom)*scaleY;
-				q.Left	= scaleX*(q.Left-this.Left);
+				x	= (shape.Right-shape.Left)*scaleX;
+				y	= (shape.Top-shape.Bottom)*scaleY;
+				shape.Left	= scaleX*(shape.Left-this.Left);
 				// The Y axis is flipped, so the drawing origin is at the top. Only the copies
 				// change, so the stored shapes keep their geometry and each call gives the same.
-				q.Top	= height	- (q.Top-this.Bottom)*scaleY;
-				q.Right	= q.Left + x;
-				q.Bottom	= q.Top+y;
+				shape.Top	= height	- (shape.Top-this.Bottom)*scaleY;
+				shape.Right	= shape.Left + x;
+				shape.Bottom	= shape.Top+y;
 			}
-			return aa;
+			return shapes;
 		}
 
 		/// <summary>

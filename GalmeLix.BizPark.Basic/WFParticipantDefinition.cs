@@ -26,14 +26,14 @@ namespace GalmeLix.BizPark.Basic
 			if(string.Compare(node.Name,"ParticipantDefinition",true)!=0) return;
 
 			XmlSerializeActor.XmlDeserializeAttr(this,node);
-			WFParticipantdefItem v;
+			WFParticipantdefItem item;
 			// Every child node becomes an item, whatever its name, including text or comment
 			// nodes. Items are appended to the list, not put in place of it.
 			foreach(System.Xml.XmlNode p in node.ChildNodes)
 			{
-				v	= new WFParticipantdefItem();
-				XmlSerializeActor.XmlDeserializeAttr(v,p);
-				this.m_List.Add(v);
+				item	= new WFParticipantdefItem();
+				XmlSerializeActor.XmlDeserializeAttr(item,p);
+				this.m_List.Add(item);
 			}
 		}
 
@@ -42,10 +42,10 @@ namespace GalmeLix.BizPark.Basic
 		{
 			Writer.WriteStartElement("ParticipantDefinition");
 			XmlSerializeActor.XmlSerializeAttr(this,Writer);
-			foreach(WFParticipantdefItem i in this.m_List)
+			foreach(WFParticipantdefItem item in this.m_List)
 			{
 				Writer.WriteStartElement("Participantdef");
-				XmlSerializeActor.XmlSerializeAttr(i,Writer);
+				XmlSerializeActor.XmlSerializeAttr(item,Writer);
 				Writer.WriteEndElement();
 			}
 			Writer.WriteEndElement();
@@ -59,9 +59,9 @@ namespace GalmeLix.BizPark.Basic
 			{
 
 				string result	= string.Empty;
-				foreach(WFParticipantdefItem i in this.m_List)
+				foreach(WFParticipantdefItem item in this.m_List)
 				{
-					result	= result + i.DisplayName +",";
+					result	= result + item.DisplayName +",";
 				}
 				// Names are joined with commas, for example "A,B". Trim also strips commas
 				// belonging to the first or last name, and an empty list gives an empty string.

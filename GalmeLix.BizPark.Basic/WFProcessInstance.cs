@@ -25,19 +25,19 @@ namespace GalmeLix.BizPark.Basic
 		/// </summary>
 		public static WFProcessInstance CreateInstance(string name, IWFProcessDefinition Definition)
 		{
-			WFProcessInstance o = new WFProcessInstance();
-			o.Name = name;
-			o.ProcessDefinition = Definition;
+			WFProcessInstance instance = new WFProcessInstance();
+			instance.Name = name;
+			instance.ProcessDefinition = Definition;
 			// Definition must not be null; every field below is read from it, so a null definition
 			// fails on this line.
-			o.ProcessDefPID = Definition.BaseID;
-			o.ProcessDefName = Definition.Name;
-			o.DisplayName = Definition.DisplayName;
-			o.Token = Definition.Token;
+			instance.ProcessDefPID = Definition.BaseID;
+			instance.ProcessDefName = Definition.Name;
+			instance.DisplayName = Definition.DisplayName;
+			instance.Token = Definition.Token;
 			// Attributes are built for this instance's ID, so they must be created after the ID
 			// has been assigned by the constructor.
-			o.Attributes = WFAttributes.CreateInstance(o.ID, Definition.Attributes );
-			return o;
+			instance.Attributes = WFAttributes.CreateInstance(instance.ID, Definition.Attributes );
+			return instance;
 		}
 
 		#region 声明变量

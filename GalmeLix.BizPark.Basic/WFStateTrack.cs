@@ -26,12 +26,12 @@ namespace GalmeLix.BizPark.Basic
 		/// </summary>
 		public static WFStateTrack CreateInstance(IWFActivityInstance Activity)
 		{
-			WFStateTrack o = new WFStateTrack();
-			o.ActivityID = Activity.ID;
-			o.DisplayName = Activity.DisplayName;
+			WFStateTrack track = new WFStateTrack();
+			track.ActivityID = Activity.ID;
+			track.DisplayName = Activity.DisplayName;
 			// Activity.ProcInst must be set before a record is made, otherwise this line throws.
-			o.ProcInstID = Activity.ProcInst.ID;
-			return o;
+			track.ProcInstID = Activity.ProcInst.ID;
+			return track;
 		}
 
 		#region 变量声明

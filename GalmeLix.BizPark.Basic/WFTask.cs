@@ -89,16 +89,16 @@ namespace GalmeLix.BizPark.Basic
             ret.Priority = Priorities.Normal;
             // Process fields are filled only when the instance is in the cache; on a miss
             // ProcName, ProcDisplayName, ProcDefName and Token stay null.
-            IWFProcessInstance wpi=WFCacheManager.Instance.FindProcessInstances(Track.ProcInstID);
-            if (wpi != null)
+            IWFProcessInstance process=WFCacheManager.Instance.FindProcessInstances(Track.ProcInstID);
+            if (process != null)
             {
-                ret.ProcName = wpi.Name;
-                ret.ProcDisplayName = wpi.DisplayName;
+                ret.ProcName = process.Name;
+                ret.ProcDisplayName = process.DisplayName;
 
                 // This assumes a cached instance always has a ProcessDefinition; a null one would
                 // throw here.
-                ret.ProcDefName = wpi.ProcessDefinition.Name;
-                ret.Token = wpi.Token;
+                ret.ProcDefName = process.ProcessDefinition.Name;
+                ret.Token = process.Token;
             }
             return ret;
         }

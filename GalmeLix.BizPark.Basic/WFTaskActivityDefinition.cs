@@ -104,10 +104,10 @@ namespace GalmeLix.BizPark.Basic
                 // is read, and any later ones are ignored.
                 if (string.Compare(chilnode.Name,GlobalConsts.UDB_NODE_WFPARTICIPANTES,true)==0)
                 {
-                    foreach (XmlNode wfp in chilnode.ChildNodes)
+                    foreach (XmlNode participantNode in chilnode.ChildNodes)
                     {
                         WFParticipantDefinition def = new WFParticipantDefinition();
-                        def.XmlDeserialize(wfp);
+                        def.XmlDeserialize(participantNode);
                         m_Participant.Add(def);
                     }
                     break;

@@ -199,16 +199,16 @@ namespace GalmeLix.BizPark.Basic
 			get
 			{
 				//使用hashtable,可自动处理重复的活动
-				Hashtable temp=new Hashtable();
+				Hashtable follows=new Hashtable();
 
 				//构造集合,忽略重复的活动
 				foreach(WFWarder warder in Warders)
 					foreach(IWFActivityDefinition follow in warder.FollowActivities)
-						temp[follow.Name]=follow;
+						follows[follow.Name]=follow;
 
 				// Follow activities shared by several branches appear once, keyed by name; for
 				// example, branches leading to {A,B} and {B,C} give A, B and C.
-				return (IWFActivityDefinition[])ConvertActor.ToArray(typeof(IWFActivityDefinition),temp);
+				return (IWFActivityDefinition[])ConvertActor.ToArray(typeof(IWFActivityDefinition),follows);
 			}
 		}
 

@@ -70,10 +70,10 @@ namespace GalmeLix.BizPark.Basic
         {
             // Timeout links use the same element and attribute as follow links; only the parent
             // node written by the caller tells them apart.
-            IWFActivityDefinition[] followActivities = Activity.TimeoutActivities;
-            for (int i = 0; i < followActivities.Length; i++)
+            IWFActivityDefinition[] timeoutActivities = Activity.TimeoutActivities;
+            for (int i = 0; i < timeoutActivities.Length; i++)
             {
-                IWFActivityDefinition acty = followActivities[i];
+                IWFActivityDefinition acty = timeoutActivities[i];
                 Writer.WriteStartElement(ResourceStrings.ActivityElement);
                 Writer.WriteAttributeString(ResourceStrings.NameAttribute, acty.Name);
                 Writer.WriteEndElement();

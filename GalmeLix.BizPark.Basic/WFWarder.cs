@@ -72,22 +72,22 @@ namespace GalmeLix.BizPark.Basic
 			//主要属性直接序列化
 			XmlSerializeActor.XmlDeserializeAttr(this,node);
 
-			foreach(XmlNode actionNode in node.ChildNodes)
+			foreach(XmlNode childNode in node.ChildNodes)
 			{
-				if(string.Compare(actionNode.Name,"FollowActivity",true)==0)
+				if(string.Compare(childNode.Name,"FollowActivity",true)==0)
 				{
 					// Throws if Parent, its Process or the Name attribute is missing; an unknown
 					// name is silently skipped.
-					IWFActivityDefinition activity=this.Parent.Process.FindActivityByName(actionNode.Attributes["Name"].Value);
+					IWFActivityDefinition activity=this.Parent.Process.FindActivityByName(childNode.Attributes["Name"].Value);
 					if(activity!=null)
 						this.AddFollowActivitie(activity);
 				}
-				else if(string.Compare(actionNode.Name,"Filter",true)==0)
+				else if(string.Compare(childNode.Name,"Filter",true)==0)
 				{
 					// Filters are kept in document order and appended, so deserializing twice
 					// duplicates them.
 					WFFilter filter=new WFFilter();
-					filter.XmlDeserialize(actionNode);
+					filter.XmlDeserialize(childNode);
 
 					m_Filter.Add(filter);
 				}

@@ -78,8 +78,7 @@ namespace GalmeLix.BizPark.Basic
                 // tries the cache again.
                 if (m_ProcInst == null)
                 {
-                    WFCacheManager Cache = WFCacheManager.Instance;
-                    m_ProcInst = Cache.FindProcessInstances(this.ProcInstID);
+                    m_ProcInst = WFCacheManager.Instance.FindProcessInstances(this.ProcInstID);
                 }
                 return m_ProcInst;
             }

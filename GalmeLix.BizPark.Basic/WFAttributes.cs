@@ -49,8 +49,7 @@ namespace GalmeLix.BizPark.Basic
         {
             get
             {
-                DictionaryEntry[] de = ConvertActor.FromHashTable(m_Attributes);
-                return de;
+                return ConvertActor.FromHashTable(m_Attributes);
 
             }
             set
@@ -99,8 +98,7 @@ namespace GalmeLix.BizPark.Basic
                 Update = false;
                 if (m_Attributes.Count > 0)
                 {
-                    DictionaryEntry[] de = ConvertActor.FromHashTable(m_Attributes);                    
-                    return XmlSerializeActor.SerializeToXml(de);
+                    return XmlSerializeActor.SerializeToXml(ConvertActor.FromHashTable(m_Attributes));
                    
                 }
                 else
@@ -114,8 +112,7 @@ namespace GalmeLix.BizPark.Basic
                 // them, so it matches the empty string written for an empty set.
                 if (string.IsNullOrEmpty(value))
                     return;
-                Type type = typeof(DictionaryEntry[]);
-                DictionaryEntry[] Attrs = XmlSerializeActor.DeserializeFromXml(type, value) as DictionaryEntry[];
+                DictionaryEntry[] Attrs = XmlSerializeActor.DeserializeFromXml(typeof(DictionaryEntry[]), value) as DictionaryEntry[];
                 m_Attributes = ConvertActor.FromDictionaryEntryArray(Attrs);
             }
         }

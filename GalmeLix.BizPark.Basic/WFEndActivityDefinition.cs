@@ -30,8 +30,7 @@ namespace GalmeLix.BizPark.Basic
             {
                 // Builds a new array from the table's values on every call, so order follows the
                 // Hashtable and is not stable; editing the array does not change the stored set.
-                Type type = typeof(IWFActivityDefinition);
-                return (IWFActivityDefinition[])ConvertActor.ToArray(type,(IDictionary)  m_PrecurseActivities);
+                return (IWFActivityDefinition[])ConvertActor.ToArray(typeof(IWFActivityDefinition), m_PrecurseActivities);
             }
         }
         /// <summary>///等待前驱活动///</summary>

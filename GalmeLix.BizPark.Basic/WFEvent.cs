@@ -59,9 +59,7 @@ namespace GalmeLix.BizPark.Basic
                 // Null or empty input keeps the current dictionary, so a cleared value does not
                 // empty existing attributes.
                 if(string.IsNullOrEmpty(value))return;
-                Type type = typeof(DictionaryEntry[]);
-                DictionaryEntry[] arr = XmlSerializeActor.DeserializeFromXml(type, value
-                    ) as DictionaryEntry[];
+                DictionaryEntry[] arr = XmlSerializeActor.DeserializeFromXml(typeof(DictionaryEntry[]), value) as DictionaryEntry[];
                 // Replaces the whole dictionary rather than merging into it.
                 this.m_Attributes = ConvertActor.FromDictionaryEntryArray(arr);
                 return;

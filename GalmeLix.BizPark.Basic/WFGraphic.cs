@@ -146,11 +146,10 @@ namespace GalmeLix.BizPark.Basic
 				shapes[i].ID	= stored.ID;
 			}
 
-			double width1	= width;
 			// Scales map the graphic's extent onto the target area. For example, Left=0, Right=200
 			// and width 100 give scaleX 0.5. Zero width or height yields Infinity or NaN, not an
 			// exception.
-			double scaleX	= width1	/(this.Right-this.Left);
+			double scaleX	= width	/(this.Right-this.Left);
 			double scaleY	= height	/(this.Top-this.Bottom);
 			double x,y;
 			foreach(Coordinate shape in shapes)

@@ -106,8 +106,7 @@ namespace GalmeLix.BizPark.Basic
 		/// <param name="attribute"></param>
 		public void AddParticipant(string displayname,string parameter,string attribute)
 		{
-			WFParticipantdefItem participantdef	= new WFParticipantdefItem(displayname,parameter,attribute);
-			this.m_List.Add(participantdef);
+			this.m_List.Add(new WFParticipantdefItem(displayname,parameter,attribute));
 		}
 	}
 }

@@ -52,9 +52,8 @@ namespace GalmeLix.BizPark.Basic
 				TcpClientChannel tcpClientChannel = new TcpClientChannel(global::StringTable.Lookup(-765139114), null);
 				ChannelServices.RegisterChannel(tcpClientChannel, false);
 			}
-			string text = global::StringTable.Lookup(-765139126);
 
-			string objectURL = string.Format(text, ip, port);
+			string objectURL = string.Format(global::StringTable.Lookup(-765139126), ip, port);
 			application = (Activator.GetObject(typeof(IWFApplication), objectURL) as IWFApplication);
 		}
 	}

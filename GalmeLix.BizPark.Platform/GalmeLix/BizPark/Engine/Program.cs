@@ -6,9 +6,7 @@ namespace GalmeLix.BizPark.Engine
     {
         private static void Main()
         {
-            ServiceBase[] servicesToRun;
-            ServiceBase[] ServicesToRun = new ServiceBase[] { new RemotingHostService() };
-            servicesToRun = ServicesToRun;
+            ServiceBase[] servicesToRun = new ServiceBase[] { new RemotingHostService() };
             ServiceBase.Run(servicesToRun);
         }
     }

@@ -278,13 +278,13 @@ namespace GalmeLix.BizPark.InfopathAction
             // Paths are separated by ';' and read in list order; a path that matches no node
             // stores nothing and is not logged.
             string[] xpaths = XPathList.Split(new char[] { ';' });
-            System.Xml.XmlNode xshort;
+            System.Xml.XmlNode node;
             foreach (string xpath in xpaths)
             {
-                xshort = doc.SelectSingleNode(xpath, xmlNamespaceManager);
-                if (xshort != null)
+                node = doc.SelectSingleNode(xpath, xmlNamespaceManager);
+                if (node != null)
                 {
-                    ((IWFProcessApp)Context.Application).SetCustomAttribute(Context.Process.ID, xpath, xshort.InnerText);
+                    ((IWFProcessApp)Context.Application).SetCustomAttribute(Context.Process.ID, xpath, node.InnerText);
                 }
             }
         }

@@ -69,8 +69,8 @@ namespace GalmeLix.BizPark.InfopathAction
             // XPath must use the "my" prefix, which is bound here to the resolved namespace or,
             // when that resolves to null, to the fixed fallback.
             xmlNamespaceManager.AddNamespace("my", oinput.ToString());
-            System.Xml.XmlNode xshort = doc.SelectSingleNode(XPath, xmlNamespaceManager);
-            if (xshort == null)
+            System.Xml.XmlNode node = doc.SelectSingleNode(XPath, xmlNamespaceManager);
+            if (node == null)
             {
                 // When no node matches, nothing is written or stored, and nothing is logged.
                 return;
@@ -78,7 +78,7 @@ namespace GalmeLix.BizPark.InfopathAction
             oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, XData);
             // A variable that resolves to null clears the node's text instead of leaving the old
             // value.
-            xshort.InnerText = oinput == null ? "" : oinput.ToString();
+            node.InnerText = oinput == null ? "" : oinput.ToString();
             // The storage name comes from the unparsed field, not the resolved data:
             // "${infopathxml}" loses "${" and the trailing "}" to give "infopathxml", so the
             // document goes back under the name it was read from.

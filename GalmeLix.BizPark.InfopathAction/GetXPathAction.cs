@@ -256,7 +256,7 @@ namespace GalmeLix.BizPark.InfopathAction
 
         public void Execute(IWFContext Context)
         {
-            object oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, InfoPathXml);
+            object oinput = Context.Application.ParsePropertyValue(Context.Event, InfoPathXml);
             if (oinput == null)
             {
                 Logger.Write("Infopath数据集不存在");
@@ -265,7 +265,7 @@ namespace GalmeLix.BizPark.InfopathAction
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.LoadXml(oinput.ToString());
 
-            oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, XMLNameSpace);
+            oinput = Context.Application.ParsePropertyValue(Context.Event, XMLNameSpace);
             if (oinput == null)
             {
                 oinput = "http://schemas.microsoft.com/office/infopath/2003/myXSD/2005-10-21T21:12:27";
@@ -284,7 +284,7 @@ namespace GalmeLix.BizPark.InfopathAction
                 node = doc.SelectSingleNode(xpath, xmlNamespaceManager);
                 if (node != null)
                 {
-                    ((IWFProcessApp)Context.Application).SetCustomAttribute(Context.Process.ID, xpath, node.InnerText);
+                    Context.Application.SetCustomAttribute(Context.Process.ID, xpath, node.InnerText);
                 }
             }
         }

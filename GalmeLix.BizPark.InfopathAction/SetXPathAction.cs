@@ -51,7 +51,7 @@ namespace GalmeLix.BizPark.InfopathAction
 
         public void Execute(IWFContext Context)
         {
-            object oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, InfoPathXml);
+            object oinput = Context.Application.ParsePropertyValue(Context.Event, InfoPathXml);
 
             if (oinput == null)
             {
@@ -60,7 +60,7 @@ namespace GalmeLix.BizPark.InfopathAction
             }
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.LoadXml(oinput.ToString());
-            oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, XMLNameSpace);
+            oinput = Context.Application.ParsePropertyValue(Context.Event, XMLNameSpace);
             if (oinput == null)
             {
                 oinput = "http://schemas.microsoft.com/office/infopath/2003/myXSD/2005-10-21T21:12:27";
@@ -75,7 +75,7 @@ namespace GalmeLix.BizPark.InfopathAction
                 // When no node matches, nothing is written or stored, and nothing is logged.
                 return;
             }
-            oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, XData);
+            oinput = Context.Application.ParsePropertyValue(Context.Event, XData);
             // A variable that resolves to null clears the node's text instead of leaving the old
             // value.
             node.InnerText = oinput == null ? "" : oinput.ToString();
@@ -84,7 +84,7 @@ namespace GalmeLix.BizPark.InfopathAction
             // document goes back under the name it was read from.
             string controlname = _InfoPathXml.Remove(0, 2);
             controlname = controlname.Trim(new char[] { '}'});
-            ((IWFProcessApp)Context.Application).SetCustomAttribute(Context.Process.ID, controlname, doc.OuterXml);
+            Context.Application.SetCustomAttribute(Context.Process.ID, controlname, doc.OuterXml);
         }
     }
 }

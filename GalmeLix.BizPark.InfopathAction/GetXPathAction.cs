@@ -45,9 +45,8 @@ namespace GalmeLix.BizPark.InfopathAction
             this.gvParms.Rows.Clear();
             if (_action.XPathList == null)
             { return; }
-            string strtmp = _action.XPathList;
             // An empty list still yields one blank row, since splitting "" gives one element.
-            string[] values = strtmp.Split(new char[] { ';' });
+            string[] values = _action.XPathList.Split(new char[] { ';' });
             for (int i = 0; i < values.Length; i++)
             {
                 int index = gvParms.Rows.Add();

@@ -45,9 +45,8 @@ namespace GalmeLix.BizPark.InfopathAction
             this.gvParms.Rows.Clear();
             if (_action.XPathList == null)
             { return; }
-            string strtmp = _action.XPathList;
             // An empty list still yields one blank row, since splitting "" gives one element.
-            string[] values = strtmp.Split(new char[] { ';' });
+            string[] values = _action.XPathList.Split(new char[] { ';' });
             for (int i = 0; i < values.Length; i++)
             {
                 int index = gvParms.Rows.Add();
@@ -256,7 +255,7 @@ namespace GalmeLix.BizPark.InfopathAction
 
         public void Execute(IWFContext Context)
         {
-            object oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, InfoPathXml);
+            object oinput = Context.Application.ParsePropertyValue(Context.Event, InfoPathXml);
             if (oinput == null)
             {
                 Logger.Write("Infopath数据集不存在");
@@ -265,7 +264,7 @@ namespace GalmeLix.BizPark.InfopathAction
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.LoadXml(oinput.ToString());
 
-            oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, XMLNameSpace);
+            oinput = Context.Application.ParsePropertyValue(Context.Event, XMLNameSpace);
             if (oinput == null)
             {
                 oinput = "http://schemas.microsoft.com/office/infopath/2003/myXSD/2005-10-21T21:12:27";
@@ -278,13 +277,13 @@ namespace GalmeLix.BizPark.InfopathAction
             // Paths are separated by ';' and read in list order; a path that matches no node
             // stores nothing and is not logged.
             string[] xpaths = XPathList.Split(new char[] { ';' });
-            System.Xml.XmlNode xshort;
+            System.Xml.XmlNode node;
             foreach (string xpath in xpaths)
             {
-                xshort = doc.SelectSingleNode(xpath, xmlNamespaceManager);
-                if (xshort != null)
+                node = doc.SelectSingleNode(xpath, xmlNamespaceManager);
+                if (node != null)
                 {
-                    ((IWFProcessApp)Context.Application).SetCustomAttribute(Context.Process.ID, xpath, xshort.InnerText);
+                    Context.Application.SetCustomAttribute(Context.Process.ID, xpath, node.InnerText);
                 }
             }
         }

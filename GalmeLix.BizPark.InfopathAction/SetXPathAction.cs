@@ -51,7 +51,7 @@ namespace GalmeLix.BizPark.InfopathAction
 
         public void Execute(IWFContext Context)
         {
-            object oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, InfoPathXml);
+            object oinput = Context.Application.ParsePropertyValue(Context.Event, InfoPathXml);
 
             if (oinput == null)
             {
@@ -60,7 +60,7 @@ namespace GalmeLix.BizPark.InfopathAction
             }
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             doc.LoadXml(oinput.ToString());
-            oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, XMLNameSpace);
+            oinput = Context.Application.ParsePropertyValue(Context.Event, XMLNameSpace);
             if (oinput == null)
             {
                 oinput = "http://schemas.microsoft.com/office/infopath/2003/myXSD/2005-10-21T21:12:27";
@@ -69,22 +69,22 @@ namespace GalmeLix.BizPark.InfopathAction
             // XPath must use the "my" prefix, which is bound here to the resolved namespace or,
             // when that resolves to null, to the fixed fallback.
             xmlNamespaceManager.AddNamespace("my", oinput.ToString());
-            System.Xml.XmlNode xshort = doc.SelectSingleNode(XPath, xmlNamespaceManager);
-            if (xshort == null)
+            System.Xml.XmlNode node = doc.SelectSingleNode(XPath, xmlNamespaceManager);
+            if (node == null)
             {
                 // When no node matches, nothing is written or stored, and nothing is logged.
                 return;
             }
-            oinput = ((IWFDataBaseApp)Context.Application).ParsePropertyValue(Context.Event, XData);
+            oinput = Context.Application.ParsePropertyValue(Context.Event, XData);
             // A variable that resolves to null clears the node's text instead of leaving the old
             // value.
-            xshort.InnerText = oinput == null ? "" : oinput.ToString();
+            node.InnerText = oinput == null ? "" : oinput.ToString();
             // The storage name comes from the unparsed field, not the resolved data:
             // "${infopathxml}" loses "${" and the trailing "}" to give "infopathxml", so the
             // document goes back under the name it was read from.
             string controlname = _InfoPathXml.Remove(0, 2);
             controlname = controlname.Trim(new char[] { '}'});
-            ((IWFProcessApp)Context.Application).SetCustomAttribute(Context.Process.ID, controlname, doc.OuterXml);
+            Context.Application.SetCustomAttribute(Context.Process.ID, controlname, doc.OuterXml);
         }
     }
 }

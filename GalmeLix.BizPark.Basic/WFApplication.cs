@@ -72,7 +72,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         {
             XmlSerializeActor.DeserializeFromXml(procDef, ProcXml);
             XmlSerializeActor.DeserializeFromXml(graphic, GraphicXml);
-            ((Coordinate)graphic).ID = procDef.ID;
+            graphic.ID = procDef.ID;
             procDef.Owner = user.Name;
 
             //前置版本处理
@@ -1561,7 +1561,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
             session.Open();
             IList tasks = session.Load(typeof(WFTask), new Expression(typeof(WFTask))
                         .SimpleExpression(ExpressionType.EQUAL, "ActivityID", ActivityID)
-                    .SimpleExpression(ExpressionType.EQUAL, "RunningState", 0), true) as IList;
+                    .SimpleExpression(ExpressionType.EQUAL, "RunningState", 0), true);
             if (tasks.Count == 0)
                 return;
             WFTask task = null;
@@ -2908,7 +2908,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         {
             plist = session.Load(typeof(WFProxy), new Expression(typeof(WFProxy))
                 .SimpleExpression(ExpressionType.EQUAL, "FromUser", user.ID)
-                .SimpleExpression(ExpressionType.EQUAL, "State", 0), true) as IList;
+                .SimpleExpression(ExpressionType.EQUAL, "State", 0), true);
         }
         catch (Exception e)
         {
@@ -2936,7 +2936,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         try
         {
             proxys = session.Load(typeof(WFProxyProcRelation), new Expression(typeof(WFProxyProcRelation))
-                .SimpleExpression(ExpressionType.EQUAL, "Proxyid", proxyid), true) as IList;
+                .SimpleExpression(ExpressionType.EQUAL, "Proxyid", proxyid), true);
 
             foreach (WFProxyProcRelation proc in proxys)
             {

@@ -124,7 +124,7 @@ namespace GalmeLix.BizPark.Basic
 						// The duration may be an expression; it is resolved against the event, and
 						// a null result becomes "0". The result goes into a copy, so the shared
 						// definition keeps its expression for the next instance.
-						object time = ((IWFDataBaseApp)evt.Application).ParsePropertyValue(evt,tableDef.DurationTime.Length);
+						object time = evt.Application.ParsePropertyValue(evt,tableDef.DurationTime.Length);
 						WFTimeDuration duration = new WFTimeDuration("0",tableDef.DurationTime.Unit,tableDef.DurationTime.OfficeTime);
 						if(time != null)
 							duration.Length = time.ToString();
@@ -348,11 +348,11 @@ namespace GalmeLix.BizPark.Basic
 			}
 			else if(bAutoComplate)
 			{
-				((IWFProcessApp)evt.Application).CancelTask(task.ID, true);
+				evt.Application.CancelTask(task.ID, true);
 			}
 			else if(evt.Activity.CompleteSession < (evt.Activity.ActivityDefinition as IWFTaskable).AutoComplateTimes)
 			{
-				((IWFProcessApp)evt.Application).CompleteActivity(evt.Activity.ID);
+				evt.Application.CompleteActivity(evt.Activity.ID);
 			}
 		}
 
@@ -441,10 +441,10 @@ namespace GalmeLix.BizPark.Basic
 								bool bResult = false;
 								foreach(WFFilter filter in warder.Filter)
 								{
-									object value = ((IWFDataBaseApp)evt.Application).ParsePropertyValue(evt,filter.Property);
+									object value = evt.Application.ParsePropertyValue(evt,filter.Property);
 									// Null property values are compared as empty strings.
 									string operandstr = value==null ? string.Empty : value.ToString();
-									value = ((IWFDataBaseApp)evt.Application).ParsePropertyValue(evt,filter.Value);
+									value = evt.Application.ParsePropertyValue(evt,filter.Value);
 									string operandstr2 = value==null ? string.Empty : value.ToString();
 									
 									if(!oper.PerformMethod(filter.PropertyType,filter.Operator,
@@ -569,7 +569,7 @@ namespace GalmeLix.BizPark.Basic
 		private string GetTaskDescription(WFEvent evt,string descriptor)
 		{
 			string text = string.Empty;
-			object valueText = ((IWFDataBaseApp)evt.Application).ParsePropertyValue(evt,descriptor);
+			object valueText = evt.Application.ParsePropertyValue(evt,descriptor);
 			text = valueText==null?string.Empty:valueText.ToString();
 			return text;
 		}
@@ -646,7 +646,7 @@ namespace GalmeLix.BizPark.Basic
 						if(inst.Session > inst.CompleteSession)
 						{
 							//并行跳转，强制并行活动取消。
-							((IWFProcessApp)evt.Application).CancelActivity(inst.ID);
+							evt.Application.CancelActivity(inst.ID);
 						}
 						else if(inst.ActivityDefinition is IWFPrecurseable)
 						{
@@ -664,7 +664,7 @@ namespace GalmeLix.BizPark.Basic
 		public override void HandleEvent(WFEvent evt)
 		{
 			//发送活动终止信号。	
-			((IWFProcessApp)evt.Application).CancelActivity(evt.Activity.ID);
+			evt.Application.CancelActivity(evt.Activity.ID);
 		}
 	}
 }

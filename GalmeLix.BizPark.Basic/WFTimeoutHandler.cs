@@ -68,7 +68,7 @@ namespace GalmeLix.BizPark.Basic {
                     FailTimeout(wfEvent, ex);
                     return;
                 }
-                IWFTimeoutable timeoutable = (object)wfEvent.Activity.ActivityDefinition as IWFTimeoutable;
+                IWFTimeoutable timeoutable = wfEvent.Activity.ActivityDefinition as IWFTimeoutable;
                 // With no timeout activities configured, only the timeout actions run and the
                 // activity stays open.
                 if (timeoutable.TimeoutActivities.Length == 0) {
@@ -115,7 +115,7 @@ namespace GalmeLix.BizPark.Basic {
                             session.Insert(newEvents[i]);
                         }
 
-                        if ((object)wfEvent.Activity.ActivityDefinition is IWFTaskable) {
+                        if (wfEvent.Activity.ActivityDefinition is IWFTaskable) {
                             Expression taskExpression = new Expression(typeof(WFTask));
                             taskExpression.SimpleExpression(ExpressionType.Equal, StringDecryptor.DecryptString(1769256417), wfEvent.StateTrack.ID);
                             list = session.Load(typeof(WFTask), taskExpression, true);

@@ -1808,8 +1808,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
             }
             foreach (string procid in pids)
             {
-                object o = session.Load(typeof(WFProcessInstance), procid, true);
-                list.Add(o);
+                list.Add(session.Load(typeof(WFProcessInstance), procid, true));
             }
         }
         catch (Exception e)
@@ -1851,8 +1850,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
 
             for (int i = start; i < pids.Count && count > 0; count--, i++)
             {
-                object o = session.Load(typeof(WFProcessInstance), pids[i], true);
-                list.Add(o);
+                list.Add(session.Load(typeof(WFProcessInstance), pids[i], true));
             }
         }
         catch (Exception e)
@@ -3574,19 +3572,16 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
 	/// </summary>
 	/// <param name="Event"></param>
 	public void SendEvent(WFEvent Event) {
-		WFEngine engine = this._engine;
-		engine.SendEvent(Event);
+		_engine.SendEvent(Event);
 	}
 
 	public System.Threading.RegisteredWaitHandle RegisterWaitForSingleObject(System.Threading.WaitHandle WaitObject, 
 		System.Threading.WaitOrTimerCallback callBack, object state, int milliseconds, bool executeOnlyOnce) {
-		WFEngine engine = this._engine;
-		return engine.RegisterWaitForSingleObject(WaitObject, callBack, state, milliseconds, executeOnlyOnce);
+		return _engine.RegisterWaitForSingleObject(WaitObject, callBack, state, milliseconds, executeOnlyOnce);
 	}
 
 	public bool QueueUserWorkItem(System.Threading.WaitCallback callBack, object state) {
-		WFEngine engine = this._engine;
-		return engine.QueueUserWorkItem(callBack, state);
+		return _engine.QueueUserWorkItem(callBack, state);
 	}
 
     public void WriteLog(string message)

@@ -70,8 +70,7 @@ namespace GalmeLix.BizPark.Basic
 				IDictionary precActis = new Hashtable();
 				try
 				{
-					DBSessionFactory factory = DBSessionFactory.GetGlobalFactory();
-					session = factory.CreateSession();
+					session = DBSessionFactory.GetGlobalFactory().CreateSession();
 					//判断串行从活动任务是否启动
 					if(evt.Activity.ActivityDefinition is IWFPrecurseable)
 					{
@@ -568,10 +567,8 @@ namespace GalmeLix.BizPark.Basic
 		/// </summary>
 		private string GetTaskDescription(WFEvent evt,string descriptor)
 		{
-			string text = string.Empty;
 			object valueText = evt.Application.ParsePropertyValue(evt,descriptor);
-			text = valueText==null?string.Empty:valueText.ToString();
-			return text;
+			return valueText==null?string.Empty:valueText.ToString();
 		}
 
 		/// <summary>

@@ -53,13 +53,13 @@ namespace GalmeLix.BizPark.Basic
                 _DisplaynameCollect.Clear();
 
                 //将岗位集合项提出来
-                foreach (WFParticipantdefItem def2 in def.Participants)
+                foreach (WFParticipantdefItem item in def.Participants)
                 {
                     // Duty items are collected first so that a department item in the same
                     // definition can combine with them, whatever their order in the list.
-                    if (def2.Type == ParticipantType.Duty)
+                    if (item.Type == ParticipantType.Duty)
                     {
-                        _DutyParticipantList.Add(def2);
+                        _DutyParticipantList.Add(item);
                     }
                 }
 
@@ -340,11 +340,11 @@ namespace GalmeLix.BizPark.Basic
         {
             // The variable's value is read as a comma-separated list of user IDs. A null value
             // adds nobody.
-            object obj = _App.ParsePropertyValue(_Event, def.Parameter);
-            if (obj == null)
+            object value = _App.ParsePropertyValue(_Event, def.Parameter);
+            if (value == null)
                 return;
 
-            String valstr = obj.ToString();
+            String valstr = value.ToString();
             String[] users = valstr.Split(',');
             foreach (string userid in users)
             {
@@ -541,9 +541,9 @@ namespace GalmeLix.BizPark.Basic
                 {
                     WFDepartment dept = _App.GetDepartment(item.Departmentid);
                     IList depts = _App.GetSubDepartments(dept.ID);
-                    foreach (WFDepartment item2 in depts)
+                    foreach (WFDepartment subDept in depts)
                     {
-                        ids.Add(item2.ID);
+                        ids.Add(subDept.ID);
                     }
                 }
                 OnDepartments(def, ids);

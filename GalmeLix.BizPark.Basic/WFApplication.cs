@@ -2205,7 +2205,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         if (newPsw == null)
             return false;
         ISession session = _factory.CreateSoonSession();
-        bool r = false;
+        bool changed = false;
         try
         {
             WFUser user = FindUser(idOrloginName);
@@ -2219,7 +2219,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
                 else
                     user.Psw = CryptActor.HashPassword(newPsw);
                 session.Update(user);
-                r = true;
+                changed = true;
             }
         }
         catch (Exception e)
@@ -2231,7 +2231,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         {
             DBSessionFactory.GetGlobalFactory().ReclaimSession(ref session);
         }
-        return r;
+        return changed;
     }
 
     public void RemoveUser(string id)

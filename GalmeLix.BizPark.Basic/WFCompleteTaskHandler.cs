@@ -159,8 +159,8 @@ namespace GalmeLix.BizPark.Basic
 
                     session.Open();
                     ls = session.Load(typeof(WFTask), expr, true);
-                    bool flag = ls.Count == 0;
-                    if(!flag)
+                    bool activityDone = ls.Count == 0;
+                    if(!activityDone)
                     {
                         // A NumofParticipants above 0 lets the activity finish early. Once that
                         // many tasks match the second query, the remaining open tasks are
@@ -174,7 +174,7 @@ namespace GalmeLix.BizPark.Basic
                             System.Collections.IList tasks=session.Load(typeof(WFTask),expr,true);
                             if(numofParticipants<=tasks.Count )
                             {
-                                flag = true;
+                                activityDone = true;
                                 foreach (WFTask task in ls)
                                 {
                                     task.TaskStates=TaskStates.Canceled;
@@ -186,7 +186,7 @@ namespace GalmeLix.BizPark.Basic
                             }
                         }
                     }
-                    if(flag)
+                    if(activityDone)
                     {
                         ExecuteActions(e, e.Activity.ActivityDefinition.ExitActions);
                         e.StateTrack.ActivityState = ActivityStates.Completed;

@@ -36,8 +36,8 @@ namespace GalmeLix.BizPark.Basic
 		private RunningStates state = RunningStates.Completed;
 		private RegisteredWaitHandle handler;
 		private RegisteredWaitHandle handlerClean;
-		private AutoResetEvent log;
-		private AutoResetEvent cleanLog;
+		private AutoResetEvent runSignal;
+		private AutoResetEvent cleanSignal;
 		private int currentCount = 0;
 
 		/// <summary>
@@ -72,15 +72,15 @@ namespace GalmeLix.BizPark.Basic
 				// events it re-sends arrive through SendEvent, whose Wakeup only signals once
 				// state is Pending, which is why state is set first.
 				this.QueueUserWorkItem(new WaitCallback(this.Restore), null);
-				log = new AutoResetEvent(true);
+				runSignal = new AutoResetEvent(true);
 				// Auto-reset event created signalled, so Run fires as soon as the wait is
 				// registered and drains whatever Restore has queued; after that it runs on every
 				// Wakeup or every 30000 ms (30 s) when idle, and keeps firing until unregistered.
-				handler = RegisterWaitForSingleObject(log,new WaitOrTimerCallback(this.Run), null, 30000, false);
-				cleanLog = new AutoResetEvent(false);
+				handler = RegisterWaitForSingleObject(runSignal,new WaitOrTimerCallback(this.Run), null, 30000, false);
+				cleanSignal = new AutoResetEvent(false);
 				// Created unsignalled, so Clean first runs after the 86400000 ms timeout, which is
 				// 24 hours, and then once a day.
-				handlerClean = RegisterWaitForSingleObject(cleanLog, new WaitOrTimerCallback(this.Clean), null, 86400000,false);
+				handlerClean = RegisterWaitForSingleObject(cleanSignal, new WaitOrTimerCallback(this.Clean), null, 86400000,false);
 				System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(TaskPlanThread));
 				thread.IsBackground = true;
 				thread.Start();
@@ -103,10 +103,10 @@ namespace GalmeLix.BizPark.Basic
 
 			try
 			{
-				handler.Unregister(log);
-				log.Close();
-				handlerClean.Unregister(cleanLog);
-				cleanLog.Close();
+				handler.Unregister(runSignal);
+				runSignal.Close();
+				handlerClean.Unregister(cleanSignal);
+				cleanSignal.Close();
 				state = RunningStates.Completed;
 				Logger.Write("Engine stopped");
 			}
@@ -125,7 +125,7 @@ namespace GalmeLix.BizPark.Basic
 			{
 				if(state != RunningStates.Pending)
 					return;
-				log.Set();
+				runSignal.Set();
 			}
 			catch(Exception e)
 			{
@@ -427,16 +427,16 @@ namespace GalmeLix.BizPark.Basic
 							{
 								if(taskplan.StartDatetime <= DateTime.Now )
 								{
-									WFUser p = app.FindUser(taskplan.Principal);
+									WFUser principal = app.FindUser(taskplan.Principal);
 
-									IList list = app.GetDepartmentofUser(p.ID);
+									IList list = app.GetDepartmentofUser(principal.ID);
 
 									// A principal with no department skips this plan; the
 									// remaining plans of the pass still run.
 									if(list.Count == 0 ) continue;
 
 									if(app.StartProcess(taskplan.ProcessName,taskplan.ProcessName,
-										taskplan.ProcessName + taskplan.StartDatetime,p.ID,(list[0] as WFDepartment).ID) != string.Empty)
+										taskplan.ProcessName + taskplan.StartDatetime,principal.ID,(list[0] as WFDepartment).ID) != string.Empty)
 									{
 										System.Diagnostics.Debug.WriteLine("成功启动"+taskplan.ProcessName);
 										taskplan.Runnedtimes = taskplan.Runnedtimes + 1;

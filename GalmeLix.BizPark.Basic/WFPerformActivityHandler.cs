@@ -119,12 +119,12 @@ namespace GalmeLix.BizPark.Basic
 					WFStateTrack track = WFStateTrack.CreateInstance(evt.Activity);
 					if(evt.Activity.ActivityDefinition is IWFTimeoutable)
 					{
-						IWFTimeoutable tableDef = evt.Activity.ActivityDefinition as IWFTimeoutable;
+						IWFTimeoutable timeoutDef = evt.Activity.ActivityDefinition as IWFTimeoutable;
 						// The duration may be an expression; it is resolved against the event, and
 						// a null result becomes "0". The result goes into a copy, so the shared
 						// definition keeps its expression for the next instance.
-						object time = evt.Application.ParsePropertyValue(evt,tableDef.DurationTime.Length);
-						WFTimeDuration duration = new WFTimeDuration("0",tableDef.DurationTime.Unit,tableDef.DurationTime.OfficeTime);
+						object time = evt.Application.ParsePropertyValue(evt,timeoutDef.DurationTime.Length);
+						WFTimeDuration duration = new WFTimeDuration("0",timeoutDef.DurationTime.Unit,timeoutDef.DurationTime.OfficeTime);
 						if(time != null)
 							duration.Length = time.ToString();
 						else
@@ -576,16 +576,16 @@ namespace GalmeLix.BizPark.Basic
 		/// </summary>
 		/// <param name="evt"></param>
 		/// <param name="activityInstReferDict"></param>
-		/// <param name="thisActivityDef"></param>
+		/// <param name="thisActivity"></param>
 		/// <param name="startActivityID"></param>
 		/// <returns></returns>
 		private bool CheckPrecursorActivity(WFEvent evt,IDictionary activityInstReferDict,
-			IWFActivityInstance thisActivityDef,string startActivityID)
+			IWFActivityInstance thisActivity,string startActivityID)
 		{
 			// Walks predecessors recursively; each name is removed from the dictionary once
 			// visited, which stops cycles and repeated visits.
-			bool bFlag = false;
-			IWFActivityDefinition[] precActivities = ((IWFPrecurseable)thisActivityDef.ActivityDefinition).PrecurseActivities;
+			bool precursorOpen = false;
+			IWFActivityDefinition[] precActivities = ((IWFPrecurseable)thisActivity.ActivityDefinition).PrecurseActivities;
 			IWFActivityDefinition actDef;
 			for(int i = 0 ;i <precActivities.Length ; i++)
 			{
@@ -604,18 +604,18 @@ namespace GalmeLix.BizPark.Basic
 						if(inst.Session > inst.CompleteSession)
 						{
 							//并行跳转，强制并行活动闭合。
-							bFlag = true;
+							precursorOpen = true;
 						}
 						else if(inst.ActivityDefinition is IWFPrecurseable)
 						{
-							bFlag = this.CheckPrecursorActivity(evt,activityInstReferDict,inst,inst.ID);
+							precursorOpen = this.CheckPrecursorActivity(evt,activityInstReferDict,inst,inst.ID);
 						}
-						if(bFlag)
+						if(precursorOpen)
 							break;
 					}
 				}
 			}
-			return bFlag;
+			return precursorOpen;
 		}
 
 		/// <summary>
@@ -623,13 +623,13 @@ namespace GalmeLix.BizPark.Basic
 		/// </summary>
 		/// <param name="evt"></param>
 		/// <param name="activityInstReferDict"></param>
-		/// <param name="thisActivityDef"></param>
+		/// <param name="thisActivity"></param>
 		/// <param name="startActivityID"></param>
-		private void CancelPrecursorActivity(WFEvent evt,IDictionary activityInstReferDict ,IWFActivityInstance thisActivityDef,string startActivityID)
+		private void CancelPrecursorActivity(WFEvent evt,IDictionary activityInstReferDict ,IWFActivityInstance thisActivity,string startActivityID)
 		{
 			// Same walk as CheckPrecursorActivity, but every open predecessor is cancelled instead
 			// of stopping at the first one; the walk does not go past an instance it cancels.
-			IWFActivityDefinition[] precActivities = ((IWFPrecurseable)thisActivityDef.ActivityDefinition).PrecurseActivities;
+			IWFActivityDefinition[] precActivities = ((IWFPrecurseable)thisActivity.ActivityDefinition).PrecurseActivities;
 			IWFActivityDefinition actDef;
 			for(int i = 0 ;i <precActivities.Length ; i++)
 			{

@@ -69,7 +69,7 @@ namespace GalmeLix.BizPark.Basic
             c.Property = "WFDuty";
             t.AddColumn(c);
             c = new Column();
-            // The property name is read from ResourceStrings at run time rather than written
+            // The property name is read from StringDecryptor at run time rather than written
             // inline. The same id, 1769256479, recurs in several tables below, so all of those
             // columns share one property name.
             c.Property = StringDecryptor.DecryptString(1769256479);
@@ -217,7 +217,7 @@ namespace GalmeLix.BizPark.Basic
             c.Property = "UniCode";
             t.AddColumn(c);
             c = new Column();
-            // This property name also comes from ResourceStrings at run time. Changing the id
+            // This property name also comes from StringDecryptor at run time. Changing the id
             // changes which property this column binds to.
             c.Property = StringDecryptor.DecryptString(1769255807);
             t.AddColumn(c);
@@ -539,7 +539,7 @@ namespace GalmeLix.BizPark.Basic
             c.Property = StringDecryptor.DecryptString(1769256479);
             t.AddColumn(c);
             c = new Column();
-            // This property name comes from ResourceStrings. The same id, 1769254924, is used
+            // This property name comes from StringDecryptor. The same id, 1769254924, is used
             // again in WFTaskAssigner.
             c.Property = StringDecryptor.DecryptString(1769254924);
             t.AddColumn(c);
@@ -558,7 +558,7 @@ namespace GalmeLix.BizPark.Basic
             c.RelProperty = "ID";
             t.AddColumn(c);
             c = new Column();
-            // These two property names are resolved from ResourceStrings at run time. The second
+            // These two property names are resolved from StringDecryptor at run time. The second
             // one is capped at 100 characters.
             c.Property = StringDecryptor.DecryptString(1769254971);
             t.AddColumn(c);
@@ -679,7 +679,7 @@ namespace GalmeLix.BizPark.Basic
             c.RelProperty = "ID";
             t.AddColumn(c);
             c = new Column();
-            // These property names come from ResourceStrings. The id 1769258809 recurs in
+            // These property names come from StringDecryptor. The id 1769258809 recurs in
             // WFTaskPlan.
             c.Property = StringDecryptor.DecryptString(1769258781);
             t.AddColumn(c);
@@ -790,7 +790,7 @@ namespace GalmeLix.BizPark.Basic
             c.Property = StringDecryptor.DecryptString(1769258809);
             t.AddColumn(c);
             c = new Column();
-            // Four property names in this table are resolved from ResourceStrings. One is stored
+            // Four property names in this table are resolved from StringDecryptor. One is stored
             // as a Bool and two as Ints.
             c.Property = StringDecryptor.DecryptString(1769258967);
             c.ColType = DBType.Bool;

@@ -72,7 +72,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         {
             XmlSerializeActor.DeserializeFromXml(procDef, ProcXml);
             XmlSerializeActor.DeserializeFromXml(graphic, GraphicXml);
-            ((Coordinate)graphic).ID = procDef.ID;
+            graphic.ID = procDef.ID;
             procDef.Owner = user.Name;
 
             //前置版本处理
@@ -1561,7 +1561,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
             session.Open();
             IList tasks = session.Load(typeof(WFTask), new Expression(typeof(WFTask))
                         .SimpleExpression(ExpressionType.EQUAL, "ActivityID", ActivityID)
-                    .SimpleExpression(ExpressionType.EQUAL, "RunningState", 0), true) as IList;
+                    .SimpleExpression(ExpressionType.EQUAL, "RunningState", 0), true);
             if (tasks.Count == 0)
                 return;
             WFTask task = null;
@@ -1808,8 +1808,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
             }
             foreach (string procid in pids)
             {
-                object o = session.Load(typeof(WFProcessInstance), procid, true);
-                list.Add(o);
+                list.Add(session.Load(typeof(WFProcessInstance), procid, true));
             }
         }
         catch (Exception e)
@@ -1851,8 +1850,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
 
             for (int i = start; i < pids.Count && count > 0; count--, i++)
             {
-                object o = session.Load(typeof(WFProcessInstance), pids[i], true);
-                list.Add(o);
+                list.Add(session.Load(typeof(WFProcessInstance), pids[i], true));
             }
         }
         catch (Exception e)
@@ -2207,7 +2205,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         if (newPsw == null)
             return false;
         ISession session = _factory.CreateSoonSession();
-        bool r = false;
+        bool changed = false;
         try
         {
             WFUser user = FindUser(idOrloginName);
@@ -2221,7 +2219,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
                 else
                     user.Psw = CryptActor.HashPassword(newPsw);
                 session.Update(user);
-                r = true;
+                changed = true;
             }
         }
         catch (Exception e)
@@ -2233,7 +2231,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         {
             DBSessionFactory.GetGlobalFactory().ReclaimSession(ref session);
         }
-        return r;
+        return changed;
     }
 
     public void RemoveUser(string id)
@@ -2908,7 +2906,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         {
             plist = session.Load(typeof(WFProxy), new Expression(typeof(WFProxy))
                 .SimpleExpression(ExpressionType.EQUAL, "FromUser", user.ID)
-                .SimpleExpression(ExpressionType.EQUAL, "State", 0), true) as IList;
+                .SimpleExpression(ExpressionType.EQUAL, "State", 0), true);
         }
         catch (Exception e)
         {
@@ -2936,7 +2934,7 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
         try
         {
             proxys = session.Load(typeof(WFProxyProcRelation), new Expression(typeof(WFProxyProcRelation))
-                .SimpleExpression(ExpressionType.EQUAL, "Proxyid", proxyid), true) as IList;
+                .SimpleExpression(ExpressionType.EQUAL, "Proxyid", proxyid), true);
 
             foreach (WFProxyProcRelation proc in proxys)
             {
@@ -3574,19 +3572,16 @@ public class WFApplication: MarshalByRefObject, ISerializable, IWFApplication, I
 	/// </summary>
 	/// <param name="Event"></param>
 	public void SendEvent(WFEvent Event) {
-		WFEngine engine = this._engine;
-		engine.SendEvent(Event);
+		_engine.SendEvent(Event);
 	}
 
 	public System.Threading.RegisteredWaitHandle RegisterWaitForSingleObject(System.Threading.WaitHandle WaitObject, 
 		System.Threading.WaitOrTimerCallback callBack, object state, int milliseconds, bool executeOnlyOnce) {
-		WFEngine engine = this._engine;
-		return engine.RegisterWaitForSingleObject(WaitObject, callBack, state, milliseconds, executeOnlyOnce);
+		return _engine.RegisterWaitForSingleObject(WaitObject, callBack, state, milliseconds, executeOnlyOnce);
 	}
 
 	public bool QueueUserWorkItem(System.Threading.WaitCallback callBack, object state) {
-		WFEngine engine = this._engine;
-		return engine.QueueUserWorkItem(callBack, state);
+		return _engine.QueueUserWorkItem(callBack, state);
 	}
 
     public void WriteLog(string message)

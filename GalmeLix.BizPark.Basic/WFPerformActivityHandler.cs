@@ -70,8 +70,7 @@ namespace GalmeLix.BizPark.Basic
 				IDictionary precActis = new Hashtable();
 				try
 				{
-					DBSessionFactory factory = DBSessionFactory.GetGlobalFactory();
-					session = factory.CreateSession();
+					session = DBSessionFactory.GetGlobalFactory().CreateSession();
 					//判断串行从活动任务是否启动
 					if(evt.Activity.ActivityDefinition is IWFPrecurseable)
 					{
@@ -120,12 +119,12 @@ namespace GalmeLix.BizPark.Basic
 					WFStateTrack track = WFStateTrack.CreateInstance(evt.Activity);
 					if(evt.Activity.ActivityDefinition is IWFTimeoutable)
 					{
-						IWFTimeoutable tableDef = evt.Activity.ActivityDefinition as IWFTimeoutable;
+						IWFTimeoutable timeoutDef = evt.Activity.ActivityDefinition as IWFTimeoutable;
 						// The duration may be an expression; it is resolved against the event, and
 						// a null result becomes "0". The result goes into a copy, so the shared
 						// definition keeps its expression for the next instance.
-						object time = ((IWFDataBaseApp)evt.Application).ParsePropertyValue(evt,tableDef.DurationTime.Length);
-						WFTimeDuration duration = new WFTimeDuration("0",tableDef.DurationTime.Unit,tableDef.DurationTime.OfficeTime);
+						object time = evt.Application.ParsePropertyValue(evt,timeoutDef.DurationTime.Length);
+						WFTimeDuration duration = new WFTimeDuration("0",timeoutDef.DurationTime.Unit,timeoutDef.DurationTime.OfficeTime);
 						if(time != null)
 							duration.Length = time.ToString();
 						else
@@ -348,11 +347,11 @@ namespace GalmeLix.BizPark.Basic
 			}
 			else if(bAutoComplate)
 			{
-				((IWFProcessApp)evt.Application).CancelTask(task.ID, true);
+				evt.Application.CancelTask(task.ID, true);
 			}
 			else if(evt.Activity.CompleteSession < (evt.Activity.ActivityDefinition as IWFTaskable).AutoComplateTimes)
 			{
-				((IWFProcessApp)evt.Application).CompleteActivity(evt.Activity.ID);
+				evt.Application.CompleteActivity(evt.Activity.ID);
 			}
 		}
 
@@ -441,10 +440,10 @@ namespace GalmeLix.BizPark.Basic
 								bool bResult = false;
 								foreach(WFFilter filter in warder.Filter)
 								{
-									object value = ((IWFDataBaseApp)evt.Application).ParsePropertyValue(evt,filter.Property);
+									object value = evt.Application.ParsePropertyValue(evt,filter.Property);
 									// Null property values are compared as empty strings.
 									string operandstr = value==null ? string.Empty : value.ToString();
-									value = ((IWFDataBaseApp)evt.Application).ParsePropertyValue(evt,filter.Value);
+									value = evt.Application.ParsePropertyValue(evt,filter.Value);
 									string operandstr2 = value==null ? string.Empty : value.ToString();
 									
 									if(!oper.PerformMethod(filter.PropertyType,filter.Operator,
@@ -568,10 +567,8 @@ namespace GalmeLix.BizPark.Basic
 		/// </summary>
 		private string GetTaskDescription(WFEvent evt,string descriptor)
 		{
-			string text = string.Empty;
-			object valueText = ((IWFDataBaseApp)evt.Application).ParsePropertyValue(evt,descriptor);
-			text = valueText==null?string.Empty:valueText.ToString();
-			return text;
+			object valueText = evt.Application.ParsePropertyValue(evt,descriptor);
+			return valueText==null?string.Empty:valueText.ToString();
 		}
 
 		/// <summary>
@@ -579,16 +576,16 @@ namespace GalmeLix.BizPark.Basic
 		/// </summary>
 		/// <param name="evt"></param>
 		/// <param name="activityInstReferDict"></param>
-		/// <param name="thisActivityDef"></param>
+		/// <param name="thisActivity"></param>
 		/// <param name="startActivityID"></param>
 		/// <returns></returns>
 		private bool CheckPrecursorActivity(WFEvent evt,IDictionary activityInstReferDict,
-			IWFActivityInstance thisActivityDef,string startActivityID)
+			IWFActivityInstance thisActivity,string startActivityID)
 		{
 			// Walks predecessors recursively; each name is removed from the dictionary once
 			// visited, which stops cycles and repeated visits.
-			bool bFlag = false;
-			IWFActivityDefinition[] precActivities = ((IWFPrecurseable)thisActivityDef.ActivityDefinition).PrecurseActivities;
+			bool precursorOpen = false;
+			IWFActivityDefinition[] precActivities = ((IWFPrecurseable)thisActivity.ActivityDefinition).PrecurseActivities;
 			IWFActivityDefinition actDef;
 			for(int i = 0 ;i <precActivities.Length ; i++)
 			{
@@ -607,18 +604,18 @@ namespace GalmeLix.BizPark.Basic
 						if(inst.Session > inst.CompleteSession)
 						{
 							//并行跳转，强制并行活动闭合。
-							bFlag = true;
+							precursorOpen = true;
 						}
 						else if(inst.ActivityDefinition is IWFPrecurseable)
 						{
-							bFlag = this.CheckPrecursorActivity(evt,activityInstReferDict,inst,inst.ID);
+							precursorOpen = this.CheckPrecursorActivity(evt,activityInstReferDict,inst,inst.ID);
 						}
-						if(bFlag)
+						if(precursorOpen)
 							break;
 					}
 				}
 			}
-			return bFlag;
+			return precursorOpen;
 		}
 
 		/// <summary>
@@ -626,13 +623,13 @@ namespace GalmeLix.BizPark.Basic
 		/// </summary>
 		/// <param name="evt"></param>
 		/// <param name="activityInstReferDict"></param>
-		/// <param name="thisActivityDef"></param>
+		/// <param name="thisActivity"></param>
 		/// <param name="startActivityID"></param>
-		private void CancelPrecursorActivity(WFEvent evt,IDictionary activityInstReferDict ,IWFActivityInstance thisActivityDef,string startActivityID)
+		private void CancelPrecursorActivity(WFEvent evt,IDictionary activityInstReferDict ,IWFActivityInstance thisActivity,string startActivityID)
 		{
 			// Same walk as CheckPrecursorActivity, but every open predecessor is cancelled instead
 			// of stopping at the first one; the walk does not go past an instance it cancels.
-			IWFActivityDefinition[] precActivities = ((IWFPrecurseable)thisActivityDef.ActivityDefinition).PrecurseActivities;
+			IWFActivityDefinition[] precActivities = ((IWFPrecurseable)thisActivity.ActivityDefinition).PrecurseActivities;
 			IWFActivityDefinition actDef;
 			for(int i = 0 ;i <precActivities.Length ; i++)
 			{
@@ -646,7 +643,7 @@ namespace GalmeLix.BizPark.Basic
 						if(inst.Session > inst.CompleteSession)
 						{
 							//并行跳转，强制并行活动取消。
-							((IWFProcessApp)evt.Application).CancelActivity(inst.ID);
+							evt.Application.CancelActivity(inst.ID);
 						}
 						else if(inst.ActivityDefinition is IWFPrecurseable)
 						{
@@ -664,7 +661,7 @@ namespace GalmeLix.BizPark.Basic
 		public override void HandleEvent(WFEvent evt)
 		{
 			//发送活动终止信号。	
-			((IWFProcessApp)evt.Application).CancelActivity(evt.Activity.ID);
+			evt.Application.CancelActivity(evt.Activity.ID);
 		}
 	}
 }

@@ -502,7 +502,7 @@ partial class MainForm
         this.OpenStencilsMenu.Name = "OpenStencilsMenu";
         this.OpenStencilsMenu.Size = new System.Drawing.Size(106, 22);
         this.OpenStencilsMenu.Text = StringResolver.ResolveString(-730944020);
-        this.OpenStencilsMenu.Click += new System.EventHandler(this.oPenCsCustomStencilToolStripMenuItem_Click);
+        this.OpenStencilsMenu.Click += new System.EventHandler(this.openCustomStencilToolStripMenuItem_Click);
         // 
         // toolStripSeparator2
         // 
@@ -604,7 +604,7 @@ partial class MainForm
         this.Load += new System.EventHandler(this.Forms_Load);
         this.DragDrop += new System.Windows.Forms.DragEventHandler(this.WFDesigner_DragDrop);
         this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Forms_FormClosed);
-        this.DragEnter += new System.Windows.Forms.DragEventHandler(this.WFDesinger_DragInfo);
+        this.DragEnter += new System.Windows.Forms.DragEventHandler(this.WFDesigner_DragEnter);
         this.topToolStrip.ResumeLayout(false);
         this.topToolStrip.PerformLayout();
         this.menuMain.ResumeLayout(false);

@@ -133,7 +133,7 @@ public sealed partial class MainForm : Form
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
-    private void oPenCsCustomStencilToolStripMenuItem_Click(object sender, EventArgs e)
+    private void openCustomStencilToolStripMenuItem_Click(object sender, EventArgs e)
     {
         this.handler.OpenCustomStencil();
     }
@@ -203,7 +203,7 @@ public sealed partial class MainForm : Form
         this.handler = null;
     }
 
-    private void WFDesinger_DragInfo(object sender, DragEventArgs e)
+    private void WFDesigner_DragEnter(object sender, DragEventArgs e)
     {
         if (e.Data.GetDataPresent(DataFormats.FileDrop))
         {

@@ -360,7 +360,7 @@ public sealed class SettingsForm : Form
         this.buttonConnTest.TabIndex = 4;
         this.buttonConnTest.Text = "测试连接";
         this.buttonConnTest.UseVisualStyleBackColor = true;
-        this.buttonConnTest.Click += new System.EventHandler(this.buttonSavePark_Click);
+        this.buttonConnTest.Click += new System.EventHandler(this.buttonConnTest_Click);
         // 
         // buttonStopService
         // 
@@ -661,7 +661,7 @@ public sealed class SettingsForm : Form
         this.btnReset.TabIndex = 1;
         this.btnReset.Text = "启动服务";
         this.btnReset.UseVisualStyleBackColor = true;
-        this.btnReset.Click += new System.EventHandler(this.btnSave_Click);
+        this.btnReset.Click += new System.EventHandler(this.btnStartService_Click);
         // 
         // btnStopService
         // 
@@ -671,7 +671,7 @@ public sealed class SettingsForm : Form
         this.btnStopService.TabIndex = 2;
         this.btnStopService.Text = "停止服务";
         this.btnStopService.UseVisualStyleBackColor = true;
-        this.btnStopService.Click += new System.EventHandler(this.btnReset_Click);
+        this.btnStopService.Click += new System.EventHandler(this.btnStopService_Click);
         // 
         // openFileDialog
         // 
@@ -691,7 +691,7 @@ public sealed class SettingsForm : Form
         this.btnImport.TabIndex = 3;
         this.btnImport.Text = "导入配置";
         this.btnImport.UseVisualStyleBackColor = true;
-        this.btnImport.Click += new System.EventHandler(this.button2_Click);
+        this.btnImport.Click += new System.EventHandler(this.btnImport_Click);
         // 
         // FormMain
         // 
@@ -916,7 +916,7 @@ public sealed class SettingsForm : Form
     /// <summary>
     /// 停止服务
     /// </summary>
-    private void btnReset_Click(object sender, EventArgs e)
+    private void btnStopService_Click(object sender, EventArgs e)
     {
         StopService();
         this.btnStopService.Enabled = false;
@@ -926,7 +926,7 @@ public sealed class SettingsForm : Form
     #region Form event handlers
 
     // start the service
-    private void btnSave_Click(object sender, EventArgs e)
+    private void btnStartService_Click(object sender, EventArgs e)
     {
         CreateRegsTimestamp();
         this.btnStopService.Enabled = true;
@@ -1414,7 +1414,7 @@ public sealed class SettingsForm : Form
     }
     #endregion
 
-    private void button2_Click(object sender, EventArgs e)
+    private void btnImport_Click(object sender, EventArgs e)
     {
         // Relative to the current working directory, not to the application path.
         System.Diagnostics.Process.Start(@"DBScripts\");
@@ -1430,7 +1430,7 @@ public sealed class SettingsForm : Form
         MessageBox.Show("IP验证状态修改成功！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
     }
 
-    private void buttonSavePark_Click(object sender, EventArgs e)
+    private void buttonConnTest_Click(object sender, EventArgs e)
     {
         var frm = new AssemblyPickerForm();
         var result = frm.ShowDialog();

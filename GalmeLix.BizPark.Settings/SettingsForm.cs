@@ -18,38 +18,38 @@ public sealed class SettingsForm : Form
     private System.Windows.Forms.TabControl tabControl;
     private System.Windows.Forms.TabPage tabPageServiceConfig;
     private System.Windows.Forms.TabPage tabPageParkConfig;
-    private System.Windows.Forms.Button btnReset;
+    private System.Windows.Forms.Button btnStartService;
     private System.Windows.Forms.Button btnStopService;
     private System.Windows.Forms.GroupBox groupBoxDataProvider;
     private System.Windows.Forms.GroupBox groupBoxService;
     private System.Windows.Forms.Label labelServiceName;
     private System.Windows.Forms.TextBox tbServiceName;
-    private System.Windows.Forms.Button buttonClose;
+    private System.Windows.Forms.Button buttonSave;
     private System.Windows.Forms.TextBox tbConnectionString;
     private System.Windows.Forms.Label labelConnectionString;
     private System.Windows.Forms.ComboBox comboBoxProvider;
     private System.Windows.Forms.Label labelDatabaseClass;
-    private System.Windows.Forms.Button buttonStartService;
-    private System.Windows.Forms.Button buttonSaveAdvSetting;
+    private System.Windows.Forms.Button buttonClose;
+    private System.Windows.Forms.Button buttonPluginDelete;
     private System.Windows.Forms.Button buttonPluginNew;
     private System.Windows.Forms.ListBox listBoxPlugins;
-    private System.Windows.Forms.Button buttonStopService;
+    private System.Windows.Forms.Button buttonPluginTabClose;
     private System.Windows.Forms.OpenFileDialog openFileDialog;
-    private System.Windows.Forms.Button btnExport;
+    private System.Windows.Forms.Button btnCreateSchema;
     private System.Windows.Forms.GroupBox groupBoxAdvanceSetting;
     private System.Windows.Forms.TextBox textBoxLogPath;
     private System.Windows.Forms.Label labelLogPath;
     private System.Windows.Forms.Button buttonLogPath;
-    private System.Windows.Forms.FolderBrowserDialog fbdRegPaths;
+    private System.Windows.Forms.FolderBrowserDialog fbdLogPath;
     private System.Windows.Forms.TabPage tabPageTaskPlanItems;
     private System.Windows.Forms.DataGridView dgvTaskPlanItems;
-    private System.Windows.Forms.Button btnSavePlanItem;
-    private System.Windows.Forms.Button btnCancelPlanItem;
+    private System.Windows.Forms.Button btnDeletePlan;
+    private System.Windows.Forms.Button btnCreateTaskPlanItem;
     private System.Windows.Forms.PropertyGrid propertyGridTaskPlanItem;
     private System.Windows.Forms.TabPage tabPagePluginVariable;
-    private System.Windows.Forms.Button btnDeletePlan;
+    private System.Windows.Forms.Button btnSavePlanItems;
     private System.Windows.Forms.DataGridView dgvVariables;
-    private System.Windows.Forms.Button btnCreateSchema;
+    private System.Windows.Forms.Button btnRemoveVariable;
     private System.Windows.Forms.Button btnAddVariable;
     private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
     private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
@@ -105,9 +105,9 @@ public sealed class SettingsForm : Form
         this.buttonLogPath = new System.Windows.Forms.Button();
         this.textBoxLogPath = new System.Windows.Forms.TextBox();
         this.labelLogPath = new System.Windows.Forms.Label();
-        this.btnExport = new System.Windows.Forms.Button();
-        this.buttonStartService = new System.Windows.Forms.Button();
+        this.btnCreateSchema = new System.Windows.Forms.Button();
         this.buttonClose = new System.Windows.Forms.Button();
+        this.buttonSave = new System.Windows.Forms.Button();
         this.groupBoxDataProvider = new System.Windows.Forms.GroupBox();
         this.tbConnectionString = new System.Windows.Forms.TextBox();
         this.labelConnectionString = new System.Windows.Forms.Label();
@@ -118,25 +118,25 @@ public sealed class SettingsForm : Form
         this.labelServiceName = new System.Windows.Forms.Label();
         this.tabPageParkConfig = new System.Windows.Forms.TabPage();
         this.buttonConnTest = new System.Windows.Forms.Button();
-        this.buttonSaveAdvSetting = new System.Windows.Forms.Button();
+        this.buttonPluginDelete = new System.Windows.Forms.Button();
         this.listBoxPlugins = new System.Windows.Forms.ListBox();
         this.buttonPluginNew = new System.Windows.Forms.Button();
         this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
-        this.buttonStopService = new System.Windows.Forms.Button();
+        this.buttonPluginTabClose = new System.Windows.Forms.Button();
         this.btnImport = new System.Windows.Forms.Button();
-        this.fbdRegPaths = new System.Windows.Forms.FolderBrowserDialog();
+        this.fbdLogPath = new System.Windows.Forms.FolderBrowserDialog();
         this.tabPageTaskPlanItems = new System.Windows.Forms.TabPage();
-        this.btnDeletePlan = new System.Windows.Forms.Button();
+        this.btnSavePlanItems = new System.Windows.Forms.Button();
         this.propertyGridTaskPlanItem = new System.Windows.Forms.PropertyGrid();
-        this.btnSavePlanItem = new System.Windows.Forms.Button();
-        this.btnCancelPlanItem = new System.Windows.Forms.Button();
+        this.btnDeletePlan = new System.Windows.Forms.Button();
+        this.btnCreateTaskPlanItem = new System.Windows.Forms.Button();
         this.dgvTaskPlanItems = new System.Windows.Forms.DataGridView();
         this.dataGridViewTextBoxColumn1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
         this.dataGridViewTextBoxColumn2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
         this.dataGridViewTextBoxColumn3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
         this.tabPagePluginVariable = new System.Windows.Forms.TabPage();
         this.checkBoxTrustClient = new System.Windows.Forms.CheckBox();
-        this.btnCreateSchema = new System.Windows.Forms.Button();
+        this.btnRemoveVariable = new System.Windows.Forms.Button();
         this.btnAddVariable = new System.Windows.Forms.Button();
         this.dgvVariables = new System.Windows.Forms.DataGridView();
         this.dataGridViewTextBoxColumn6 = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -147,7 +147,7 @@ public sealed class SettingsForm : Form
         this.dgvTrustClient = new System.Windows.Forms.DataGridView();
         this.dataGridViewTextBoxColumn4 = new System.Windows.Forms.DataGridViewTextBoxColumn();
         this.dataGridViewTextBoxColumn5 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-        this.btnReset = new System.Windows.Forms.Button();
+        this.btnStartService = new System.Windows.Forms.Button();
         this.btnStopService = new System.Windows.Forms.Button();
         this.tabControl.SuspendLayout();
         this.tabPageServiceConfig.SuspendLayout();
@@ -181,9 +181,9 @@ public sealed class SettingsForm : Form
         // tabPageServiceConfig
         // 
         this.tabPageServiceConfig.Controls.Add(this.groupBoxAdvanceSetting);
-        this.tabPageServiceConfig.Controls.Add(this.btnExport);
-        this.tabPageServiceConfig.Controls.Add(this.buttonStartService);
+        this.tabPageServiceConfig.Controls.Add(this.btnCreateSchema);
         this.tabPageServiceConfig.Controls.Add(this.buttonClose);
+        this.tabPageServiceConfig.Controls.Add(this.buttonSave);
         this.tabPageServiceConfig.Controls.Add(this.groupBoxDataProvider);
         this.tabPageServiceConfig.Controls.Add(this.groupBoxService);
         this.tabPageServiceConfig.Location = new System.Drawing.Point(4, 21);
@@ -232,35 +232,35 @@ public sealed class SettingsForm : Form
         this.labelLogPath.TabIndex = 0;
         this.labelLogPath.Text = "日志：";
         // 
-        // btnExport
+        // btnCreateSchema
         // 
-        this.btnExport.Location = new System.Drawing.Point(159, 251);
-        this.btnExport.Name = "btnExport";
-        this.btnExport.Size = new System.Drawing.Size(90, 23);
-        this.btnExport.TabIndex = 4;
-        this.btnExport.Text = "导出所有配置";
-        this.btnExport.UseVisualStyleBackColor = true;
-        this.btnExport.Click += new System.EventHandler(this.btnCreateSchema_Click);
-        // 
-        // buttonStartService
-        // 
-        this.buttonStartService.Location = new System.Drawing.Point(255, 251);
-        this.buttonStartService.Name = "buttonStartService";
-        this.buttonStartService.Size = new System.Drawing.Size(75, 23);
-        this.buttonStartService.TabIndex = 3;
-        this.buttonStartService.Text = "关闭";
-        this.buttonStartService.UseVisualStyleBackColor = true;
-        this.buttonStartService.Click += new System.EventHandler(this.buttonClose_Click);
+        this.btnCreateSchema.Location = new System.Drawing.Point(159, 251);
+        this.btnCreateSchema.Name = "btnExport";
+        this.btnCreateSchema.Size = new System.Drawing.Size(90, 23);
+        this.btnCreateSchema.TabIndex = 4;
+        this.btnCreateSchema.Text = "导出所有配置";
+        this.btnCreateSchema.UseVisualStyleBackColor = true;
+        this.btnCreateSchema.Click += new System.EventHandler(this.btnCreateSchema_Click);
         // 
         // buttonClose
         // 
-        this.buttonClose.Location = new System.Drawing.Point(78, 251);
-        this.buttonClose.Name = "buttonClose";
+        this.buttonClose.Location = new System.Drawing.Point(255, 251);
+        this.buttonClose.Name = "buttonStartService";
         this.buttonClose.Size = new System.Drawing.Size(75, 23);
-        this.buttonClose.TabIndex = 2;
-        this.buttonClose.Text = "保存";
+        this.buttonClose.TabIndex = 3;
+        this.buttonClose.Text = "关闭";
         this.buttonClose.UseVisualStyleBackColor = true;
-        this.buttonClose.Click += new System.EventHandler(this.btnSetting_Click);
+        this.buttonClose.Click += new System.EventHandler(this.buttonClose_Click);
+        // 
+        // buttonSave
+        // 
+        this.buttonSave.Location = new System.Drawing.Point(78, 251);
+        this.buttonSave.Name = "buttonClose";
+        this.buttonSave.Size = new System.Drawing.Size(75, 23);
+        this.buttonSave.TabIndex = 2;
+        this.buttonSave.Text = "保存";
+        this.buttonSave.UseVisualStyleBackColor = true;
+        this.buttonSave.Click += new System.EventHandler(this.btnSetting_Click);
         // 
         // groupBoxDataProvider
         // 
@@ -340,8 +340,8 @@ public sealed class SettingsForm : Form
         // tabPageParkConfig
         // 
         this.tabPageParkConfig.Controls.Add(this.buttonConnTest);
-        this.tabPageParkConfig.Controls.Add(this.buttonStopService);
-        this.tabPageParkConfig.Controls.Add(this.buttonSaveAdvSetting);
+        this.tabPageParkConfig.Controls.Add(this.buttonPluginTabClose);
+        this.tabPageParkConfig.Controls.Add(this.buttonPluginDelete);
         this.tabPageParkConfig.Controls.Add(this.buttonPluginNew);
         this.tabPageParkConfig.Controls.Add(this.listBoxPlugins);
         this.tabPageParkConfig.Location = new System.Drawing.Point(4, 21);
@@ -362,25 +362,25 @@ public sealed class SettingsForm : Form
         this.buttonConnTest.UseVisualStyleBackColor = true;
         this.buttonConnTest.Click += new System.EventHandler(this.buttonConnTest_Click);
         // 
-        // buttonStopService
+        // buttonPluginTabClose
         // 
-        this.buttonStopService.Location = new System.Drawing.Point(314, 135);
-        this.buttonStopService.Name = "buttonStopService";
-        this.buttonStopService.Size = new System.Drawing.Size(85, 23);
-        this.buttonStopService.TabIndex = 3;
-        this.buttonStopService.Text = "关闭";
-        this.buttonStopService.UseVisualStyleBackColor = true;
-        this.buttonStopService.Click += new System.EventHandler(this.buttonClose_Click);
+        this.buttonPluginTabClose.Location = new System.Drawing.Point(314, 135);
+        this.buttonPluginTabClose.Name = "buttonStopService";
+        this.buttonPluginTabClose.Size = new System.Drawing.Size(85, 23);
+        this.buttonPluginTabClose.TabIndex = 3;
+        this.buttonPluginTabClose.Text = "关闭";
+        this.buttonPluginTabClose.UseVisualStyleBackColor = true;
+        this.buttonPluginTabClose.Click += new System.EventHandler(this.buttonClose_Click);
         // 
-        // buttonSavePark
+        // buttonPluginDelete
         // 
-        this.buttonSaveAdvSetting.Location = new System.Drawing.Point(314, 66);
-        this.buttonSaveAdvSetting.Name = "buttonSaveAdvSetting";
-        this.buttonSaveAdvSetting.Size = new System.Drawing.Size(85, 23);
-        this.buttonSaveAdvSetting.TabIndex = 2;
-        this.buttonSaveAdvSetting.Text = "刷新";
-        this.buttonSaveAdvSetting.UseVisualStyleBackColor = true;
-        this.buttonSaveAdvSetting.Click += new System.EventHandler(this.buttonPluginDelete_Click);
+        this.buttonPluginDelete.Location = new System.Drawing.Point(314, 66);
+        this.buttonPluginDelete.Name = "buttonSaveAdvSetting";
+        this.buttonPluginDelete.Size = new System.Drawing.Size(85, 23);
+        this.buttonPluginDelete.TabIndex = 2;
+        this.buttonPluginDelete.Text = "刷新";
+        this.buttonPluginDelete.UseVisualStyleBackColor = true;
+        this.buttonPluginDelete.Click += new System.EventHandler(this.buttonPluginDelete_Click);
         // 
         // buttonPluginNew
         // 
@@ -405,10 +405,10 @@ public sealed class SettingsForm : Form
         // 
         // tabPageTaskPlanItems
         // 
-        this.tabPageTaskPlanItems.Controls.Add(this.btnDeletePlan);
+        this.tabPageTaskPlanItems.Controls.Add(this.btnSavePlanItems);
         this.tabPageTaskPlanItems.Controls.Add(this.propertyGridTaskPlanItem);
-        this.tabPageTaskPlanItems.Controls.Add(this.btnSavePlanItem);
-        this.tabPageTaskPlanItems.Controls.Add(this.btnCancelPlanItem);
+        this.tabPageTaskPlanItems.Controls.Add(this.btnDeletePlan);
+        this.tabPageTaskPlanItems.Controls.Add(this.btnCreateTaskPlanItem);
         this.tabPageTaskPlanItems.Controls.Add(this.dgvTaskPlanItems);
         this.tabPageTaskPlanItems.Location = new System.Drawing.Point(4, 21);
         this.tabPageTaskPlanItems.Name = "tabPageTaskPlanItems";
@@ -418,15 +418,15 @@ public sealed class SettingsForm : Form
         this.tabPageTaskPlanItems.Text = "任务计划";
         this.tabPageTaskPlanItems.UseVisualStyleBackColor = true;
         // 
-        // btnDeletePlan
+        // btnSavePlanItems
         // 
-        this.btnDeletePlan.Location = new System.Drawing.Point(16, 261);
-        this.btnDeletePlan.Name = "btnDeletePlan";
-        this.btnDeletePlan.Size = new System.Drawing.Size(45, 23);
-        this.btnDeletePlan.TabIndex = 4;
-        this.btnDeletePlan.Text = "保存";
-        this.btnDeletePlan.UseVisualStyleBackColor = true;
-        this.btnDeletePlan.Click += new System.EventHandler(this.btnSavePlanItems_Click);
+        this.btnSavePlanItems.Location = new System.Drawing.Point(16, 261);
+        this.btnSavePlanItems.Name = "btnDeletePlan";
+        this.btnSavePlanItems.Size = new System.Drawing.Size(45, 23);
+        this.btnSavePlanItems.TabIndex = 4;
+        this.btnSavePlanItems.Text = "保存";
+        this.btnSavePlanItems.UseVisualStyleBackColor = true;
+        this.btnSavePlanItems.Click += new System.EventHandler(this.btnSavePlanItems_Click);
         // 
         // propertyGridStep
         // 
@@ -438,23 +438,23 @@ public sealed class SettingsForm : Form
         // 
         // btnSaveStep
         // 
-        this.btnSavePlanItem.Location = new System.Drawing.Point(137, 261);
-        this.btnSavePlanItem.Name = "btnSaveStep";
-        this.btnSavePlanItem.Size = new System.Drawing.Size(45, 23);
-        this.btnSavePlanItem.TabIndex = 2;
-        this.btnSavePlanItem.Text = "刷新";
-        this.btnSavePlanItem.UseVisualStyleBackColor = true;
-        this.btnSavePlanItem.Click += new System.EventHandler(this.btnDeletePlan_Click);
+        this.btnDeletePlan.Location = new System.Drawing.Point(137, 261);
+        this.btnDeletePlan.Name = "btnSaveStep";
+        this.btnDeletePlan.Size = new System.Drawing.Size(45, 23);
+        this.btnDeletePlan.TabIndex = 2;
+        this.btnDeletePlan.Text = "刷新";
+        this.btnDeletePlan.UseVisualStyleBackColor = true;
+        this.btnDeletePlan.Click += new System.EventHandler(this.btnDeletePlan_Click);
         // 
         // btnCancelStep
         // 
-        this.btnCancelPlanItem.Location = new System.Drawing.Point(76, 261);
-        this.btnCancelPlanItem.Name = "btnCancelStep";
-        this.btnCancelPlanItem.Size = new System.Drawing.Size(45, 23);
-        this.btnCancelPlanItem.TabIndex = 1;
-        this.btnCancelPlanItem.Text = "保存";
-        this.btnCancelPlanItem.UseVisualStyleBackColor = true;
-        this.btnCancelPlanItem.Click += new System.EventHandler(this.btnCreateTaskPlanItem_Click);
+        this.btnCreateTaskPlanItem.Location = new System.Drawing.Point(76, 261);
+        this.btnCreateTaskPlanItem.Name = "btnCancelStep";
+        this.btnCreateTaskPlanItem.Size = new System.Drawing.Size(45, 23);
+        this.btnCreateTaskPlanItem.TabIndex = 1;
+        this.btnCreateTaskPlanItem.Text = "保存";
+        this.btnCreateTaskPlanItem.UseVisualStyleBackColor = true;
+        this.btnCreateTaskPlanItem.Click += new System.EventHandler(this.btnCreateTaskPlanItem_Click);
         // 
         // dgvStepItems
         // 
@@ -502,7 +502,7 @@ public sealed class SettingsForm : Form
         // 
         // tabPagePluginVariable
         // 
-        this.tabPagePluginVariable.Controls.Add(this.btnCreateSchema);
+        this.tabPagePluginVariable.Controls.Add(this.btnRemoveVariable);
         this.tabPagePluginVariable.Controls.Add(this.btnAddVariable);
         this.tabPagePluginVariable.Controls.Add(this.dgvVariables);
         this.tabPagePluginVariable.Location = new System.Drawing.Point(4, 21);
@@ -512,15 +512,15 @@ public sealed class SettingsForm : Form
         this.tabPagePluginVariable.Text = "引擎外部变量";
         this.tabPagePluginVariable.UseVisualStyleBackColor = true;
         // 
-        // btnCreateSchema
+        // btnRemoveVariable
         // 
-        this.btnCreateSchema.Location = new System.Drawing.Point(241, 257);
-        this.btnCreateSchema.Name = "btnCreateSchema";
-        this.btnCreateSchema.Size = new System.Drawing.Size(75, 23);
-        this.btnCreateSchema.TabIndex = 3;
-        this.btnCreateSchema.Text = "刷新";
-        this.btnCreateSchema.UseVisualStyleBackColor = true;
-        this.btnCreateSchema.Click += new System.EventHandler(this.btnRemoveVariable_Click);
+        this.btnRemoveVariable.Location = new System.Drawing.Point(241, 257);
+        this.btnRemoveVariable.Name = "btnCreateSchema";
+        this.btnRemoveVariable.Size = new System.Drawing.Size(75, 23);
+        this.btnRemoveVariable.TabIndex = 3;
+        this.btnRemoveVariable.Text = "刷新";
+        this.btnRemoveVariable.UseVisualStyleBackColor = true;
+        this.btnRemoveVariable.Click += new System.EventHandler(this.btnRemoveVariable_Click);
         // 
         // btnAddVariable
         // 
@@ -653,15 +653,15 @@ public sealed class SettingsForm : Form
         this.dataGridViewTextBoxColumn5.HeaderText = "备注";
         this.dataGridViewTextBoxColumn5.Name = "dataGridViewTextBoxColumn5";
         // 
-        // btnReset
+        // btnStartService
         // 
-        this.btnReset.Location = new System.Drawing.Point(17, 29);
-        this.btnReset.Name = "btnReset";
-        this.btnReset.Size = new System.Drawing.Size(75, 23);
-        this.btnReset.TabIndex = 1;
-        this.btnReset.Text = "启动服务";
-        this.btnReset.UseVisualStyleBackColor = true;
-        this.btnReset.Click += new System.EventHandler(this.btnStartService_Click);
+        this.btnStartService.Location = new System.Drawing.Point(17, 29);
+        this.btnStartService.Name = "btnReset";
+        this.btnStartService.Size = new System.Drawing.Size(75, 23);
+        this.btnStartService.TabIndex = 1;
+        this.btnStartService.Text = "启动服务";
+        this.btnStartService.UseVisualStyleBackColor = true;
+        this.btnStartService.Click += new System.EventHandler(this.btnStartService_Click);
         // 
         // btnStopService
         // 
@@ -679,9 +679,9 @@ public sealed class SettingsForm : Form
         this.openFileDialog.Multiselect = true;
         this.openFileDialog.Title = "选择工作流插件文件";
         // 
-        // fbdRegPaths
+        // fbdLogPath
         // 
-        this.fbdRegPaths.RootFolder = System.Environment.SpecialFolder.MyComputer;
+        this.fbdLogPath.RootFolder = System.Environment.SpecialFolder.MyComputer;
         // 
         // button2
         // 
@@ -701,7 +701,7 @@ public sealed class SettingsForm : Form
         this.ClientSize = new System.Drawing.Size(534, 317);
         this.Controls.Add(this.btnImport);
         this.Controls.Add(this.btnStopService);
-        this.Controls.Add(this.btnReset);
+        this.Controls.Add(this.btnStartService);
         this.Controls.Add(this.tabControl);
         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
         this.MaximizeBox = false;
@@ -801,12 +801,12 @@ public sealed class SettingsForm : Form
             ServiceController serviceController = new ServiceController(ServiceName);
             btnStopService.Enabled = serviceController.Status == ServiceControllerStatus.Running;
             // Start is enabled exactly when the service is not running.
-            btnReset.Enabled = !btnStopService.Enabled;
+            btnStartService.Enabled = !btnStopService.Enabled;
         }
         catch
         {
             btnStopService.Enabled = false;
-            btnReset.Enabled = false;
+            btnStartService.Enabled = false;
         }
 
         listBoxPlugins.DataSource = LoadPlugins();
@@ -920,7 +920,7 @@ public sealed class SettingsForm : Form
     {
         StopService();
         this.btnStopService.Enabled = false;
-        this.btnReset.Enabled = true;
+        this.btnStartService.Enabled = true;
     }
 
     #region Form event handlers
@@ -930,7 +930,7 @@ public sealed class SettingsForm : Form
     {
         CreateRegsTimestamp();
         this.btnStopService.Enabled = true;
-        this.btnReset.Enabled = false;
+        this.btnStartService.Enabled = false;
     }
 
     private void FormMain_FormClosed(object sender, FormClosedEventArgs e)
@@ -1035,8 +1035,8 @@ public sealed class SettingsForm : Form
 
     private void buttonLogPath_Click(object sender, EventArgs e)
     {
-        if (fbdRegPaths.ShowDialog() == DialogResult.OK)
-            textBoxLogPath.Text = fbdRegPaths.SelectedPath;
+        if (fbdLogPath.ShowDialog() == DialogResult.OK)
+            textBoxLogPath.Text = fbdLogPath.SelectedPath;
     }
 
     private void comboBoxProvider_SelectedIndexChanged(object sender, EventArgs e)

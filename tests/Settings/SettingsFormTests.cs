@@ -88,7 +88,7 @@ namespace GalmeLix.BizPark.Tests.Settings
         {
             Run(form =>
             {
-                Get<FolderBrowserDialog>(form, "fbdRegPaths").SelectedPath = dir;
+                Get<FolderBrowserDialog>(form, "fbdLogPath").SelectedPath = dir;
                 Call(form, "buttonLogPath_Click");
                 Assert.Equal(dir, Get<TextBox>(form, "textBoxLogPath").Text);
             });

@@ -1153,10 +1153,10 @@ public sealed class SettingsForm : Form
 
                     for (int i = 0; i < objs.Count; i++)
                     {
-                        WFVariables stepPlan = objs[i] as WFVariables;
+                        WFVariables variable = objs[i] as WFVariables;
                         int idx = this.dgvVariables.Rows.Add();
 
-                        dgvVariables.Rows[idx].SetValues(new object[] { stepPlan.Name, stepPlan.Value });
+                        dgvVariables.Rows[idx].SetValues(new object[] { variable.Name, variable.Value });
                     }
 
                     DBSessionFactory.GetGlobalFactory().ReclaimSession(ref session);
@@ -1397,14 +1397,14 @@ public sealed class SettingsForm : Form
             ISession session = GetSession();
             if (session != null)
             {
-                var RowTag = dgvTrustClient.SelectedRows[0];
+                var dgvRow = dgvTrustClient.SelectedRows[0];
 
-                var obj = session.Load(typeof(WFTrustClient), RowTag.Cells[0].Value.ToString(), true);
+                var obj = session.Load(typeof(WFTrustClient), dgvRow.Cells[0].Value.ToString(), true);
                 if (obj != null)
                     session.Delete(obj);
 
                 DBSessionFactory.GetGlobalFactory().ReclaimSession(ref session);
-                dgvTrustClient.Rows.Remove(RowTag);
+                dgvTrustClient.Rows.Remove(dgvRow);
             }
         }
         catch

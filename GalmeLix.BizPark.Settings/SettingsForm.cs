@@ -1432,8 +1432,6 @@ public sealed class SettingsForm : Form
 
     private void buttonConnTest_Click(object sender, EventArgs e)
     {
-        var frm = new AssemblyPickerForm();
-        var result = frm.ShowDialog();
-
+        new AssemblyPickerForm().ShowDialog();
     }
 }

@@ -682,11 +682,11 @@ namespace GalmeLix.BizPark.Basic
 			m_OfficeTime = false;
 			m_Length = Resx.StringZero;
 		}
-		public WFTimeDuration(string length, TimeUnit Unit, bool b)
+		public WFTimeDuration(string length, TimeUnit Unit, bool officeTime)
 		{
 			this.m_Length = length;
 			this.m_Unit = Unit;
-			this.m_OfficeTime = b;
+			this.m_OfficeTime = officeTime;
 		}
 
 		public void XmlDeserialize(XmlNode node)
@@ -746,7 +746,7 @@ namespace GalmeLix.BizPark.Basic
 			{
 				// The day-of-week of the current window's start is the key into the weekday table,
 				// so the table must hold keys 0 to 6.
-				if ((bool)weekDay[int.Parse(startTime.DayOfWeek.ToString(Resx.CurrCultureInfo))])//有效天数
+				if ((bool)weekDay[int.Parse(startTime.DayOfWeek.ToString(Resx.EnumValueFormat))])//有效天数
 				{
 					// Before opening time, wait until the window opens. No minutes are consumed
 					// here.
@@ -789,10 +789,10 @@ namespace GalmeLix.BizPark.Basic
 		/// <summary>
 		/// 返回分钟单位
 		/// </summary>
-		/// <param name="a">根据工作时间进行超时计算时,代表工作日的天数</param>
-		/// <param name="b">根据工作时间进行超时计算时,每天的工作时间</param>
+		/// <param name="workDays">根据工作时间进行超时计算时,代表工作日的天数</param>
+		/// <param name="minutesPerDay">根据工作时间进行超时计算时,每天的工作时间</param>
 		/// <returns></returns>
-		private double GetLengthInMins(int a, double b)
+		private double GetLengthInMins(int workDays, double minutesPerDay)
 		{
 			double result = 0.0;
 			try
@@ -815,10 +815,10 @@ namespace GalmeLix.BizPark.Basic
 						result = length * 60;
 						break;
 					case TimeUnit.Day:
-						result = length * b;
+						result = length * minutesPerDay;
 						break;
 					case TimeUnit.Week:
-						result = length * a * b;
+						result = length * workDays * minutesPerDay;
 						break;
 					default:
 						break;

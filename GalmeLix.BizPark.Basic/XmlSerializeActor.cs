@@ -33,7 +33,7 @@ namespace GalmeLix.BizPark.Basic
             }
 
             string name = null;
-            PropertyInfo p1 = null;
+            PropertyInfo property = null;
 
             foreach (XmlAttribute attr in node.Attributes)
             {
@@ -44,32 +44,32 @@ namespace GalmeLix.BizPark.Basic
                     name = attr.Name.ToLower();
                     // Names are lowercased on both sides, so matching ignores case; attributes
                     // with no writable property of that name are skipped.
-                    p1 = table[name] as PropertyInfo;
-                    if (p1 != null)
+                    property = table[name] as PropertyInfo;
+                    if (property != null)
                     {
-                        if (p1.PropertyType.Equals(typeof(string)))
+                        if (property.PropertyType.Equals(typeof(string)))
                         {
-                            p1.SetValue(obj, attr.Value, null);
+                            property.SetValue(obj, attr.Value, null);
                             continue;
                         }
 
-                        if (p1.PropertyType.Equals(typeof(bool)))
+                        if (property.PropertyType.Equals(typeof(bool)))
                         {
                             bool boolValue = ConvertActor.ToBoolean(attr.Value);
-                            p1.SetValue(obj, boolValue, null);
+                            property.SetValue(obj, boolValue, null);
                             continue;
                         }
 
-                        if (p1.PropertyType.Equals(typeof(int)))
+                        if (property.PropertyType.Equals(typeof(int)))
                         {
                             // An empty value gives 0. A non-numeric value throws, is logged below,
                             // and the property keeps its previous value.
                             int intValue = string.IsNullOrEmpty(attr.Value) ? 0 : int.Parse(attr.Value);
-                            p1.SetValue(obj, intValue, null);
+                            property.SetValue(obj, intValue, null);
                             continue;
                         }
 
-                        if (p1.PropertyType.Equals(typeof(double)))
+                        if (property.PropertyType.Equals(typeof(double)))
                         {
                             double doubleValue = 0.0;
 
@@ -78,36 +78,36 @@ namespace GalmeLix.BizPark.Basic
                                 doubleValue = double.Parse(attr.Value, CultureInfo.InvariantCulture);
                             }
 
-                            p1.SetValue(obj, doubleValue, null);
+                            property.SetValue(obj, doubleValue, null);
                             continue;
                         }
 
-                        if (p1.PropertyType.Equals(typeof(float)))
+                        if (property.PropertyType.Equals(typeof(float)))
                         {
                             float floatValue = 0.0f;
                             if (!string.IsNullOrEmpty(attr.Value))
                             {
                                 floatValue = float.Parse(attr.Value, CultureInfo.InvariantCulture);
                             }
-                            p1.SetValue(obj, floatValue, null);
+                            property.SetValue(obj, floatValue, null);
                             continue;
                         }
 
-                        if (p1.PropertyType.Equals(typeof(DateTime)))
+                        if (property.PropertyType.Equals(typeof(DateTime)))
                         {
                             DateTime dateTimeValue = ConvertActor.ToDateTime(attr.Value);
-                            p1.SetValue(obj, dateTimeValue, null);
+                            property.SetValue(obj, dateTimeValue, null);
                             continue;
                         }
 
                         // Enum types are recognised by their base type. A null conversion result
                         // leaves the property unchanged.
-                        if (p1.PropertyType.BaseType == typeof(Enum))
+                        if (property.PropertyType.BaseType == typeof(Enum))
                         {
-                            object objEnum = ConvertActor.StringToEnum(p1.PropertyType, attr.Value);
+                            object objEnum = ConvertActor.StringToEnum(property.PropertyType, attr.Value);
                             if (objEnum != null)
                             {
-                                p1.SetValue(obj, objEnum, null);
+                                property.SetValue(obj, objEnum, null);
                             }
                         }
                     }

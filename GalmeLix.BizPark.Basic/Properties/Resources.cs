@@ -15,6 +15,6 @@ namespace GalmeLix.BizPark.Basic.Properties
 		internal static string WeekDaysAttr { get { return resourceMan.GetString("WeekDaysAttr"); } }
 		internal static string Comma { get { return resourceMan.GetString("Comma"); } }
 		internal static string StringZero { get { return resourceMan.GetString("StringZero"); } }
-		internal static string CurrCultureInfo { get { return resourceMan.GetString("CurrCultureInfo"); } }
+		internal static string EnumValueFormat { get { return resourceMan.GetString("EnumValueFormat"); } }
 	}
 }

@@ -29,10 +29,9 @@ namespace GalmeLix.BizPark.Basic
 			m_logPath = ConfigActor.GetAppSettingValue("LogFolder", "logpath");
 			try
 			{
-				string path = m_logPath;
-				if (!Directory.Exists(path))
+				if (!Directory.Exists(m_logPath))
 				{
-					DirectoryInfo dirInfo = Directory.CreateDirectory(m_logPath);
+					Directory.CreateDirectory(m_logPath);
 				}
 			}
 			catch {}

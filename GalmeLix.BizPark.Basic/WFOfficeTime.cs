@@ -729,8 +729,7 @@ namespace GalmeLix.BizPark.Basic
 			// to 06:00 gives 480 minutes.
 			if (endTime < startTime)
 				endTime = endTime.AddDays(1);
-			TimeSpan tsTime = endTime - startTime;
-			double lengthinmins = tsTime.TotalMinutes;
+			double lengthinmins = (endTime - startTime).TotalMinutes;
 
 			DateTime time = DateTime.Now;
 

@@ -236,10 +236,9 @@ namespace GalmeLix.BizPark.Basic
             }
 
             XmlSerializer mySerializer = new XmlSerializer(type);
-            Encoding encode = Encoding.UTF8;
             // The string is re-encoded as UTF-8 bytes, so the reader sees UTF-8 whatever the text
             // was originally decoded from.
-            Stream myStream = new MemoryStream(encode.GetBytes(xml));
+            Stream myStream = new MemoryStream(Encoding.UTF8.GetBytes(xml));
             return mySerializer.Deserialize(myStream);
         }
 

@@ -11,9 +11,6 @@ namespace GalmeLix.BizPark.Basic
 	[Serializable]
 	public class RegeditActor : IDisposable 
 	{
-		/// <summary>
-		/// Never assigned in the shown code, so every method depends on it being set elsewhere.
-		/// </summary>
 		RegistryKey rootkey;
 
 		public RegeditActor(RegeditKeys key)

@@ -63,89 +63,89 @@ namespace GalmeLix.BizPark.Basic {
         /// <summary>
         /// 设置类属性值
         /// </summary>
-        /// <param name="o">实例对象</param>
-        /// <param name="v">属性值</param>
+        /// <param name="instance">实例对象</param>
+        /// <param name="value">属性值</param>
         /// <param name="session">数据库会话</param>
-        public void SetPropertyValue(object o, object v, ISession session) {
-            Type t = o.GetType();
+        public void SetPropertyValue(object instance, object value, ISession session) {
+            Type type = instance.GetType();
             // A non-enum RelType means the column stores the related object's RelProperty value;
             // that object is loaded so the member receives the object itself.
             if (RelType != null && RelType.BaseType != typeof(Enum)) {
                 // Without a session the member is left unchanged.
                 if (session == null)
                     return;
-                object pobj = null;
+                object related = null;
                 try {
                     Expression e = new Expression(RelType);
-                    e.SimpleExpression(ExpressionType.Eq, RelProperty, v);
+                    e.SimpleExpression(ExpressionType.Eq, RelProperty, value);
                     e.SetLimit(1);
                     session.Open();
-                    IList l = session.Load(RelType, e, false);
+                    IList list = session.Load(RelType, e, false);
                     // No match also leaves the member unchanged.
-                    if (l.Count == 0)
+                    if (list.Count == 0)
                         return;
-                    pobj = l[0];
+                    related = list[0];
                 } catch (Exception ex) {
                     Logger.Write(ex);
                 }
-                // After a logged load failure pobj is still null, so null is assigned.
-                v = pobj;
+                // After a logged load failure the related object is still null, so null is assigned.
+                value = related;
             }
             if (IsField) {
-                FieldInfo fi = t.GetField(Property, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-                // Only IConvertible values are converted; a null v throws here.
-                if (!fi.FieldType.Equals(v.GetType()) && (v is IConvertible)) {
+                FieldInfo fi = type.GetField(Property, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                // Only IConvertible values are converted; a null value throws here.
+                if (!fi.FieldType.Equals(value.GetType()) && (value is IConvertible)) {
                     // Enum members are handed an int, relying on reflection to store it into the
                     // enum.
                     if (fi.FieldType.BaseType.Equals(typeof(Enum)))
-                        v = Convert.ChangeType(v, typeof(int));
+                        value = Convert.ChangeType(value, typeof(int));
                     else
-                        v = Convert.ChangeType(v, fi.FieldType);
+                        value = Convert.ChangeType(value, fi.FieldType);
                 }
                 // A missing field name throws, since fi is not checked for null.
-                fi.SetValue(o, v);
+                fi.SetValue(instance, value);
             } else {
-                PropertyInfo pi = t.GetProperty(Property, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-                if (!pi.PropertyType.Equals(v.GetType()) && (v is IConvertible)) {
+                PropertyInfo pi = type.GetProperty(Property, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                if (!pi.PropertyType.Equals(value.GetType()) && (value is IConvertible)) {
                     if (pi.PropertyType.BaseType.Equals(typeof(Enum)))
-                        v = Convert.ChangeType(v, typeof(int));
+                        value = Convert.ChangeType(value, typeof(int));
                     else
-                        v = Convert.ChangeType(v, pi.PropertyType);
+                        value = Convert.ChangeType(value, pi.PropertyType);
                 }
-                pi.SetValue(o, v, null);
+                pi.SetValue(instance, value, null);
             }
         }
 
         /// <summary>
         /// 获取类属性值
         /// </summary>
-        /// <param name="o">实例对象</param>
+        /// <param name="instance">实例对象</param>
         /// <returns>属性值</returns>
-        public object GetPropertyValue(object o) {
-            object v = null;
-            Type t = o.GetType();
+        public object GetPropertyValue(object instance) {
+            object value = null;
+            Type type = instance.GetType();
             // Lookup includes non-public instance members, so private fields can be mapped.
             if (IsField)//为字段
-                v = t.InvokeMember(Property, BindingFlags.GetField | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, o, null);
+                value = type.InvokeMember(Property, BindingFlags.GetField | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, instance, null);
             else//为属性
-                v = t.InvokeMember(Property, BindingFlags.GetProperty | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, o, null);
-            if (v == null)
-                return v;
-            Type pt = v.GetType();
+                value = type.InvokeMember(Property, BindingFlags.GetProperty | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, instance, null);
+            if (value == null)
+                return value;
+            Type pt = value.GetType();
             // Booleans are written as int, e.g. true becomes 1.
             if (pt == typeof(bool))
-                v = Convert.ChangeType(v, typeof(int));
+                value = Convert.ChangeType(value, typeof(int));
             else if (ColType == DBType.Datetime)
-                v = DateTime.Parse(v.ToString()).ToString(StringDecryptor.DecryptString(1009313643));
+                value = DateTime.Parse(value.ToString()).ToString(StringDecryptor.DecryptString(1009313643));
             else if ((RelType != null)) {
                 // Enums are stored as their int value; other related objects are reduced to their
                 // RelProperty value, the reverse of SetPropertyValue.
                 if (RelType.BaseType == typeof(Enum))
-                    v = (int) v;
+                    value = (int) value;
                 else
-                    v = RelType.GetProperty(RelProperty, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(v, null);
+                    value = RelType.GetProperty(RelProperty, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(value, null);
             }
-            return v;
+            return value;
         }
 
         #endregion

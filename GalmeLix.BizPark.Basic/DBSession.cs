@@ -126,9 +126,9 @@ namespace GalmeLix.BizPark.Basic {
             DataSet ds = QueryDataSet(sql);
             // Returns null when no table or no row comes back.
             if (ds.Tables.Count > 0) {
-                IList l = FromDataSet(type, ds, ignoreRelation);
-                if (l.Count > 0)
-                    return l[0];
+                IList list = FromDataSet(type, ds, ignoreRelation);
+                if (list.Count > 0)
+                    return list[0];
             }
             return null;
         }

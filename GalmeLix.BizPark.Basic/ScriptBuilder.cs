@@ -164,13 +164,13 @@ namespace GalmeLix.BizPark.Basic
         public string BuildUpdateScript(object obj, IDbCommand Command)
         {
             Table table = TableCache.Instance.GetTable(obj.GetType());
-            string tmpString = string.Empty;
-            this.BuildSetValueToDictionary(obj, Command, out tmpString);
+            string setClause = string.Empty;
+            this.BuildSetClause(obj, Command, out setClause);
             StringBuilder sb = new StringBuilder();
             sb.Append(m_Dialect.Update);
             sb.Append(table.TableName);
             sb.Append(m_Dialect.Set);
-            sb.Append(tmpString);
+            sb.Append(setClause);
             sb.Append(m_Dialect.Where);
             Column col = table.Columns[table.Key];
             sb.Append(col.ColName);
@@ -245,18 +245,18 @@ namespace GalmeLix.BizPark.Basic
             return sb.ToString();
         }
 
-        private void BuildSqlValuesAndColumns(object o, IDbCommand v, out string sColumns, out string sValues)
+        private void BuildSqlValuesAndColumns(object obj, IDbCommand command, out string sColumns, out string sValues)
         {
             sColumns = string.Empty;
             sValues = string.Empty;
-            Type typeData = o.GetType();
+            Type typeData = obj.GetType();
             TableCache cache = TableCache.Instance;
             Table table = cache.GetTable(typeData);
             StringBuilder stringBuilderCol = new StringBuilder();
             StringBuilder stringBuilderVal = new StringBuilder();
             foreach (Column col in table.Columns.Values)
             {
-                object value = col.GetPropertyValue(o);
+                object value = col.GetPropertyValue(obj);
                 if (value != null)
                 {
                     stringBuilderCol.Append(col.ColName);
@@ -289,7 +289,7 @@ namespace GalmeLix.BizPark.Basic
                             paramOra = new OracleParameter(col.ColName, OracleType.NClob);
                             paramOra.Value = value;
                         }
-                        v.Parameters.Add(paramOra);
+                        command.Parameters.Add(paramOra);
                     }
                     else
                     {
@@ -301,10 +301,10 @@ namespace GalmeLix.BizPark.Basic
             sColumns = stringBuilderCol.ToString().Trim(',');
             sValues = stringBuilderVal.ToString().Trim(',');
         }
-        private void BuildSetValueToDictionary(object o, IDbCommand v, out string sSetValues)
+        private void BuildSetClause(object obj, IDbCommand command, out string sSetValues)
         {
             sSetValues = string.Empty;
-            Type typeData = o.GetType();
+            Type typeData = obj.GetType();
             TableCache cache = TableCache.Instance;
             Table table = cache.GetTable(typeData);
             StringBuilder stringBuilderCol = new StringBuilder();
@@ -312,7 +312,7 @@ namespace GalmeLix.BizPark.Basic
             {
                 if (!col.IsKey)
                 {
-                    object value = col.GetPropertyValue(o);
+                    object value = col.GetPropertyValue(obj);
                     if (value != null)
                     {
                         stringBuilderCol.Append(col.ColName);
@@ -337,7 +337,7 @@ namespace GalmeLix.BizPark.Basic
                             stringBuilderCol.Append(string.Format(":{0}", col.ColName));
                             OracleParameter paramOra = new OracleParameter(col.ColName, OracleType.NClob);
                             paramOra.Value = value;
-                            v.Parameters.Add(paramOra);
+                            command.Parameters.Add(paramOra);
                         }
                         else
                         {

@@ -131,9 +131,8 @@ namespace GalmeLix.BizPark.Basic {
                 value = type.InvokeMember(Property, BindingFlags.GetProperty | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, instance, null);
             if (value == null)
                 return value;
-            Type pt = value.GetType();
             // Booleans are written as int, e.g. true becomes 1.
-            if (pt == typeof(bool))
+            if (value.GetType() == typeof(bool))
                 value = Convert.ChangeType(value, typeof(int));
             else if (ColType == DBType.Datetime)
                 value = DateTime.Parse(value.ToString()).ToString(StringDecryptor.DecryptString(1009313643));

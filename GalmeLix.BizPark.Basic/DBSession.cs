@@ -214,12 +214,10 @@ namespace GalmeLix.BizPark.Basic {
         /// <param name="obj">实体对象</param>
         /// <returns>影响条数</returns>
         public int Update(object obj) {
-            int i = 0;
             // The builder receives the shared command, presumably to attach parameters; the text
             // is then replaced by ExecuteNonQuery on the same command.
             string sql = m_SqlBuilder.BuildUpdateScript(obj, m_Command);
-            i = ExecuteNonQuery(sql);
-            return i;
+            return ExecuteNonQuery(sql);
         }
 
         /// <summary>
@@ -228,10 +226,8 @@ namespace GalmeLix.BizPark.Basic {
         /// <param name="obj">实体对象</param>
         /// <returns>影响条数</returns>
         public int Insert(object obj) {
-            int i = 0;
             string sql = m_SqlBuilder.BuildInsertScript(obj, m_Command);
-            i = ExecuteNonQuery(sql);
-            return i;
+            return ExecuteNonQuery(sql);
         }
 
         /// <summary>
@@ -332,8 +328,7 @@ namespace GalmeLix.BizPark.Basic {
         /// <param name="list">传进来的ILIST</param>
         /// <returns></returns>
         public DataSet ToDataSet(System.Type type, IList list) {
-            Table t = TableCache.Instance.GetTable(type);
-            return t.ToDataSet(list);
+            return TableCache.Instance.GetTable(type).ToDataSet(list);
         }
 
         #endregion

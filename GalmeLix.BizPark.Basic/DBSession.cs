@@ -214,7 +214,7 @@ namespace GalmeLix.BizPark.Basic {
         /// <param name="obj">实体对象</param>
         /// <returns>影响条数</returns>
         public int Update(object obj) {
-            // The builder receives the shared command, presumably to attach parameters; the text
+            // The builder receives the shared command to attach its parameters; the text
             // is then replaced by ExecuteNonQuery on the same command.
             string sql = m_SqlBuilder.BuildUpdateScript(obj, m_Command);
             return ExecuteNonQuery(sql);

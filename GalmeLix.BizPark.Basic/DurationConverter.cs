@@ -9,7 +9,7 @@ namespace GalmeLix.BizPark.Basic
 	public class DurationConverter : ExpandableObjectConverter
 	{
 		/// <summary>
-		/// 构造function。
+		/// 构造函数。
 		/// </summary>
 		public DurationConverter()
 		{
@@ -17,7 +17,7 @@ namespace GalmeLix.BizPark.Basic
 		/// <summary>
 		/// 是否可以转换sourceType类型对象。
 		/// </summary>
-		/// <param name="context">提供format上下文。</param>
+		/// <param name="context">提供格式上下文。</param>
 		/// <param name="sourceType">源类型。</param>
 		/// <returns>能否转换。</returns>
 		public override bool CanConvertFrom(System.ComponentModel.ITypeDescriptorContext context, Type sourceType)
@@ -30,7 +30,7 @@ namespace GalmeLix.BizPark.Basic
 		/// <summary>
 		/// 能否转换到目标类型。
 		/// </summary>
-		/// <param name="context">提供format上下文。</param>
+		/// <param name="context">提供格式上下文。</param>
 		/// <param name="destinationType">目标类型。</param>
 		/// <returns>能否转换成功。</returns>
 		public override bool CanConvertTo(System.ComponentModel.ITypeDescriptorContext context, Type destinationType)
@@ -45,7 +45,7 @@ namespace GalmeLix.BizPark.Basic
 		/// <summary>
 		/// 将源type Convert到目标type。
 		/// </summary>
-		/// <param name="context">提供format上下文。</param>
+		/// <param name="context">提供格式上下文。</param>
 		/// <param name="culture">区域语言。</param>
 		/// <param name="value">对象。</param>
 		/// <param name="destinationType">目标type。</param>
@@ -65,7 +65,7 @@ namespace GalmeLix.BizPark.Basic
 		/// <summary>
 		/// 将源type Convert到目标type。
 		/// </summary>
-		/// <param name="context">提供format上下文。</param>
+		/// <param name="context">提供格式上下文。</param>
 		/// <param name="culture">区域语言。</param>
 		/// <param name="value">对象。</param>
 		/// <returns>目标Object。</returns>

@@ -23,10 +23,10 @@ namespace GalmeLix.BizPark.Basic
 		private FileSystemEventHandler handler = null;
 
 		/// <summary>
-		/// 构造function。
+		/// 构造函数。
 		/// </summary>
 		/// <remarks>
-		///	使用本构造function时，默认为3秒。
+		///	使用本构造函数时，默认为3秒。
 		///	在监听后的3秒周期内，同一文件超过一次的通知只返回第一次。
 		/// </remarks>
 		/// <param name="watchHandler">处理监听的addr。</param>
@@ -37,7 +37,7 @@ namespace GalmeLix.BizPark.Basic
 		}
 
 		/// <summary>
-		/// 构造function。
+		/// 构造函数。
 		/// </summary>
 		/// <remarks>
 		/// 			系统将在监听到文件有变化后，在timerInterval后

@@ -21,7 +21,7 @@ namespace GalmeLix.BizPark.Basic
 		private bool m_Firewall = true;
 
 		/// <summary>
-		/// 构造function。
+		/// 构造函数。
 		/// </summary>
 		private WFConfiguration()
 		{
@@ -57,7 +57,7 @@ namespace GalmeLix.BizPark.Basic
 		public static readonly WFConfiguration Instance = new WFConfiguration();
 
 		/// <summary>
-		/// 连接池的连接数quantity。
+		/// 连接池的连接数量。
 		/// </summary>
 		public int MaxDBPool
 		{

@@ -13,6 +13,7 @@ namespace GalmeLix.BizPark.Tests.Settings
 {
     // Each test runs the form on its own UI thread. A timer there answers every dialog the form opens
     // (Yes/OK, or Open with the file in `pick`), and a hung thread fails the test after a minute.
+    [Collection("Modal dialogs")]
     public class SettingsFormTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N"));
